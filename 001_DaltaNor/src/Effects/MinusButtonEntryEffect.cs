@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Effects
+{
+    public class MinusButtonEntryEffect : RoutingEffect
+    {
+        public MinusButtonEntryEffect() : base("Xamarin.MinusButtonEntryEffect")
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using DaltaNor.Views.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class ConfigListPage : ContentPage
+    {
+        public ConfigListPage()
+        {
+            InitializeComponent();
+            // The page is shown as a HomePage detail, so the navigation bar is hidden.
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}
