@@ -27,6 +27,11 @@ namespace DaltaNor
         public static bool ConnectionState = false;
         public static bool bPermissions = false;
         public static string strLicState;
+        /// <summary>
+        /// Engine commands: start the cal-check readings, stop the cal-point polling.
+        /// </summary>
+        public const uint COMMAND_CAL_CHECK1 = 18;
+        public const uint COMMAND_AUTO_EXIT = 19;
 
         /// <summary>
         /// Picks exactly one start page: each failed check sets MainPage and returns, so later

@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Input;
 using Acr.IO;
-using DaltaNor.Views.HomePage;
+using DaltaNor.Views;
+using static DaltaNor.Views.HomePage;
 using GalaSoft.MvvmLight;
 using Xamarin.Forms;
 

@@ -1,0 +1,13 @@
+namespace DaltaNor.USB
+{
+    /// <summary>
+    /// The platform's USB port with the modem behind it.
+    /// </summary>
+    public interface IUSBService
+    {
+        string TAG { get; }
+        bool Connect();
+        void Disconnect();
+        void Write(byte[] bytes);
+    }
+}
