@@ -78,7 +78,7 @@ namespace Com.Garravan.Client.Interop.Jni.Plusnative
 		/// from Java and need not equal the constant's position in Values().
 		/// </summary>
 		[global::Android.Runtime.Register ("toInt", "()I", "")]
-		public int ToInt () {
+		public unsafe int ToInt () {
 			const string __id = "toInt.()I";
 			try {
 				var __rm = _members.InstanceMethods.InvokeAbstractInt32Method (__id, this, null);

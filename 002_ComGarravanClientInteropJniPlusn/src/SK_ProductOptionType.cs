@@ -103,7 +103,7 @@ namespace Com.Garravan.Client.Interop.Jni.Plusnative
 		/// Dispatched virtually, so a constant-specific Java body still runs.
 		/// </summary>
 		[global::Android.Runtime.Register ("toInt", "()I", "")]
-		public int ToInt () {
+		public unsafe int ToInt () {
 			const string __id = "toInt.()I";
 			try {
 				var __rm = _members.InstanceMethods.InvokeAbstractInt32Method (__id, this, null);
