@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class AboutPage : ContentPage
+    {
+        public AboutPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}

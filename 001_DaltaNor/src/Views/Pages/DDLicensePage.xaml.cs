@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class DDLicensePage : ContentPage
+    {
+        public DDLicensePage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class DocumentViewerPage : ContentPage
+    {
+        public DocumentViewerPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class EulaPage : ContentPage
+    {
+        public EulaPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}

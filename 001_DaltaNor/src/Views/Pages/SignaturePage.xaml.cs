@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace DaltaNor.Views.Pages
+{
+    public partial class SignaturePage : ContentPage
+    {
+        public SignaturePage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}
