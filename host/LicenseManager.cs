@@ -1,0 +1,76 @@
+using System.IO;
+using Com.Garravan.Client.Interop.Jni.Plusnative;
+using Com.Garravan.Client.Interop.Jni.Plusnative.Pointers;
+using DaltaNor.Licensing;
+
+namespace DaltaNor.Host
+{
+    /// <summary>
+    /// The app's licence over the PLUSNative licence library: an API context, the licence file in
+    /// the app's storage and its alias in the licence folder App hands in. Every failure the
+    /// library answers means false or "Unlicensed".
+    /// </summary>
+    public class LicenseManager : ILicenseManager
+    {
+        const int Flags = SK_FlagsConstants.SkFlagsNone;
+        /// <summary>
+        /// The product as the licence server knows it; the envelope is the product's key, which
+        /// the vendor issues and this build does not carry.
+        /// </summary>
+        const int ProductId = 0, ProductOptionId = 0;
+        const string Envelope = "";
+
+        SK_ApiContext _context;
+        string _licenseFile;
+
+        static bool Ok(SK_ResultCode result) => result == SK_ResultCode.SkErrorNone;
+
+        public bool RequiresLicensing() => true;
+
+        public bool Initialize(string storageDir, string licenseDir)
+        {
+            _context = new SK_ApiContext();
+            _licenseFile = Path.Combine(storageDir, "files", "LicenseFile.lfx");
+            if (!Ok(PLUSNative.SK_ApiContextInitialize(Flags, false, ProductId, ProductOptionId, Version.Plugin.CrossVersion.Current.Version, Envelope, _context)))
+            {
+                _context = null;
+                return false;
+            }
+            return Ok(PLUSNative.SK_PLUS_LicenseAliasAdd(_context, Flags, Path.Combine(licenseDir, "LicenseAlias.lfx")));
+        }
+
+        public bool Refresh() => _context != null && Ok(PLUSNative.SK_PLUS_LicenseFileLoad(_context, Flags, _licenseFile));
+
+        public string RefreshStatus(ref string status)
+        {
+            var license = SK_XmlDoc.Empty();
+            var licenseId = new SK_IntPointer();
+            var endDate = new SK_StringPointer();
+            var days = new SK_IntPointer();
+            if (_context == null || !Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
+                || !Ok(PLUSNative.SK_XmlNodeGetValueInt(Flags, license, "/SoftwareKey/PrivateData/License/LicenseID", licenseId)))
+            {
+                status = "Not Currently Licensed";
+                return "Unlicensed";
+            }
+            if (!Ok(PLUSNative.SK_XmlNodeGetValueDateTimeString(Flags, license, "/SoftwareKey/PrivateData/License/EffectiveEndDate", endDate)))
+            {
+                status = "Serial Number: " + licenseId.Value;
+                return "FullNonExpiring";
+            }
+            if (!Ok(PLUSNative.SK_DateTimeDaysRemaining(Flags, endDate.Value, days)) || days.Value <= 0)
+            {
+                status = "0 days remaining";
+                return "Unlicensed";
+            }
+            status = days.Value + " days remaining";
+            return "TimeLimited";
+        }
+
+        public bool Activate(int licenseId, string password, string email) => false;
+
+        public bool Register(int licenseId, string password, string deviceSN, string company, string email) => false;
+
+        public bool Deactivate() => false;
+    }
+}
