@@ -47,6 +47,9 @@ namespace DaltaNor
 
             Bluetooth = new BluetoothNetwork();
             FF = new FF();
+            Hart = new Hart();
+            Ethernet = new EtherNetwork();
+            USBPort = new USBNetwork();
             Instance = this;
             string strLicenseDirectory;
             string strDDLibPath;
