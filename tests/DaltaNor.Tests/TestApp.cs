@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DaltaNor.Host;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DaltaNor.Tests
+{
+    /// <summary>
+    /// Starts the app as the host does, in a storage folder of its own, with the answers the
+    /// console dialogs will read.
+    /// </summary>
+    public static class TestApp
+    {
+        public static string Home { get; private set; }
+
+        public static App Start(string answers = "", Action<string> prepare = null)
+        {
+            Home = Path.Combine(Path.GetTempPath(), "daltanor-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("DALTANOR_HOME", Home);
+            Acr.Settings.Settings.Current = null;
+            // Pages and view models of an earlier app would still hear the app's messages.
+            typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static)?.Invoke(null, null);
+            while (Rg.Plugins.Popup.Services.PopupNavigation.Instance.Top != null)
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync().Wait();
+            Answer(answers);
+            prepare?.Invoke(Home);
+            NativeServices.Exit = () => ShutDown = true;
+            ShutDown = false;
+            return Startup.Start();
+        }
+
+        public static bool ShutDown { get; private set; }
+
+        public static void Answer(string answers) => Console.SetIn(new StringReader(answers));
+
+        public static string Screen(App app) => DaltaNor.Host.Screen.Render(app);
+
+        public static void Do(App app, params string[] commands)
+        {
+            foreach (var command in commands)
+                DaltaNor.Host.Screen.Execute(app, command);
+        }
+    }
+}
