@@ -43,8 +43,8 @@ namespace DaltaNor.ViewModels
         public string MaxResponseDelay { get; set; } = "10";
         public string MinInterPDUDelay { get; set; } = "16";
         /// <summary>
-        /// These defaults give the polling range shown in PollingRange. Active treats
-        /// LastUnpolledAddr as a count until it converts it: 128 + 119 = 247, so the ranges are 17
+        /// These defaults give the polling range shown in PollingRange. Active reads the stored
+        /// count (default 119) and shows the last address: 128 + 119 = 247, so the ranges are 17
         /// to 127 and 248 to 255.
         /// </summary>
         public string FirstUnpolledAddr { get; set; } = "128";
@@ -177,12 +177,9 @@ namespace DaltaNor.ViewModels
                 MinInterPDUDelay = Settings.Current.Get<string>("MinInterPDUDelay");
             // Settings store the first unpolled address and the number of consecutive unpolled
             // addresses, not the last address.
-            if (Settings.Current.Contains("FirstUnpolledNode"))
-                FirstUnpolledAddr = Settings.Current.Get<string>("FirstUnpolledNode");
-            if (Settings.Current.Contains("NumConsecUnpolledNodes"))
-                LastUnpolledAddr = Settings.Current.Get<string>("NumConsecUnpolledNodes");
+            FirstUnpolledAddr = Settings.Current.Get("FirstUnpolledNode", "128");
             Byte first = Convert.ToByte(FirstUnpolledAddr);
-            Byte last = Convert.ToByte(LastUnpolledAddr);
+            Byte last = Convert.ToByte(Settings.Current.Get("NumConsecUnpolledNodes", "119"));
             // The stored count becomes the last unpolled address here. Example: first 128 and
             // count 119 give 247.
             last = (Byte)(first + last);
@@ -211,6 +208,7 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => SelectedModemType);
             RaisePropertyChanged(() => SelectedCloud);
             RaisePropertyChanged(() => UserTextColor);
+            ((Command)ResetCommand).ChangeCanExecute();
             //Subscribe back button
             MessagingCenter.Subscribe<App>(this, "BackPressed", sender => Return());
         }
@@ -243,19 +241,15 @@ namespace DaltaNor.ViewModels
             Settings.Current.Set("MaxResponseDelay", MaxResponseDelay);
             Settings.Current.Set("MinInterPDUDelay", MinInterPDUDelay);
 
-            Settings.Current.Set("FirstUnpolledNode", FirstUnpolledAddr);
-            int first = Convert.ToByte(FirstUnpolledAddr);
-            int last = Convert.ToByte(LastUnpolledAddr);
             // This turns the displayed last address back into the stored count. Example: 247 - 128
-            // = 119. A last address below the first one stops the save.
-            int consec = last - first;
-            if (consec < 0)
+            // = 119. A last address below the first one, or one that is not an address, stops the save.
+            if (!Byte.TryParse(FirstUnpolledAddr, out byte first) || !Byte.TryParse(LastUnpolledAddr, out byte last) || last < first)
             {
                 UserDialogs.Instance.Alert("Error calculating polling range.  Check your values");
                 return;
             }
-            LastUnpolledAddr = consec.ToString();
-            Settings.Current.Set("NumConsecUnpolledNodes", LastUnpolledAddr);
+            Settings.Current.Set("FirstUnpolledNode", FirstUnpolledAddr);
+            Settings.Current.Set("NumConsecUnpolledNodes", (last - first).ToString());
             Byte cl = Settings.Current.Get<byte>("Cloud", 0);
             // The cloud setting is only written when it actually changed and the licence state is
             // "FullNonExpiring". Otherwise the stored value stays as it was.
@@ -363,7 +357,7 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => Modem);
             RaisePropertyChanged(() => Mac);
             // Can reset
-            RaisePropertyChanged(() => ResetCommand);
+            ((Command)ResetCommand).ChangeCanExecute();
         }
 
         // Can reset function
