@@ -510,7 +510,7 @@ namespace DaltaNor.ViewModels
             public long GroupId { get; set; }
         }
 
-        private ObservableCollection<UserList> _items;
+        private ObservableCollection<UserList> _items = new ObservableCollection<UserList>();
         private UserList _selectedItem;
         private bool _userIsAdmin;
         private double width;
@@ -527,8 +527,6 @@ namespace DaltaNor.ViewModels
 
         /// <summary>
         /// The constructor keeps a static self-reference so other pages can reach this view model.
-        /// _items is never assigned in the code shown, so Update relies on it being set before it
-        /// runs.
         /// </summary>
         public UserListViewModel()
         {
@@ -754,6 +752,8 @@ namespace DaltaNor.ViewModels
                     GroupAdminViewModel.Instance.UserEmail = _selectedItem.Email;
                     GroupAdminViewModel.Instance.RaisePropertyChanged(() => GroupAdminViewModel.Instance.GroupName);
                     GroupAdminViewModel.Instance.RaisePropertyChanged(() => GroupAdminViewModel.Instance.UserEmail);
+                    GroupAdminViewModel.Instance.RaisePropertyChanged(() => GroupAdminViewModel.Instance.State);
+                    GroupAdminViewModel.Instance.RaisePropertyChanged(() => GroupAdminViewModel.Instance.IsPendingVisible);
                 }
                 else
                     UserDialogs.Instance.Alert("Only an Admin can access this data", "User List");
