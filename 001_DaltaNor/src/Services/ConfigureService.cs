@@ -204,10 +204,11 @@ namespace DaltaNor.Services
 
             // Three files are opened side by side: "pdfinput.txt" feeds CreatePDF, ".txt" is the
             // readable record, and ".dc" holds the device data in '~' form. All three stay open
-            // through the static writers until ConfigEnd disposes them.
-            dbFileStreamPdf = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + "pdfinput.txt").OpenWrite(), Encoding.UTF8);
-            dbFileStream = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + ".txt").OpenWrite(), Encoding.UTF8);
-            dbFileStreamDC = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + ".dc").OpenWrite(), Encoding.UTF8);
+            // through the static writers until ConfigEnd disposes them. Create truncates an
+            // overwritten file.
+            dbFileStreamPdf = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + "pdfinput.txt").Create(), Encoding.UTF8);
+            dbFileStream = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + ".txt").Create(), Encoding.UTF8);
+            dbFileStreamDC = new StreamWriter(FileSystem.Current.AppData.CreateFile(strConfigFile + ".dc").Create(), Encoding.UTF8);
             dbFileStream.WriteLine(TextResource.ConfigHeader_TitleID);
             dbFileStreamPdf.WriteLine(TextResource.ConfigHeader_TitleID);
             str = string.Format(TextResource.ConfigHeader_FileID, strConfigFile);
@@ -248,12 +249,12 @@ namespace DaltaNor.Services
             dbFileStream.WriteLine(str);
             dbFileStreamPdf.WriteLine(str);
             string st;
-            // The 12-hour clock is built by hand. 13:05 shows as "01:05:.. PM", noon shows as
-            // "00:..:.. PM", and midnight shows as "00:..:.. AM".
+            // The 12-hour clock is built by hand. 13:05 shows as "01:05:.. PM", noon as
+            // "12:..:.. PM" and midnight as "12:..:.. AM".
             if (dtNow.Hour > 11 && dtNow.Hour < 24)
-                st = string.Format($"{dtNow.Hour - 12:00}:{dtNow.Minute:00}:{dtNow.Second:00} PM");
+                st = string.Format($"{(dtNow.Hour + 11) % 12 + 1:00}:{dtNow.Minute:00}:{dtNow.Second:00} PM");
             else
-                st = string.Format($"{dtNow.Hour:00}:{dtNow.Minute:00}:{dtNow.Second:00} AM");
+                st = string.Format($"{(dtNow.Hour + 11) % 12 + 1:00}:{dtNow.Minute:00}:{dtNow.Second:00} AM");
             str = string.Format(TextResource.ConfigHeader_TimeID, st);
             dbFileStream.WriteLine(str);
             dbFileStreamPdf.WriteLine(str);
@@ -382,12 +383,9 @@ namespace DaltaNor.Services
                 else
                 {
                     UserData UD = JsonConvert.DeserializeObject<UserData>(strRes);
-                    // The login counts only with full rights. Without them isConnected stays
-                    // false, and the save falls back to local only.
-                    if (UD.FullRights)
-                    {
-                        isConnected = true;
-                    }
+                    // The login counts only with full rights. Without them isConnected is false,
+                    // and the save falls back to local only.
+                    isConnected = UD.FullRights;
                 }
                 if(!isConnected)
                     UserDialogs.Instance.Alert("Subscription Error, only showing saved configurations for this user", TextResource.Configuration_ErrorTitleID, null);
@@ -450,10 +448,9 @@ namespace DaltaNor.Services
             if (cloudsend && isConnected)
             {
 
-                // The first 11 characters of the stored FileLocation are dropped to give the name
-                // sent to the cloud, so FileLocation is assumed to start with an 11-character
-                // folder prefix. A shorter value makes Substring throw.
-                string NameOnly = _shortFileName.Substring(11);
+                // The name sent to the cloud is the stored FileLocation after its last '/', as the
+                // configuration list shows local records, so the two copies merge there.
+                string NameOnly = _shortFileName.Substring(_shortFileName.LastIndexOf('/') + 1);
                 string ConfigID = string.Empty;
                 string ConfigHttp = string.Empty;
 
@@ -534,8 +531,9 @@ namespace DaltaNor.Services
             UserDialogs.Instance.Alert(TextResource.Configuration_SaveCompID, TextResource.Menu_DocumentDeviceID, null);
 
             // Deletion happens after the viewer is queued on the main thread. The viewer is opened
-            // on the copy made above, not on the files removed here.
-            if (CopyLocal == 0 && !configError)
+            // on the copy made above, not on the files removed here. Only a cloud save leaves no
+            // local copy.
+            if (cloudsend && CopyLocal == 0 && !configError)
             {
                 IFile file = FileSystem.Current.Public.GetFile(_fileName + ".txt");
                 if (file.Exists)
@@ -830,10 +828,8 @@ namespace DaltaNor.Services
                 // without it gives a null line, and the IndexOf below then throws.
                 if (strLine == "xxxxx")
                 {
-                    // The last page's footer goes at yPos. On page one that is the fixed 50; after
-                    // a page break it is the footer height from the previous page, not a position
-                    // below the current rows.
-                    LineHeight = yPos;
+                    // The last page's footer goes two rows below the last row, as on a page break.
+                    LineHeight += 26;
                     AlignOptions.Y = LineHeight;
                     AlignOptions.X = 25;
                     pdfStyle.Font = pdfLangOblique;

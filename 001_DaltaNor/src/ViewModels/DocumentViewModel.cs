@@ -69,6 +69,11 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => ButtonTextColor);
         }
 
+        public override void Inactive()
+        {
+            MessagingCenter.Unsubscribe<App>(this, "BackPressed");
+        }
+
         private void Return()
         {
             MessagingCenter.Unsubscribe<App>(this, "BackPressed");
