@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Input;
+using System.Threading;
 using Acr.Settings;
+using DaltaNor.Stubs.Cloud;
+using Newtonsoft.Json.Linq;
 using DaltaNor.ViewModels;
 using DaltaNor.Views;
 using Xunit;
@@ -20,6 +24,49 @@ namespace DaltaNor.Tests
             var app = TestApp.Start(answers, prepare);
             App.strLicState = "FullNonExpiring";
             return app;
+        }
+
+        /// <summary>
+        /// Licensed, cloud on, signed in as 1001 (ann, group admin to be) with 1002 (bob) and 1003 (cy) also signed up.
+        /// </summary>
+        static App Cloud(string answers = "")
+        {
+            var app = Licensed(answers);
+            CloudServer.AddAccount("1001", "pw", "ann@example.com");
+            CloudServer.AddAccount("1002", "pw", "bob@example.com");
+            CloudServer.AddAccount("1003", "pw", "cy@example.com");
+            SignIn("1001");
+            Settings.Current.Set("Cloud", (byte)1);
+            return app;
+        }
+
+        static void SignIn(string id)
+        {
+            Settings.Current.Set("LicenseID", id);
+            Settings.Current.Set("Password", "pw");
+        }
+
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+                Thread.Sleep(10);
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// Runs the commands and waits until the console has shown the text.
+        /// </summary>
+        static void Shows(App app, string text, params string[] commands)
+        {
+            var was = Console.Out;
+            var said = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(said));
+            try
+            {
+                TestApp.Do(app, commands);
+                Until(() => said.ToString().Contains(text));
+            }
+            finally { Console.SetOut(was); }
         }
 
         static string Said(Action act)
@@ -155,6 +202,153 @@ namespace DaltaNor.Tests
             Assert.Contains("HARTAddress = 3", screen);
             TestApp.Do(app, "tap Back");
             Assert.Equal(MenuPages.Settings, home.SelectedPage);
+        }
+    
+
+        [Fact]
+        public void UserPageShowsTheCloudAccountAndUpdatesTheEmailAndCopySwitch()
+        {
+            var app = Cloud();
+            string accounts = Path.Combine(CloudServer.Root, "accounts.json");
+            var list = JArray.Parse(File.ReadAllText(accounts));
+            list[0]["subscription_end"] = "2999-12-31";
+            File.WriteAllText(accounts, list.ToString());
+            Settings.Current.Remove("Cloud");
+
+            TestApp.Do(app, "menu", "tap Settings", "tap Disabled", "row 1", "tap User");
+            Assert.Equal(MenuPages.UserManagement, HomePage.Instance.SelectedPage);
+            Assert.Equal(1, Settings.Current.Get<byte>("Cloud"));
+            Until(() => TestApp.Screen(app).Contains("2999-12-31"));
+            string screen = TestApp.Screen(app);
+            _out.WriteLine(screen);
+            Assert.Contains("Email = ann@example.com", screen);
+            Assert.Contains("Active", screen);
+            Assert.Contains("None", screen);
+
+            string said = Said(() => { TestApp.Do(app, "type Email ann@new.example", "tap Update Registration"); Until(() => Settings.Current.Contains("UserEmail")); });
+            Assert.Contains("Email Update Successful", said);
+            Assert.Equal("ann@new.example", Settings.Current.Get<string>("UserEmail"));
+            Assert.Contains("ann@new.example", CloudServer.GetUser("1001", "pw"));
+
+            TestApp.Do(app, "tap Enabled", "row 0");
+            Assert.Equal(0, Settings.Current.Get<byte>("CopyLocal"));
+            Assert.Contains("[Disabled]", TestApp.Screen(app));
+            TestApp.Do(app, "tap Back");
+            Assert.Equal(MenuPages.Settings, HomePage.Instance.SelectedPage);
+        }
+    
+
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<string, int> _raised = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
+
+        /// <summary>
+        /// Builds the page of a cloud screen ahead and counts the raises of the property its view model raises last after a cloud reply.
+        /// </summary>
+        static void Watch(MenuPages menu, Xamarin.Forms.Page page, string property)
+        {
+            ((Xamarin.Forms.Page[])typeof(HomePage).GetField("_pages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(HomePage.Instance))[(int)menu] = page;
+            ((System.ComponentModel.INotifyPropertyChanged)page.BindingContext).PropertyChanged += (s, e) => { if (e.PropertyName == property) _raised.AddOrUpdate(property, 1, (k, n) => n + 1); };
+        }
+
+        /// <summary>
+        /// Runs the commands and waits until the view model has raised the property once more.
+        /// </summary>
+        static void Await(App app, string property, params string[] commands)
+        {
+            int n = _raised.GetValueOrDefault(property);
+            TestApp.Do(app, commands);
+            Until(() => _raised.GetValueOrDefault(property) > n);
+        }
+
+        static string Visit(App app, string id)
+        {
+            SignIn(id);
+            HomePage.Instance.SetDetailPage(MenuPages.Settings);
+            Await(app, "SelectedCopy", "tap User");
+            Until(() => !UserViewModel.Instance._membershipRequested || UserViewModel.Instance.PendingGroupName != "");
+            return TestApp.Screen(app);
+        }
+
+        static string Manage(App app, string id)
+        {
+            Visit(app, id);
+            TestApp.Do(app, "tap Manage");
+            return TestApp.Screen(app);
+        }
+
+        [Fact]
+        public void GroupsAreCreatedJoinedAdministeredAndLeft()
+        {
+            var app = Cloud("Team1\nann@example.com\ncy@example.com\n");
+            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
+            Watch(MenuPages.Group, new DaltaNor.Views.Pages.GroupPage(), "Status");
+            Watch(MenuPages.UserList, new DaltaNor.Views.Pages.UserListPage(), "Width7");
+            Watch(MenuPages.GroupAdmin, new DaltaNor.Views.Pages.GroupAdminPage(), "State");
+
+            Assert.Contains("[Create New]", Manage(app, "1001"));
+            Await(app, "Status", "tap Create New");
+            Assert.Contains("[View Members]", TestApp.Screen(app));
+
+            Assert.Contains("[Join Existing]", Manage(app, "1002"));
+            TestApp.Do(app, "tap Join Existing");
+            Until(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.Top != null);
+            Assert.Contains("Team1", TestApp.Screen(app));
+            Await(app, "SelectedCopy", "row 0");
+            Assert.Contains("Group Join Requested", TestApp.Screen(app));
+            Assert.Contains("[Back]", Manage(app, "1002"));
+            Assert.Contains("Waiting on Admin", TestApp.Screen(app));
+
+            Manage(app, "1001");
+            Await(app, "Width7", "tap View Members");
+            string screen = TestApp.Screen(app);
+            _out.WriteLine(screen);
+            Assert.Contains("row 0: ann@example.com", screen);
+            Assert.Matches("row 1: bob@example.com.*Yes", screen);
+            TestApp.Do(app, "tap Invite");
+            Until(() => CloudServer.GetUser("1003", "pw").Contains("\"group_request\":[\"1\"]"));
+
+            TestApp.Do(app, "row 1");
+            Assert.Equal(MenuPages.GroupAdmin, HomePage.Instance.SelectedPage);
+            Assert.Contains("[Accept]", TestApp.Screen(app));
+            TestApp.Do(app, "tap Accept");
+            Until(() => !TestApp.Screen(app).Contains("[Accept]"));
+            Assert.Contains("\"group_id\":\"1\"", CloudServer.GetUser("1002", "pw"));
+            Await(app, "State", "tap Disable");
+            Assert.Contains("\"full_rights\":false", CloudServer.GetUser("1002", "pw"));
+            Await(app, "State", "tap Enable");
+            Assert.Contains("\"full_rights\":true", CloudServer.GetUser("1002", "pw"));
+            Await(app, "Width7", "tap Delete");
+            Assert.Equal(MenuPages.UserList, HomePage.Instance.SelectedPage);
+            Assert.DoesNotContain("bob@", TestApp.Screen(app));
+
+            Assert.Contains("Group Membership Requested", Visit(app, "1003"));
+            TestApp.Do(app, "tap Manage");
+            Assert.Contains("Team1", TestApp.Screen(app));
+            Await(app, "Status", "tap Accept");
+            Assert.Contains("[Leave Group]", TestApp.Screen(app));
+            Await(app, "SelectedCopy", "tap Leave Group");
+            Assert.Contains("None", TestApp.Screen(app));
+            Assert.Contains("\"group_id\":\"\"", CloudServer.GetUser("1003", "pw"));
+        }
+    
+
+        [Fact]
+        public void CloudRepliesThatAreNotSuccessesAreShown()
+        {
+            var app = Cloud("Team1\nnobody@example.com\n");
+            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
+            SignIn("1001");
+            Settings.Current.Set("Password", "wrong");
+            HomePage.Instance.SetDetailPage(MenuPages.Settings);
+            Shows(app, "LicenseID 1001 not Found", "tap User");
+
+            Manage(app, "1001");
+            Shows(app, "Team1 created", "tap Create New");
+            Shows(app, "Group Managment: The group admin cannot leave the group", "tap Leave Group");
+            Assert.Equal(MenuPages.Group, HomePage.Instance.SelectedPage);
+
+            Manage(app, "1002");
+            Shows(app, "Admin not found", "tap Join Existing");
+            Assert.Contains("[Join Existing]", TestApp.Screen(app));
         }
     }
 }
