@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Com.Garravan.Client.Interop.Jni.Plusnative;
 using Com.Garravan.Client.Interop.Jni.Plusnative.Pointers;
@@ -19,6 +20,11 @@ namespace DaltaNor.Host
         /// </summary>
         const int ProductId = 0, ProductOptionId = 0;
         const string Envelope = "";
+        /// <summary>
+        /// The binding carries no registration address; this is the licence server's registration form.
+        /// </summary>
+        const string RegistrationUrl = "secure.garravan.com/solo/customers/Register.aspx";
+        const string LicenseNode = "/SoftwareKey/PrivateData/License";
 
         SK_ApiContext _context;
         string _licenseFile;
@@ -48,12 +54,12 @@ namespace DaltaNor.Host
             var endDate = new SK_StringPointer();
             var days = new SK_IntPointer();
             if (_context == null || !Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
-                || !Ok(PLUSNative.SK_XmlNodeGetValueInt(Flags, license, "/SoftwareKey/PrivateData/License/LicenseID", licenseId)))
+                || !Ok(PLUSNative.SK_XmlNodeGetValueInt(Flags, license, LicenseNode + "/LicenseID", licenseId)))
             {
                 status = "Not Currently Licensed";
                 return "Unlicensed";
             }
-            if (!Ok(PLUSNative.SK_XmlNodeGetValueDateTimeString(Flags, license, "/SoftwareKey/PrivateData/License/EffectiveEndDate", endDate)))
+            if (!Ok(PLUSNative.SK_XmlNodeGetValueDateTimeString(Flags, license, LicenseNode + "/EffectiveEndDate", endDate)))
             {
                 status = "Serial Number: " + licenseId.Value;
                 return "FullNonExpiring";
@@ -67,10 +73,59 @@ namespace DaltaNor.Host
             return "TimeLimited";
         }
 
-        public bool Activate(int licenseId, string password, string email) => false;
+        /// <summary>
+        /// Online activation: the server answers the activation request with the licence, which is
+        /// loaded and saved as the licence file.
+        /// </summary>
+        public bool Activate(int licenseId, string password, string email)
+        {
+            var request = SK_XmlDoc.Empty();
+            var response = SK_XmlDoc.Empty();
+            var license = SK_XmlDoc.Empty();
+            return _context != null
+                && Ok(PLUSNative.SK_SOLO_ActivateInstallationGetRequest(_context, Flags, licenseId, password, email, ProductId, ProductOptionId, false,
+                    Version.Plugin.CrossVersion.Current.Version, "", request, new SK_StringPointer()))
+                && CallWebService(SK_FlagsConstants.SkConstWebserviceActivateinstallationUrl, request, response)
+                && Ok(PLUSNative.SK_XmlNodeGetDocument(Flags, response, "/ActivateInstallationLicenseFile" + LicenseNode, license))
+                && Ok(PLUSNative.SK_PLUS_LicenseLoad(_context, Flags, license))
+                && Ok(PLUSNative.SK_PLUS_LicenseFileSave(_context, Flags, _licenseFile, license));
+        }
 
-        public bool Register(int licenseId, string password, string deviceSN, string company, string email) => false;
+        public bool Register(int licenseId, string password, string deviceSN, string company, string email)
+        {
+            var response = new SK_StringPointer();
+            var result = new SK_IntPointer();
+            string form = $"LicenseID={licenseId}&Password={Uri.EscapeDataString(password)}&DeviceSN={Uri.EscapeDataString(deviceSN)}"
+                + $"&Company={Uri.EscapeDataString(company)}&Email={Uri.EscapeDataString(email)}";
+            return _context != null
+                && Ok(PLUSNative.SK_HttpRequest(_context, Flags, RegistrationUrl, form, response, new SK_IntPointer()))
+                && Ok(PLUSNative.SK_PLUS4_PostRegDataResponse(_context, Flags, response.Value, result))
+                && result.Value == 0;
+        }
 
-        public bool Deactivate() => false;
+        /// <summary>
+        /// Checks the installation in with the server and removes the licence file.
+        /// </summary>
+        public bool Deactivate()
+        {
+            var license = SK_XmlDoc.Empty();
+            var installationId = new SK_StringPointer();
+            var request = SK_XmlDoc.Empty();
+            return _context != null
+                && Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
+                && Ok(PLUSNative.SK_XmlNodeGetValueString(Flags, license, LicenseNode + "/InstallationID", false, installationId))
+                && Ok(PLUSNative.SK_SOLO_DeactivateInstallationGetRequest(_context, Flags, installationId.Value, request, new SK_StringPointer()))
+                && CallWebService(SK_FlagsConstants.SkConstWebserviceDeactivateinstallationUrl, request, SK_XmlDoc.Empty())
+                && Ok(PLUSNative.SK_FileDelete(Flags, _licenseFile));
+        }
+
+        /// <summary>
+        /// The call and the server's own result code must both succeed.
+        /// </summary>
+        bool CallWebService(string url, SK_XmlDoc request, SK_XmlDoc response)
+        {
+            var result = new SK_IntPointer();
+            return Ok(PLUSNative.SK_CallXmlWebService(_context, Flags, url, request, response, result, new SK_IntPointer())) && result.Value == 0;
+        }
     }
 }
