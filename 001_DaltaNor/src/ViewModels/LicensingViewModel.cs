@@ -345,13 +345,14 @@ namespace DaltaNor.ViewModels
 
         private void OnlineActivation()
         {
-            if (LicenseId.Length == 0 || Password.Length == 0|| TabletSN.Length == 0)
+            // A licence ID that is not a number is reported like a missing one (Convert.ToInt32 threw).
+            if (!int.TryParse(LicenseId, out int licenseId) || Password.Length == 0|| TabletSN.Length == 0)
             {
                 UserDialogs.Instance.Alert(TextResource.LicensePage_EnterValidDataID, TextResource.LicensePage_ActivationTitleID);
                 return;
             }
 
-            var bRC = _licenseManager.Activate(Convert.ToInt32(LicenseId), Password, TabletSN);
+            var bRC = _licenseManager.Activate(licenseId, Password, TabletSN);
             INativeServices nativeServices = DependencyService.Get<INativeServices>();
 
             DeviceSN = nativeServices.GetDeviceSN();
@@ -361,7 +362,7 @@ namespace DaltaNor.ViewModels
             App.strLicState = _licenseManager.RefreshStatus(ref strStatus);
 
             if (bRC)
-                bRC = _licenseManager.Register(Convert.ToInt32(LicenseId), Password, DeviceSN, Company, TabletSN);
+                bRC = _licenseManager.Register(licenseId, Password, DeviceSN, Company, TabletSN);
 
             Settings.Current.Set("LicenseID", LicenseId);
             Settings.Current.Set("Password", Password);
