@@ -380,11 +380,6 @@ namespace DaltaNor.ViewModels
               var idPurchase = purchasesList.First().Id;
               idXfer = idPurchase;
 
-              Settings.Current.Set("PurchaseId", idPurchase);
-              Settings.Current.Set("Licensed", true);
-              Settings.Current.Set("EMail", EMail);
-              Settings.Current.Set("DaysRemaining", 0);
-
               var device = DependencyService.Get<INativeServices>();
               var SN = device.GetDeviceSN();
               var stat = device.TransferApp(SN, "0", idPurchase);
@@ -393,6 +388,12 @@ namespace DaltaNor.ViewModels
                 UserDialogs.Instance.Alert(TextResource.PurchasePage_PurchaseNotFoundID, TextResource.PurchasePage_ErrorID, null);
                 return;
               }
+
+              // Recorded only after the licence server has the purchase, so a refused transfer licenses nothing.
+              Settings.Current.Set("PurchaseId", idPurchase);
+              Settings.Current.Set("Licensed", true);
+              Settings.Current.Set("EMail", EMail);
+              Settings.Current.Set("DaysRemaining", 0);
 
               var oldLicenseID = LicenseID;
               var first = stat.IndexOf(':') + 1;
@@ -579,11 +580,6 @@ namespace DaltaNor.ViewModels
               var idPurchase = purchasesList.First().Id;
               idXfer = idPurchase;
 
-              Settings.Current.Set("PurchaseId", idPurchase);
-              Settings.Current.Set("Licensed", true);
-              Settings.Current.Set("EMail", EMail);
-              Settings.Current.Set("DaysRemaining", 0);
-
               var device = DependencyService.Get<INativeServices>();
               var SN = device.GetDeviceSN();
               var stat = device.TransferApp(SN, "0", idPurchase);
@@ -592,6 +588,12 @@ namespace DaltaNor.ViewModels
                 UserDialogs.Instance.Alert(TextResource.PurchasePage_PurchaseNotFoundID, TextResource.PurchasePage_ErrorID, null);
                 return;
               }
+
+              // Recorded only after the licence server has the purchase, so a refused transfer licenses nothing.
+              Settings.Current.Set("PurchaseId", idPurchase);
+              Settings.Current.Set("Licensed", true);
+              Settings.Current.Set("EMail", EMail);
+              Settings.Current.Set("DaysRemaining", 0);
 
               var oldLicenseID = LicenseID;
               var first = stat.IndexOf(':') + 1;
@@ -638,11 +640,6 @@ namespace DaltaNor.ViewModels
           }
           else
           {
-            Settings.Current.Set("PurchaseId", purchase.Id);
-            Settings.Current.Set("Licensed", true);
-            Settings.Current.Set("EMail", EMail);
-            Settings.Current.Set("DaysRemaining", 0);
-
             var device = DependencyService.Get<INativeServices>();
 
             var SN = device.GetDeviceSN();
@@ -653,6 +650,12 @@ namespace DaltaNor.ViewModels
               UserDialogs.Instance.HideLoading();
               return;
             }
+
+            // Recorded only after the licence server registered the purchase, so a refusal licenses nothing.
+            Settings.Current.Set("PurchaseId", purchase.Id);
+            Settings.Current.Set("Licensed", true);
+            Settings.Current.Set("EMail", EMail);
+            Settings.Current.Set("DaysRemaining", 0);
 
             var first = stat.IndexOf(':') + 1;
             var last = stat.IndexOf(',');
