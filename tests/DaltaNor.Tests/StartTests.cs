@@ -43,6 +43,7 @@ namespace DaltaNor.Tests
 
             foreach (var page in System.Enum.GetValues(typeof(MenuPages)).Cast<MenuPages>().Where(p => p != MenuPages.None))
             {
+                home.SetDetailPage(MenuPages.Licensing);
                 home.SetDetailPage(page);
                 Assert.Equal(Unlicensed.Contains(page) || page == MenuPages.Licensing ? page : MenuPages.Licensing, home.SelectedPage);
             }
