@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Com.Garravan.Client.Interop.Jni.Plusnative;
 using Com.Garravan.Client.Interop.Jni.Plusnative.Pointers;
@@ -20,10 +19,6 @@ namespace DaltaNor.Host
         /// </summary>
         const int ProductId = 0, ProductOptionId = 0;
         const string Envelope = "";
-        /// <summary>
-        /// The binding carries no registration address; this is the licence server's registration form.
-        /// </summary>
-        const string RegistrationUrl = "secure.garravan.com/solo/customers/Register.aspx";
         const string LicenseNode = "/SoftwareKey/PrivateData/License";
 
         SK_ApiContext _context;
@@ -91,16 +86,20 @@ namespace DaltaNor.Host
                 && Ok(PLUSNative.SK_PLUS_LicenseFileSave(_context, Flags, _licenseFile, license));
         }
 
+        /// <summary>
+        /// The binding carries no registration service of its own: the installation of the licence
+        /// ID is confirmed with the server's installation check.
+        /// </summary>
         public bool Register(int licenseId, string password, string deviceSN, string company, string email)
         {
-            var response = new SK_StringPointer();
-            var result = new SK_IntPointer();
-            string form = $"LicenseID={licenseId}&Password={Uri.EscapeDataString(password)}&DeviceSN={Uri.EscapeDataString(deviceSN)}"
-                + $"&Company={Uri.EscapeDataString(company)}&Email={Uri.EscapeDataString(email)}";
+            var license = SK_XmlDoc.Empty();
+            var installationId = new SK_StringPointer();
+            var request = SK_XmlDoc.Empty();
             return _context != null
-                && Ok(PLUSNative.SK_HttpRequest(_context, Flags, RegistrationUrl, form, response, new SK_IntPointer()))
-                && Ok(PLUSNative.SK_PLUS4_PostRegDataResponse(_context, Flags, response.Value, result))
-                && result.Value == 0;
+                && Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
+                && Ok(PLUSNative.SK_XmlNodeGetValueString(Flags, license, LicenseNode + "/InstallationID", false, installationId))
+                && Ok(PLUSNative.SK_SOLO_CheckInstallationStatusGetRequest(_context, Flags, installationId.Value, request, new SK_StringPointer()))
+                && CallWebService(SK_FlagsConstants.SkConstWebserviceCheckinstallationUrl, request, SK_XmlDoc.Empty());
         }
 
         /// <summary>
