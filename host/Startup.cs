@@ -21,6 +21,9 @@ namespace DaltaNor.Host
             DependencyService.RegisterSingleton<ILicenseManager>(new LicenseManager());
             DependencyService.RegisterSingleton<INativeServices>(new NativeServices());
             DependencyService.RegisterSingleton<IBluetoothService>(new Stubs.Devices.BluetoothRadio());
+            DependencyService.RegisterSingleton<USB.IUSBService>(new Stubs.Devices.USBPort());
+            DependencyService.RegisterSingleton<Ethernet.IEthernetService>(new Stubs.Devices.EthernetLink());
+            DependencyService.RegisterSingleton<HartEngine.IHartEngine>(new Stubs.HartEngine.HartEngine());
             DependencyService.RegisterSingleton<IFFcppEngine>(new Stubs.FFEngine.FFEngine());
             return new App();
         }

@@ -30,7 +30,7 @@ namespace DaltaNor
             // Subscriptions are never removed, so this object lives as long as the messaging
             // centre holds it.
             MessagingCenter.Subscribe<IBluetoothService, string>(
-                this, "BTStateChange", (sender, state) =>
+                this, "BtStateChange", (sender, state) =>
                         BTStateChange(state));
             MessagingCenter.Subscribe<IBluetoothService, byte[]>(
                 this, "BTBytesReceived", (sender, bytes) =>
@@ -54,7 +54,8 @@ namespace DaltaNor
 
         private static void BTBytesReceived(byte[] bytes)
         {
-            // All received Bluetooth bytes feed the FF reply queue.
+            // Each side hands a reply only to a request of its own that waits for it.
+            App.Hart.ReceiveBytesFromBluetooth(bytes);
             App.FF.ReceiveBytesFromBluetooth(bytes);
         }
 

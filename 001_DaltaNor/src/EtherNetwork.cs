@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace DaltaNor
 {
     /// <summary>
-    /// Ethernet transport wrapper; nothing here assigns the service, so Service stays null.
+    /// Wraps the platform Ethernet link and keeps its connection state.
     /// </summary>
     public class EtherNetwork
     {
@@ -14,7 +14,10 @@ namespace DaltaNor
 
         public EtherNetwork()
         {
-          
+            _service = DependencyService.Get<IEthernetService>();
+            MessagingCenter.Subscribe<IEthernetService, string>(this, "ETStateChange", (sender, state) => ETStateChange(state));
+            MessagingCenter.Subscribe<IEthernetService, bool>(this, "ETBurst", (sender, flag) => ETBurst(flag));
+            MessagingCenter.Subscribe<IEthernetService, byte[]>(this, "ETBytesReceived", (sender, bytes) => ETBytesReceived(bytes));
         }
 
         public IEthernetService Service => _service;
@@ -36,7 +39,7 @@ namespace DaltaNor
 
         private static void ETBytesReceived(byte[] bytes)
         {
-            // Received bytes go to App.Hart, not App.FF, unlike the Bluetooth handler.
+            // Only HART requests go out over Ethernet.
             App.Hart.ReceiveBytesFromBluetooth(bytes);
         }
     }

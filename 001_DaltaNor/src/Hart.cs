@@ -63,6 +63,10 @@ namespace DaltaNor
 
         public Hart()
         {
+            _service = DependencyService.Get<IHartEngine>();
+            MessagingCenter.Subscribe<IHartEngine, byte[]>(this, "HARTSendBytes", OnServiceSendBytes);
+            MessagingCenter.Subscribe<IHartEngine, string>(this, "HARTStatusMessage", OnServiceStatusMessage);
+            _service.RegisterSendReceiveCallback(HartSendBytesOutWithReply);
         }
         public struct EachDevice
         {
@@ -679,6 +683,8 @@ namespace DaltaNor
             }
             if (bmobiLink)
             {
+                // The modem adds the preambles, so the frame goes in from its delimiter.
+                bytes = bytes.SkipWhile(b => b == 0xFF).ToArray();
                 UInt16 crcTemp;
                 byte byteCount;
                 PacketEvent packetEvent = new PacketEvent();
@@ -786,6 +792,7 @@ namespace DaltaNor
                         mynewPacket[idx] = 0;
                         for (int idx2 = 0; idx2 < idx; idx2++)
                             mynewPacket[idx] ^= mynewPacket[idx2];
+                        result = NO_ISSUES;
                         return mynewPacket;
                     }
                 }

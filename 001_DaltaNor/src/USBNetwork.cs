@@ -5,8 +5,7 @@ using Xamarin.Forms;
 namespace DaltaNor
 {
     /// <summary>
-    /// USB transport wrapper; the service is never assigned here, so Service and TAG fail with a
-    /// null reference if used.
+    /// Wraps the platform USB port and keeps its connection state.
     /// </summary>
     public class USBNetwork
     {
@@ -15,7 +14,10 @@ namespace DaltaNor
 
         public USBNetwork()
         {
-           
+            _service = DependencyService.Get<IUSBService>();
+            MessagingCenter.Subscribe<IUSBService, string>(this, "USBStateChange", (sender, state) => USBStateChange(state));
+            MessagingCenter.Subscribe<IUSBService, bool>(this, "USBBurst", (sender, flag) => USBBurst(flag));
+            MessagingCenter.Subscribe<IUSBService, byte[]>(this, "USBBytesReceived", (sender, bytes) => USBBytesReceived(bytes));
         }
 
         public IUSBService Service => _service;
@@ -36,7 +38,7 @@ namespace DaltaNor
 
         private static void USBBytesReceived(byte[] bytes)
         {
-            // Routes to App.Hart, unlike the Bluetooth handler, which routes to App.FF.
+            // Only HART requests go out over USB.
             App.Hart.ReceiveBytesFromBluetooth(bytes);
         }
     }

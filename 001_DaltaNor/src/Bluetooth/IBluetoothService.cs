@@ -4,7 +4,7 @@ namespace DaltaNor.Bluetooth
 {
     /// <summary>
     /// The platform's Bluetooth radio (classic or BLE). It sends through MessagingCenter with sender
-    /// IBluetoothService: "BTStateChange" (string), "BTBytesReceived" (byte[]), "SNReceived" and
+    /// IBluetoothService: "BtStateChange" (string), "BTBytesReceived" (byte[]), "SNReceived" and
     /// "BatteryReceived" (string), "BTDeviceFound" (IBTDevice) and "BTDiscoveryComplete"; it
     /// answers "GetSN", "GetBatteryLevel", "GetTegamModel" and "GetTegamSN".
     /// </summary>

@@ -1,7 +1,8 @@
 namespace DaltaNor.Ethernet
 {
     /// <summary>
-    /// The TCP link to a HART-IP gateway at the address and port in the settings.
+    /// The TCP link to a HART-IP gateway at the address and port in the settings. It sends
+    /// "ETStateChange" (string) and "ETBytesReceived" (byte[], one HART PDU) with sender IEthernetService.
     /// </summary>
     public interface IEthernetService
     {

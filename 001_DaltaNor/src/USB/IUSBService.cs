@@ -1,7 +1,8 @@
 namespace DaltaNor.USB
 {
     /// <summary>
-    /// The platform's USB port with the modem behind it.
+    /// The platform's USB port with the modem behind it. It sends "USBStateChange" (string) and
+    /// "USBBytesReceived" (byte[]) through MessagingCenter with sender IUSBService.
     /// </summary>
     public interface IUSBService
     {

@@ -247,6 +247,7 @@ namespace DaltaNor.ViewModels
         {
             if(DisconnectEnabled)
             {
+                App.Bluetooth.Service.Disconnect();
                 Disconnect();
                 string SerialNumber = string.Empty;
                 // Clears the saved default so the modem is no longer marked connected when the

@@ -372,6 +372,7 @@ namespace DaltaNor.ViewModels
         {
             if (DisconnectEnabled)
             {
+                App.Bluetooth.Service.Disconnect();
                 Disconnect();
 
                 string strValue;

@@ -122,15 +122,14 @@ namespace DaltaNor.ViewModels
                         // the identity fields keep their previous values.
                         if (App.Hart.edFoundDevices[i].strLongTag == Item.DeviceName) // correct instance (there can two) for gateway requests for live sensor testing
                         {
-                            App.Hart.nManID = (byte)(App.Hart.edFoundDevices[0].wManID & 0xFF);
+                            App.Hart.nManID = (byte)(App.Hart.edFoundDevices[0].wDeviceType >> 8);
                             App.Hart.nDeviceType = (byte)(App.Hart.edFoundDevices[0].wDeviceType & 0xFF);
                             App.Hart.nDeviceID_1 = App.Hart.edFoundDevices[0].DeviceID_1;
                             App.Hart.nDeviceID_2 = App.Hart.edFoundDevices[0].DeviceID_2;
                             App.Hart.nDeviceID_3 = App.Hart.edFoundDevices[0].DeviceID_3;
-                            // The instrument's manufacturer ID is the high byte of its device type
-                            // word, unlike the gateway's, which uses the low byte of its
-                            // manufacturer word. For example, 0x2611 yields manufacturer 0x26 and
-                            // device type 0x11.
+                            // A long address starts with the expanded device type, high byte first,
+                            // for the gateway and the instrument alike. For example, 0x2611 yields
+                            // 0x26 and device type 0x11.
                             App.Hart.nInstManID = (byte)((App.Hart.edFoundDevices[i].wDeviceType >> 8));
                             App.Hart.nInstDeviceType = (byte)(App.Hart.edFoundDevices[i].wDeviceType & 0xFF);
                             App.Hart.nInstDeviceID_1 = App.Hart.edFoundDevices[i].DeviceID_1;
@@ -143,7 +142,7 @@ namespace DaltaNor.ViewModels
                     }                    
 					
 					_selectedItem = null;
-					DeviceExplorerViewModel.Instance.bDeviceSelected = true;
+					DeviceExplorerViewModel.Instance?.bDeviceSelected = true;
 					App.Hart.bFromNew = true;                    
 					HomePage.Instance.SetDetailPage(HomePage.MenuPages.DeviceExplorer);
 				}

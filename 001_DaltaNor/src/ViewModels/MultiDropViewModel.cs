@@ -21,6 +21,7 @@ namespace DaltaNor.ViewModels
         private byte _iStop;
 
         private IProgressDialog progressDialog;
+        private bool _stop;
 
         public MultiDropViewModel()
         {
@@ -67,7 +68,7 @@ namespace DaltaNor.ViewModels
                 // DeviceExplorer receives.
                 Settings.Current.Set<string>("PollAddress", _selectedItem.Addr);
                 App.Hart.bFromNew = true;
-                DeviceExplorerViewModel.Instance.bDeviceSelected = true;
+                DeviceExplorerViewModel.Instance?.bDeviceSelected = true;
                 HomePage.Instance.SetDetailPage(HomePage.MenuPages.DeviceExplorer);
             }
         }
@@ -104,6 +105,7 @@ namespace DaltaNor.ViewModels
             progressDialog = UserDialogs.Instance.Loading("Performing Multidrop Poll", PollCancel,"Tap to Cancel",true,MaskType.None);
 
             Device.BeginInvokeOnMainThread(() => progressDialog.Show());
+            _stop = false;
             Task.Run(() => Update());
 
             // subscribe to back button method
@@ -114,6 +116,8 @@ namespace DaltaNor.ViewModels
         {
             // unsubscribe from back button method
             MessagingCenter.Unsubscribe<App>(this, "BackPressed");
+            // A poll stops with the page it fills.
+            _stop = true;
         }
         #endregion
 
@@ -144,7 +148,7 @@ namespace DaltaNor.ViewModels
 
             _items.Clear();
             // The +1 makes PollStop inclusive, e.g. 0 to 15 polls 16 addresses.
-            for ( i = _iStart; i < _iStop+1; i++ )
+            for ( i = _iStart; i < _iStop+1 && !_stop; i++ )
             {
                 Rx = App.Hart.HartSendDiscoveryMulti(i);
                 if (Rx.Length > 17)
@@ -305,14 +309,16 @@ namespace DaltaNor.ViewModels
             progressDialog = UserDialogs.Instance.Loading("Performing Multidrop Poll", PollCancel, "Tap to Cancel", true, null);
 
             Device.BeginInvokeOnMainThread(() => progressDialog.Show());
+            _stop = false;
             Task.Run(() => Update());
         }
 
         /// <summary>
-        /// Only hides the dialog. The poll loop in Update keeps running to the end of the range.
+        /// Hides the dialog and stops the poll after the address being polled.
         /// </summary>
         private void PollCancel()
         {
+            _stop = true;
             UserDialogs.Instance.HideLoading();
         }
         #endregion

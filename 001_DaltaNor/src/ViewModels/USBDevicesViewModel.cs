@@ -199,6 +199,7 @@ namespace DaltaNor.ViewModels
 
         private void DisconnectMsg()
         {
+            App.USBPort.Service.Disconnect();
             Disconnect();
             // Both stored modem settings are cleared, so no default modem is remembered after an
             // explicit disconnect.
@@ -222,7 +223,8 @@ namespace DaltaNor.ViewModels
 
             if (result)
             {
-                var tag = App.USBPort.TAG;
+                // Stored as "name|address" like a Bluetooth modem; the USB port has no address.
+                var tag = App.USBPort.TAG + "|";
                 // DefaultModem is only written when it is missing or differs from the current tag,
                 // which avoids a needless settings write.
                 if (Settings.Current.Contains("DefaultModem"))
