@@ -62,19 +62,19 @@ namespace DaltaNor.Host
                 case "type" when parts.Length >= 2:
                     Type(page, parts[1], parts.Length > 2 ? parts[2] : "");
                     break;
-                case "row" when parts.Length == 2:
-                    Row(page, int.Parse(parts[1]));
+                case "row" when parts.Length >= 2:
+                    Row(page, int.Parse(parts[1]), parts.Length > 2 ? parts[2] : null);
                     break;
                 default:
-                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N | menu | back | quit");
+                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N [tap TEXT | type TEXT] | menu | back | quit");
                     break;
             }
             return true;
         }
 
-        static void Tap(Page page, string caption)
+        static void Tap(Element root, string caption)
         {
-            var button = Views(page).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase));
+            var button = Views(root).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase));
             if (button == null)
             {
                 Console.WriteLine("no button " + caption);
@@ -89,9 +89,9 @@ namespace DaltaNor.Host
                 ((IButtonController)button).SendClicked();
         }
 
-        static void Type(Page page, string name, string value)
+        static void Type(Element root, string name, string value)
         {
-            var view = Views(page).FirstOrDefault(v => Named(v, page, name)
+            var view = Views(root).FirstOrDefault(v => (name == null && v is Entry or Editor or Switch or Picker) || Named(v, name)
                 || (v is Entry e && e.Placeholder == name) || (v is Editor d && d.Placeholder == name));
             switch (view)
             {
@@ -119,19 +119,28 @@ namespace DaltaNor.Host
         static void Focus(VisualElement view, bool focused) =>
             ((IVisualElementController)view).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
-        static void Row(Page page, int index)
+        /// <summary>
+        /// Selects row N of the page's list, or taps a button or types into the entry of that row.
+        /// </summary>
+        static void Row(Page page, int index, string action)
         {
             var list = Views(page).OfType<ListView>().FirstOrDefault(l => l.ItemsSource != null);
             var items = list?.ItemsSource?.Cast<object>().ToList();
             if (items == null || index < 0 || index >= items.Count)
-            {
                 Console.WriteLine("no row " + index);
-                return;
+            else if (action == null)
+                list.NotifyRowTapped(index, null);
+            else if (RowCell(list, items[index]) is ViewCell cell)
+            {
+                var words = action.Split(' ', 2);
+                if (words[0] == "tap")
+                    Tap(cell.View, words.Length > 1 ? words[1] : "");
+                else if (words[0] == "type")
+                    Type(cell.View, null, words.Length > 1 ? words[1] : "");
             }
-            list.NotifyRowTapped(index, null);
         }
 
-        static bool Named(Element view, Page page, string name) => NameOf(view) == name;
+        static bool Named(Element view, string name) => NameOf(view) == name;
 
         static void Describe(Element view, StringBuilder text)
         {
@@ -168,18 +177,25 @@ namespace DaltaNor.Host
         /// </summary>
         static string NameOf(Element view) => string.IsNullOrEmpty(view.StyleId) ? null : view.StyleId;
 
-        static string RowText(ListView list, object item)
+        static Cell RowCell(ListView list, object item)
         {
             var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
-            var content = template?.CreateContent();
-            if (content is TextCell cell)
+            var cell = template?.CreateContent() as Cell;
+            if (cell != null)
             {
+                cell.Parent = list;
                 cell.BindingContext = item;
-                return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
             }
+            return cell;
+        }
+
+        static string RowText(ListView list, object item)
+        {
+            var content = RowCell(list, item);
+            if (content is TextCell cell)
+                return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
             if (content is ViewCell viewCell)
             {
-                viewCell.BindingContext = item;
                 var parts = new List<string>();
                 Walk(viewCell.View, v =>
                 {
