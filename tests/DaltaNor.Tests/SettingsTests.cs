@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Input;
 using System.Threading;
 using Acr.Settings;
 using DaltaNor.Stubs.Cloud;
@@ -9,16 +9,12 @@ using Newtonsoft.Json.Linq;
 using DaltaNor.ViewModels;
 using DaltaNor.Views;
 using Xunit;
-using Xunit.Abstractions;
 using static DaltaNor.Views.HomePage;
 
 namespace DaltaNor.Tests
 {
     public class SettingsTests
     {
-        readonly ITestOutputHelper _out;
-        public SettingsTests(ITestOutputHelper o) { _out = o; }
-
         static App Licensed(string answers = "", Action<string> prepare = null)
         {
             var app = TestApp.Start(answers, prepare);
@@ -37,6 +33,10 @@ namespace DaltaNor.Tests
             CloudServer.AddAccount("1003", "pw", "cy@example.com");
             SignIn("1001");
             Settings.Current.Set("Cloud", (byte)1);
+            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
+            Watch(MenuPages.Group, new DaltaNor.Views.Pages.GroupPage(), "Status");
+            Watch(MenuPages.UserList, new DaltaNor.Views.Pages.UserListPage(), "Width7");
+            Watch(MenuPages.GroupAdmin, new DaltaNor.Views.Pages.GroupAdminPage(), "State");
             return app;
         }
 
@@ -78,6 +78,43 @@ namespace DaltaNor.Tests
             return said.ToString();
         }
 
+        static readonly ConcurrentDictionary<string, int> _raised = new ConcurrentDictionary<string, int>();
+
+        /// <summary>
+        /// Builds the page of a cloud screen ahead and counts the raises of the property its view model raises last after a cloud reply.
+        /// </summary>
+        static void Watch(MenuPages menu, Xamarin.Forms.Page page, string property)
+        {
+            ((Xamarin.Forms.Page[])typeof(HomePage).GetField("_pages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(HomePage.Instance))[(int)menu] = page;
+            ((System.ComponentModel.INotifyPropertyChanged)page.BindingContext).PropertyChanged += (s, e) => { if (e.PropertyName == property) _raised.AddOrUpdate(property, 1, (k, n) => n + 1); };
+        }
+
+        /// <summary>
+        /// Runs the commands and waits until the view model has raised the property once more.
+        /// </summary>
+        static void Await(App app, string property, params string[] commands)
+        {
+            int n = _raised.GetValueOrDefault(property);
+            TestApp.Do(app, commands);
+            Until(() => _raised.GetValueOrDefault(property) > n);
+        }
+
+        static string Visit(App app, string id)
+        {
+            SignIn(id);
+            HomePage.Instance.SetDetailPage(MenuPages.Settings);
+            Await(app, "SelectedCopy", "tap User");
+            Until(() => !UserViewModel.Instance._membershipRequested || UserViewModel.Instance.PendingGroupName != "");
+            return TestApp.Screen(app);
+        }
+
+        static string Manage(App app, string id)
+        {
+            Visit(app, id);
+            TestApp.Do(app, "tap Manage");
+            return TestApp.Screen(app);
+        }
+
         [Fact]
         public void SettingsPageLoadsAndSavesAndOpensTheLiveList()
         {
@@ -86,13 +123,11 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "menu", "tap Settings");
             var vm = SettingsViewModel.Instance;
             string screen = TestApp.Screen(app);
-            _out.WriteLine(screen);
             Assert.Contains("mobiLink 7", screen);
             Assert.Contains("LastUnpolledAddr = 247", screen);
             Assert.True(vm.ResetCommand.CanExecute(null));
 
             string said = Said(() => TestApp.Do(app, "type SlotTime 9", "type FirstUnpolledAddr 100", "type LastUnpolledAddr 200", "tap Save Settings"));
-            _out.WriteLine(said);
             Assert.Equal("9", Settings.Current.Get<string>("SlotTime"));
             Assert.Equal("100", Settings.Current.Get<string>("FirstUnpolledNode"));
             Assert.Equal("100", Settings.Current.Get<string>("NumConsecUnpolledNodes"));
@@ -100,11 +135,9 @@ namespace DaltaNor.Tests
 
             TestApp.Do(app, "menu", "tap Settings");
             screen = TestApp.Screen(app);
-            _out.WriteLine(screen);
             Assert.Contains("LastUnpolledAddr = 200", screen);
             Assert.Contains("17 to 99, 201 to 255", screen);
         }
-    
 
         [Fact]
         public void CloudSwitchIsRefusedUnlessLicensedAndModemTypeAndResetSave()
@@ -203,7 +236,6 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap Back");
             Assert.Equal(MenuPages.Settings, home.SelectedPage);
         }
-    
 
         [Fact]
         public void UserPageShowsTheCloudAccountAndUpdatesTheEmailAndCopySwitch()
@@ -215,13 +247,12 @@ namespace DaltaNor.Tests
             File.WriteAllText(accounts, list.ToString());
             Settings.Current.Remove("Cloud");
 
-            TestApp.Do(app, "menu", "tap Settings", "tap Disabled", "row 1", "tap User");
+            Await(app, "SelectedCopy", "menu", "tap Settings", "tap Disabled", "row 1", "tap User");
             Assert.Equal(MenuPages.UserManagement, HomePage.Instance.SelectedPage);
             Assert.Equal(1, Settings.Current.Get<byte>("Cloud"));
-            Until(() => TestApp.Screen(app).Contains("2999-12-31"));
             string screen = TestApp.Screen(app);
-            _out.WriteLine(screen);
             Assert.Contains("Email = ann@example.com", screen);
+            Assert.Contains("2999-12-31", screen);
             Assert.Contains("Active", screen);
             Assert.Contains("None", screen);
 
@@ -236,53 +267,11 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap Back");
             Assert.Equal(MenuPages.Settings, HomePage.Instance.SelectedPage);
         }
-    
-
-        static readonly System.Collections.Concurrent.ConcurrentDictionary<string, int> _raised = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
-
-        /// <summary>
-        /// Builds the page of a cloud screen ahead and counts the raises of the property its view model raises last after a cloud reply.
-        /// </summary>
-        static void Watch(MenuPages menu, Xamarin.Forms.Page page, string property)
-        {
-            ((Xamarin.Forms.Page[])typeof(HomePage).GetField("_pages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(HomePage.Instance))[(int)menu] = page;
-            ((System.ComponentModel.INotifyPropertyChanged)page.BindingContext).PropertyChanged += (s, e) => { if (e.PropertyName == property) _raised.AddOrUpdate(property, 1, (k, n) => n + 1); };
-        }
-
-        /// <summary>
-        /// Runs the commands and waits until the view model has raised the property once more.
-        /// </summary>
-        static void Await(App app, string property, params string[] commands)
-        {
-            int n = _raised.GetValueOrDefault(property);
-            TestApp.Do(app, commands);
-            Until(() => _raised.GetValueOrDefault(property) > n);
-        }
-
-        static string Visit(App app, string id)
-        {
-            SignIn(id);
-            HomePage.Instance.SetDetailPage(MenuPages.Settings);
-            Await(app, "SelectedCopy", "tap User");
-            Until(() => !UserViewModel.Instance._membershipRequested || UserViewModel.Instance.PendingGroupName != "");
-            return TestApp.Screen(app);
-        }
-
-        static string Manage(App app, string id)
-        {
-            Visit(app, id);
-            TestApp.Do(app, "tap Manage");
-            return TestApp.Screen(app);
-        }
 
         [Fact]
         public void GroupsAreCreatedJoinedAdministeredAndLeft()
         {
             var app = Cloud("Team1\nann@example.com\ncy@example.com\n");
-            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
-            Watch(MenuPages.Group, new DaltaNor.Views.Pages.GroupPage(), "Status");
-            Watch(MenuPages.UserList, new DaltaNor.Views.Pages.UserListPage(), "Width7");
-            Watch(MenuPages.GroupAdmin, new DaltaNor.Views.Pages.GroupAdminPage(), "State");
 
             Assert.Contains("[Create New]", Manage(app, "1001"));
             Await(app, "Status", "tap Create New");
@@ -300,7 +289,6 @@ namespace DaltaNor.Tests
             Manage(app, "1001");
             Await(app, "Width7", "tap View Members");
             string screen = TestApp.Screen(app);
-            _out.WriteLine(screen);
             Assert.Contains("row 0: ann@example.com", screen);
             Assert.Matches("row 1: bob@example.com.*Yes", screen);
             TestApp.Do(app, "tap Invite");
@@ -329,13 +317,11 @@ namespace DaltaNor.Tests
             Assert.Contains("None", TestApp.Screen(app));
             Assert.Contains("\"group_id\":\"\"", CloudServer.GetUser("1003", "pw"));
         }
-    
 
         [Fact]
         public void CloudRepliesThatAreNotSuccessesAreShown()
         {
             var app = Cloud("Team1\nnobody@example.com\n");
-            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
             SignIn("1001");
             Settings.Current.Set("Password", "wrong");
             HomePage.Instance.SetDetailPage(MenuPages.Settings);
