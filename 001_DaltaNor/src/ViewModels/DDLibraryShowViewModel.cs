@@ -100,15 +100,12 @@ namespace DaltaNor.ViewModels
             App.FF.Service.SetStoragePath(libraryPath);
             CurrentPathShort = libraryPath;
 
-            // The library is listed only if its revision file exists; otherwise an error is shown
-            // and the list stays empty.
+            // Without the revision file an error is shown.
             string fileToFind = libraryPath + "/DD Library Rev.dvm";
             if (!fileServices.FileExist(fileToFind))
             {
                 UserDialogs.Instance.Alert(TextResource.DDLibraryErrorTextID, TextResource.DDLibraryErrorID);
             }
-            else
-                Update();    
         }
         #endregion
 
@@ -116,6 +113,12 @@ namespace DaltaNor.ViewModels
         public override void Active()
         {
             MessagingCenter.Subscribe<App>(this, "BackPressed", (sender) => Back());
+            // Each visit shows the engine's latest listing, from the manufacturer level.
+            if (App.FF._strDDLibraryEntry.Count > 0)
+            {
+                _currentManuf = "";
+                Update();
+            }
         }
 
         public override void Inactive()

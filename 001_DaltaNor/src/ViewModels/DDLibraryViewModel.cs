@@ -332,11 +332,7 @@ namespace DaltaNor.ViewModels
         {
             string rev = string.Empty;
             
-            IFileServices iFileServices = DependencyService.Get<IFileServices>();
-            // This always rebuilds libraryPath from ExternalStoragePath, so every call, including
-            // the one made through the DDVersion getter, replaces an SD card path chosen by
-            // LibChange.
-            libraryPath = iFileServices.ExternalStoragePath + StringResources.DDLibraryDirectory;
+            // libraryPath is the location chosen in the constructor or by LibChange.
             string filename = libraryPath + "/DD Library Rev.dvm";
             if (!FileSystem.Current.AppData.FileExists(filename))
             {//No DD library.
@@ -397,6 +393,10 @@ namespace DaltaNor.ViewModels
         }
         private void DDwMsg()
         {
+            // Both messages drive the file-based download path in unZip, which removes these
+            // subscriptions when it runs.
+            MessagingCenter.Subscribe<DownloadProgressMessage>(this, "DownloadProgressMessage", message => UpdateDownloadProgess(message.Percentage));
+            MessagingCenter.Subscribe<DownloadFinishedMessage, bool>(this, "DownloadFinishedMessage", (message, flag) => unZip(flag));
             INativeServices iNative = DependencyService.Get<INativeServices>();
             bool t = iNative.DownloadDDLibraryApp();
         }
@@ -497,6 +497,7 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => SDCardVisible);
             RaisePropertyChanged(() => SDCardText);
             RaisePropertyChanged(() => DDVersion);
+            DDLibraryLocation = libraryPath;
             RaisePropertyChanged(() => DDLibraryLocation);
             // This re-reads the revision at the new location to refresh the found flag and the
             // enabled state of the buttons.
@@ -552,6 +553,7 @@ namespace DaltaNor.ViewModels
                 Stream filestream = rfile.OpenRead();
                 byte[] bytes = new byte[rfile.Length];
                 filestream.Read(bytes, 0, (int)rfile.Length);
+                filestream.Dispose();
                 string VerNum = string.Empty;
                 // Each byte becomes one char, which is only correct for single-byte text. The
                 // known header line is then removed, leaving the revision for the prompt.
@@ -572,11 +574,6 @@ namespace DaltaNor.ViewModels
 
         private void InstallTask()
         {
-
-            // Both messages drive the file-based download path in unZip, which removes these
-            // subscriptions when it runs.
-            MessagingCenter.Subscribe<DownloadProgressMessage>(this, "DownloadProgressMessage", message => UpdateDownloadProgess(message.Percentage));
-            MessagingCenter.Subscribe<DownloadFinishedMessage, bool>(this, "DownloadFinishedMessage", (message, flag) => unZip(flag));
             IFileServices iFileServices = DependencyService.Get<IFileServices>();
             string path = iFileServices.ExternalStoragePath;
             path += StringResources.DDLibraryDirectoryRoot;
@@ -753,7 +750,7 @@ namespace DaltaNor.ViewModels
         {
             // The subscriptions are removed first so that a repeated finished message does not
             // start a second extraction.
-            MessagingCenter.Unsubscribe<DownloadFinishedMessage>(this, "DownloadFinishedMessage");
+            MessagingCenter.Unsubscribe<DownloadFinishedMessage, bool>(this, "DownloadFinishedMessage");
             MessagingCenter.Unsubscribe<DownloadProgressMessage>(this, "DownloadProgressMessage");
             IFileServices iFileServices = DependencyService.Get<IFileServices>();
             INativeServices iNative = DependencyService.Get<INativeServices>();

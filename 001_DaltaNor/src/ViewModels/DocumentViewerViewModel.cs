@@ -40,9 +40,9 @@ namespace DaltaNor.ViewModels
 			// Looks only for device.pdf in the public folder.
 			var fi = Acr.IO.FileSystem.Current.Public.GetFile("device.pdf");
 			if (!fi.Exists) {
-				// When missing, the source is cleared without a change notification, so a view
-				// already bound keeps its old value.
+				// When missing, the source is cleared.
 				SourceFile = String.Empty;
+				RaisePropertyChanged(() => SourceFile);
 				return;
 			}
 			SourceFile = fi.FullName;

@@ -434,7 +434,7 @@ namespace DaltaNor.ViewModels
 
 		private void unZip(bool flag)
 		{
-			MessagingCenter.Unsubscribe<FormsBackgrounding.Messages.DownloadFinishedMessage>(this, "DownloadFinishedMessage");
+			MessagingCenter.Unsubscribe<FormsBackgrounding.Messages.DownloadFinishedMessage, Boolean>(this, "DownloadFinishedMessage");
 			MessagingCenter.Unsubscribe<FormsBackgrounding.Messages.DownloadProgressMessage>(this, "DownloadProgressMessage");
 
 			var fileServices = DependencyService.Get<IFileServices>();
