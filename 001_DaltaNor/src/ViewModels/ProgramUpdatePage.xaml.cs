@@ -308,9 +308,6 @@ namespace DaltaNor.ViewModels
 
 		private void InstallTask()
 		{
-			MessagingCenter.Subscribe<FormsBackgrounding.Messages.DownloadProgressMessage>(this, "DownloadProgressMessage", (message) => UpdateDownloadProgess(message.Percentage));
-			MessagingCenter.Subscribe<FormsBackgrounding.Messages.DownloadFinishedMessage, Boolean>(this, "DownloadFinishedMessage", (message, bFlag) => unZip(bFlag));
-
 			var fileService = DependencyService.Get<IFileServices>();
 
 			String storagePath = fileService.ExternalStoragePath;
