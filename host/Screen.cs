@@ -65,8 +65,11 @@ namespace DaltaNor.Host
                 case "row" when parts.Length == 2:
                     Row(page, int.Parse(parts[1]));
                     break;
+                case "row" when parts.Length == 3:
+                    InRow(page, int.Parse(parts[1]), parts[2]);
+                    break;
                 default:
-                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N | menu | back | quit");
+                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N | row N TEXT | menu | back | quit");
                     break;
             }
             return true;
@@ -74,12 +77,18 @@ namespace DaltaNor.Host
 
         static void Tap(Page page, string caption)
         {
-            var button = Views(page).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase));
+            var button = Views(page).OfType<Button>().FirstOrDefault(b => Caption(b, caption));
             if (button == null)
-            {
                 Console.WriteLine("no button " + caption);
-                return;
-            }
+            else
+                Press(button);
+        }
+
+        static bool Caption(Button button, string caption) =>
+            string.Equals(button.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase);
+
+        static void Press(Button button)
+        {
             if (button.Command != null)
             {
                 if (button.Command.CanExecute(button.CommandParameter))
@@ -96,10 +105,7 @@ namespace DaltaNor.Host
             switch (view)
             {
                 case Entry entry:
-                    Focus(entry, true);
-                    entry.Text = value;
-                    ((IEntryController)entry).SendCompleted();
-                    Focus(entry, false);
+                    Enter(entry, value);
                     break;
                 case Editor editor:
                     editor.Text = value;
@@ -116,6 +122,14 @@ namespace DaltaNor.Host
             }
         }
 
+        static void Enter(Entry entry, string value)
+        {
+            Focus(entry, true);
+            entry.Text = value;
+            ((IEntryController)entry).SendCompleted();
+            Focus(entry, false);
+        }
+
         static void Focus(VisualElement view, bool focused) =>
             ((IVisualElementController)view).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
@@ -129,6 +143,34 @@ namespace DaltaNor.Host
                 return;
             }
             list.NotifyRowTapped(index, null);
+        }
+
+        /// <summary>
+        /// In row N of the list: taps the button showing TEXT, else types TEXT into the row's entry,
+        /// else sets its switch ("on"/"off").
+        /// </summary>
+        static void InRow(Page page, int index, string text)
+        {
+            var list = Views(page).OfType<ListView>().FirstOrDefault(l => l.ItemsSource != null);
+            var item = list?.ItemsSource?.Cast<object>().ElementAtOrDefault(index);
+            var views = Views((item == null ? null : Cell(list, item) as ViewCell)?.View).ToList();
+            if (views.OfType<Button>().FirstOrDefault(b => Caption(b, text)) is Button button)
+                Press(button);
+            else if (views.OfType<Entry>().FirstOrDefault() is Entry entry)
+                Enter(entry, text);
+            else if (views.OfType<Switch>().FirstOrDefault() is Switch toggle)
+                toggle.IsToggled = text == "on";
+            else
+                Console.WriteLine("no row " + index);
+        }
+
+        static Cell Cell(ListView list, object item)
+        {
+            var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
+            var cell = template?.CreateContent() as Cell;
+            if (cell != null)
+                cell.BindingContext = item;
+            return cell;
         }
 
         static bool Named(Element view, Page page, string name) => NameOf(view) == name;
@@ -170,16 +212,11 @@ namespace DaltaNor.Host
 
         static string RowText(ListView list, object item)
         {
-            var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
-            var content = template?.CreateContent();
+            var content = Cell(list, item);
             if (content is TextCell cell)
-            {
-                cell.BindingContext = item;
                 return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
-            }
             if (content is ViewCell viewCell)
             {
-                viewCell.BindingContext = item;
                 var parts = new List<string>();
                 Walk(viewCell.View, v =>
                 {

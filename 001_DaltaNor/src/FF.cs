@@ -276,9 +276,6 @@ namespace DaltaNor
                     blockStatusItems.Add(statusData);
                     break;
                 case (int)StatusTypes.BlockStatusEnd:
-                    // The back-button subscription is dropped before the block status page is
-                    // shown.
-                    MessagingCenter.Unsubscribe<App>(this, "BackPressed");
                     HomePage.Instance.SetDetailPage(HomePage.MenuPages.BlockStatus);
                     break;
             }

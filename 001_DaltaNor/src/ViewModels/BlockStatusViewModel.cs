@@ -139,10 +139,12 @@ namespace DaltaNor.ViewModels
             // rebuilt list.
             _selectedItem = null;
             RaisePropertyChanged(() => Items);
+            MessagingCenter.Subscribe<App>(this, "BackPressed", sender => Return());
         }
 
         public override void Inactive()
         {
+            MessagingCenter.Unsubscribe<App>(this, "BackPressed");
         }
 
         private void Return()

@@ -1127,6 +1127,7 @@ namespace DaltaNor.ViewModels
 
 			_networkActivityImageIndex = 0;
 			RaisePropertyChanged(() => ActivityImage);
+			UserDialogs.Instance.HideLoading();
 		}
 
 		private void NetworkActivity()

@@ -69,7 +69,6 @@ namespace DaltaNor.ViewModels
         private FFDevice _selectedItem;
         private bool _deviceInitDone;
         private string _status;
-        private byte _node;
         private byte _foundCount;
         public bool bFromDeviceExplorer = false;
 
@@ -137,7 +136,7 @@ namespace DaltaNor.ViewModels
                 }
                 // Live-list status messages stop while the explorer is shown. Active subscribes
                 // again on return.
-                MessagingCenter.Unsubscribe<IFFcppEngine>(this, "FFcitStatusMessage");
+                MessagingCenter.Unsubscribe<IFFcppEngine, string>(this, "FFcitStatusMessage");
                 Device.BeginInvokeOnMainThread(() => HomePage.Instance.SetDetailPage(HomePage.MenuPages.DeviceExplorer));
                 App.FF.Tag = _selectedItem.Tag.Trim();
                 App.FF.DeviceId = _selectedItem.DeviceID;
@@ -439,12 +438,12 @@ namespace DaltaNor.ViewModels
                     // replaces it. SingleOrDefault throws if two entries share this address.
                     var r = _items.SingleOrDefault(z => z.Address.Equals(msg));
                     _items.Remove(r);
-                    // GetDevInfo reads this shared field when its task runs, not when this message
+                    // Each identify gets the node of its own message, however soon the next one
                     // arrives.
-                    _node = Convert.ToByte(msg);
+                    var node = Convert.ToByte(msg);
                     _status = "Updating Live List...";
                     RaisePropertyChanged(() => Status);
-                    System.Threading.Tasks.Task.Run(() => GetDevInfo());
+                    System.Threading.Tasks.Task.Run(() => GetDevInfo(node));
                     break;
 
                 case StatusTypes.LiveListRemove:
@@ -464,7 +463,7 @@ namespace DaltaNor.ViewModels
                     var curFFDevice = _items.SingleOrDefault(z => z.DeviceID == DeviceID);
                     if (curFFDevice == null)
                     {
-                        _items.Add(new FFDevice(_foundCount.ToString(), Address, Tag, DeviceID));
+                        _items.Add(new FFDevice(_foundCount.ToString(), Tag, Address, DeviceID));
                         // A byte counter, so Index wraps to 0 after 255 devices. It is reset only
                         // when the view model is created.
                         _foundCount++;
@@ -536,11 +535,11 @@ namespace DaltaNor.ViewModels
         {
         }
 
-        private async void GetDevInfo()
+        private async void GetDevInfo(byte node)
         {
             // Identify results arrive later as LiveListData messages. Only the request failure is
             // reported here.
-            if (App.LibInt.SMIdentify(_node) != 0)
+            if (App.LibInt.SMIdentify(node) != 0)
             {
                 _status = "Error Updating Live List";
                 RaisePropertyChanged(() => Status);

@@ -530,7 +530,7 @@ namespace DaltaNor.ViewModels
             // Each subscription here is keyed by sender type, argument type and message name, and
             // Inactive removes exactly these six. A new subscription must get a matching
             // Unsubscribe there, or the handler keeps firing after the dialog is gone.
-            MessagingCenter.Subscribe<IFFcppEngine, string>(this, "HARTStatusMessage", (sender, message) => this.StatusMessage(message));
+            MessagingCenter.Subscribe<IFFcppEngine, string>(this, "FFcitStatusMessage", (sender, message) => this.StatusMessage(message));
             MessagingCenter.Subscribe<IFFcppEngine, uint>(this, "HARTUpdateValue", (sender, id) => this.UpdateValue(id));
             MessagingCenter.Subscribe<IFFcppEngine, uint>(this, "HARTUpdateStruct", (sender, id) => this.UpdateValue(id));
             MessagingCenter.Subscribe<IFFcppEngine, uint>(this, "HARTUpdateMenu", (sender, id) => this.UpdateMenu(id));
@@ -553,7 +553,7 @@ namespace DaltaNor.ViewModels
         /// </summary>
         public override void Inactive()
         {
-            MessagingCenter.Unsubscribe<IFFcppEngine, string>(this, "HARTStatusMessage");
+            MessagingCenter.Unsubscribe<IFFcppEngine, string>(this, "FFcitStatusMessage");
             MessagingCenter.Unsubscribe<IFFcppEngine, uint>(this, "HARTUpdateValue");
             MessagingCenter.Unsubscribe<IFFcppEngine, uint>(this, "HARTUpdateStruct");
             MessagingCenter.Unsubscribe<IFFcppEngine, uint>(this, "HARTUpdateMenu");

@@ -35,10 +35,9 @@ namespace DaltaNor.Views.Cells
 			// handshake happens.
 			if (vm.VmDeviceExploerServices.CurrentMenu != null)
 			{
-				EditDateTimePreEdit(vm);
 				// A nonzero pre-edit check stores an empty string, which still counts as an open
 				// edit.
-				_originalValue = vm.CheckPreEdit(0,true) == 0 ? entry.Text : string.Empty;
+				_originalValue = vm.CheckPreEdit(EditDateTimePreEdit(vm),true) == 0 ? entry.Text : string.Empty;
 				entry.Focus();
 			}
 			else
@@ -72,10 +71,9 @@ namespace DaltaNor.Views.Cells
 				_originalValue = null;
 			}
 		}
-		private void  EditDateTimePreEdit (DateTimeItemViewModel vm)
+		private int EditDateTimePreEdit (DateTimeItemViewModel vm)
 		{
-			// Device calls run off the UI thread; this one is not awaited.
-			Task.Run (()=> vm.VmDeviceExploerServices.CurrentMenu.PreEdit (vm.ExternalId));
+			return vm.VmDeviceExploerServices.CurrentMenu.PreEdit (vm.ExternalId);
 		}
 		/// <summary>
 		/// DateTime text is "M/D/Y DDD time", Time and Timevalue text is "M/D/Y time", and Diff

@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using DaltaNor.ViewModels;
 using Xamarin.Forms;
 
@@ -40,10 +39,9 @@ namespace DaltaNor.Views.Cells
 						return;
 				}
 
-                EditTextPreEdit(vm);
                 // A failed pre-edit check stores an empty string, which still marks the edit as
                 // open.
-                _originalValue = vm.CheckPreEdit(0,true) == 0 ? entry.Text : string.Empty;
+                _originalValue = vm.CheckPreEdit(EditTextPreEdit(vm),true) == 0 ? entry.Text : string.Empty;
 				entry.Focus();
             }
             else
@@ -69,21 +67,20 @@ namespace DaltaNor.Views.Cells
             else
             {
                 if (_originalValue == entry.Text) return;
-                EditTextPostEdit (vm, entry);
-                if (vm.CheckPostEdit(0,true) != 0)
+                if (vm.CheckPostEdit(EditTextPostEdit(vm, entry),true) != 0)
                     entry.Text = _originalValue;
                 _originalValue = null;
             }
         }
 
-        private void EditTextPreEdit (EditTextItemViewModel vm)
+        private int EditTextPreEdit (EditTextItemViewModel vm)
         {
-            Task.Run (()=> vm.VmDeviceExploerServices.CurrentMenu.PreEdit(vm.ExternalId));
+            return vm.VmDeviceExploerServices.CurrentMenu.PreEdit(vm.ExternalId);
         }
-        private void EditTextPostEdit(EditTextItemViewModel vm, Entry entry)
+        private int EditTextPostEdit(EditTextItemViewModel vm, Entry entry)
         {
-            // Fire-and-forget, so the device result is not read here.
-            Task.Run(() => vm.VmDeviceExploerServices.CurrentMenu.PostEdit(vm.ExternalId, entry.Text, entry.Text.Length));
+            // The device's answer decides whether the entry keeps the new text.
+            return vm.VmDeviceExploerServices.CurrentMenu.PostEdit(vm.ExternalId, entry.Text, entry.Text.Length);
         }
     }
 }
