@@ -87,6 +87,7 @@ namespace DaltaNor.Stubs.FFEngine
             Status(StatusTypes.NameDD, device.Dd);
             Status(StatusTypes.NameDevice, device.Model);
             Status(StatusTypes.DeviceId, device.Id);
+            Status(StatusTypes.DeviceSame);
             Status(StatusTypes.Status);
             return device;
         }
