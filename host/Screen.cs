@@ -62,33 +62,24 @@ namespace DaltaNor.Host
                 case "type" when parts.Length >= 2:
                     Type(page, parts[1], parts.Length > 2 ? parts[2] : "");
                     break;
-                case "row" when parts.Length == 2:
-                    Row(page, int.Parse(parts[1]));
-                    break;
-                case "row" when parts.Length == 3:
-                    InRow(page, int.Parse(parts[1]), parts[2]);
+                case "row" when parts.Length >= 2:
+                    Row(page, int.Parse(parts[1]), parts.Length > 2 ? parts[2] : null);
                     break;
                 default:
-                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N | row N TEXT | menu | back | quit");
+                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N [tap TEXT | type TEXT] | menu | back | quit");
                     break;
             }
             return true;
         }
 
-        static void Tap(Page page, string caption)
+        static void Tap(Element root, string caption)
         {
-            var button = Views(page).OfType<Button>().FirstOrDefault(b => Caption(b, caption));
+            var button = Views(root).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase));
             if (button == null)
+            {
                 Console.WriteLine("no button " + caption);
-            else
-                Press(button);
-        }
-
-        static bool Caption(Button button, string caption) =>
-            string.Equals(button.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase);
-
-        static void Press(Button button)
-        {
+                return;
+            }
             if (button.Command != null)
             {
                 if (button.Command.CanExecute(button.CommandParameter))
@@ -98,14 +89,17 @@ namespace DaltaNor.Host
                 ((IButtonController)button).SendClicked();
         }
 
-        static void Type(Page page, string name, string value)
+        static void Type(Element root, string name, string value)
         {
-            var view = Views(page).FirstOrDefault(v => Named(v, page, name)
+            var view = Views(root).FirstOrDefault(v => (name == null && v is Entry or Editor or Switch or Picker) || Named(v, name)
                 || (v is Entry e && e.Placeholder == name) || (v is Editor d && d.Placeholder == name));
             switch (view)
             {
                 case Entry entry:
-                    Enter(entry, value);
+                    Focus(entry, true);
+                    entry.Text = value;
+                    ((IEntryController)entry).SendCompleted();
+                    Focus(entry, false);
                     break;
                 case Editor editor:
                     editor.Text = value;
@@ -122,58 +116,31 @@ namespace DaltaNor.Host
             }
         }
 
-        static void Enter(Entry entry, string value)
-        {
-            Focus(entry, true);
-            entry.Text = value;
-            ((IEntryController)entry).SendCompleted();
-            Focus(entry, false);
-        }
-
         static void Focus(VisualElement view, bool focused) =>
             ((IVisualElementController)view).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
-        static void Row(Page page, int index)
+        /// <summary>
+        /// Selects row N of the page's list, or taps a button or types into the entry of that row.
+        /// </summary>
+        static void Row(Page page, int index, string action)
         {
             var list = Views(page).OfType<ListView>().FirstOrDefault(l => l.ItemsSource != null);
             var items = list?.ItemsSource?.Cast<object>().ToList();
             if (items == null || index < 0 || index >= items.Count)
+                Console.WriteLine("no row " + index);
+            else if (action == null)
+                list.NotifyRowTapped(index, null);
+            else if (RowCell(list, items[index]) is ViewCell cell)
             {
-                Console.WriteLine("no row " + index);
-                return;
+                var words = action.Split(' ', 2);
+                if (words[0] == "tap")
+                    Tap(cell.View, words.Length > 1 ? words[1] : "");
+                else if (words[0] == "type")
+                    Type(cell.View, null, words.Length > 1 ? words[1] : "");
             }
-            list.NotifyRowTapped(index, null);
         }
 
-        /// <summary>
-        /// In row N of the list: taps the button showing TEXT, else types TEXT into the row's entry,
-        /// else sets its switch ("on"/"off").
-        /// </summary>
-        static void InRow(Page page, int index, string text)
-        {
-            var list = Views(page).OfType<ListView>().FirstOrDefault(l => l.ItemsSource != null);
-            var item = list?.ItemsSource?.Cast<object>().ElementAtOrDefault(index);
-            var views = Views((item == null ? null : Cell(list, item) as ViewCell)?.View).ToList();
-            if (views.OfType<Button>().FirstOrDefault(b => Caption(b, text)) is Button button)
-                Press(button);
-            else if (views.OfType<Entry>().FirstOrDefault() is Entry entry)
-                Enter(entry, text);
-            else if (views.OfType<Switch>().FirstOrDefault() is Switch toggle)
-                toggle.IsToggled = text == "on";
-            else
-                Console.WriteLine("no row " + index);
-        }
-
-        static Cell Cell(ListView list, object item)
-        {
-            var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
-            var cell = template?.CreateContent() as Cell;
-            if (cell != null)
-                cell.BindingContext = item;
-            return cell;
-        }
-
-        static bool Named(Element view, Page page, string name) => NameOf(view) == name;
+        static bool Named(Element view, string name) => NameOf(view) == name;
 
         static void Describe(Element view, StringBuilder text)
         {
@@ -210,9 +177,21 @@ namespace DaltaNor.Host
         /// </summary>
         static string NameOf(Element view) => string.IsNullOrEmpty(view.StyleId) ? null : view.StyleId;
 
+        static Cell RowCell(ListView list, object item)
+        {
+            var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
+            var cell = template?.CreateContent() as Cell;
+            if (cell != null)
+            {
+                cell.Parent = list;
+                cell.BindingContext = item;
+            }
+            return cell;
+        }
+
         static string RowText(ListView list, object item)
         {
-            var content = Cell(list, item);
+            var content = RowCell(list, item);
             if (content is TextCell cell)
                 return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
             if (content is ViewCell viewCell)
