@@ -161,7 +161,7 @@ namespace DaltaNor.Tests
         public void DetailsSaveAssignsAddressAndTag()
         {
             var app = Start();
-            TestApp.Do(app, "row " + Listed("PT-102") + " Details");
+            TestApp.Do(app, "row " + Listed("PT-102") + " tap Details");
             var screen = TestApp.Screen(app);
             Assert.Contains("Address = 21", screen);
             Assert.Contains("Tag = PT-102", screen);
@@ -188,9 +188,9 @@ namespace DaltaNor.Tests
             Assert.Contains("row 1: Transducer Block | [Transducer Block] | [?]", screen);
             Assert.Equal("00A1B20102-TX300-00451201", Explorer.DeviceID);
 
-            Open(app, "row 1 Transducer Block", "Transducer Block");
+            Open(app, "row 1 tap Transducer Block", "Transducer Block");
             Assert.Contains("[Range Setup]", TestApp.Screen(app));
-            Open(app, "row 5 Range Setup", "Range Setup");
+            Open(app, "row 5 tap Range Setup", "Range Setup");
             Assert.Equal(new[] { "Damping", "Sensor Wires", "Trim Point" }, Explorer.MenuItems.Select(r => r.LabelText));
 
             TestApp.Do(app, "tap Back");
@@ -199,7 +199,7 @@ namespace DaltaNor.Tests
             Wait(() => Explorer.MenuText == "Available Blocks");
             Assert.False(Explorer.BackVisible);
 
-            Open(app, "row 0 Resource Block", "Resource Block");
+            Open(app, "row 0 tap Resource Block", "Resource Block");
             TestApp.Do(app, "menu", "tap Block List");
             Wait(() => Explorer.MenuText == "Available Blocks");
         }
@@ -209,22 +209,22 @@ namespace DaltaNor.Tests
         {
             var app = Start();
             Attach(app);
-            Open(app, "row 1 Transducer Block", "Transducer Block");
+            Open(app, "row 1 tap Transducer Block", "Transducer Block");
 
-            TestApp.Do(app, "row 1 2.5");
+            TestApp.Do(app, "row 1 type 2.5");
             Wait(() => Explorer.CommitCancelEnabled);
             Assert.Equal("2.5", Row("Damping").Value);
             Assert.True(Row("Damping").HasChanged);
 
-            TestApp.Do(app, "row 1 99");
+            TestApp.Do(app, "row 1 type 99");
             Wait(() => Shown.Contains("Value out of Range"));
             Assert.Equal("2.5", Row("Damping").Value);
 
-            TestApp.Do(app, "row 0 30");
+            TestApp.Do(app, "row 0 type 30");
             Assert.Contains("Pre Edit Failed", Shown);
             Assert.Equal("21.5", Row("Primary Value").Value);
 
-            TestApp.Do(app, "row 3 Off");
+            TestApp.Do(app, "row 3 tap Off");
             Assert.Equal(1u, Row("Simulate").Val);
 
             TestApp.Do(app, "tap Save");
@@ -234,18 +234,18 @@ namespace DaltaNor.Tests
             Assert.Contains("[On]", TestApp.Screen(app));
 
             Open(app, "tap Back", "Available Blocks");
-            Open(app, "row 0 Resource Block", "Resource Block");
+            Open(app, "row 0 tap Resource Block", "Resource Block");
 
-            TestApp.Do(app, "row 1 Unlocked", "row 1");
+            TestApp.Do(app, "row 1 tap Unlocked", "row 1");
             Wait(() => Row("Write Lock").Val == 2);
             Assert.Contains("[Locked]", TestApp.Screen(app));
 
-            TestApp.Do(app, "row 2 0x0005");
+            TestApp.Do(app, "row 2 tap 0x0005");
             Assert.Contains("Features", TestApp.Screen(app));
-            TestApp.Do(app, "row 1 on", "tap OK");
+            TestApp.Do(app, "row 1 type on", "tap OK");
             Wait(() => Row("Features").Val == 7);
 
-            TestApp.Do(app, "row 3 7/4/2025 MON 9:15");
+            TestApp.Do(app, "row 3 type 7/4/2025 MON 9:15");
             Wait(() => Row("Install Date").Value == "7/4/2025 FRI 09:15:00");
 
             TestApp.Do(app, "tap Cancel");
@@ -261,9 +261,9 @@ namespace DaltaNor.Tests
         {
             var app = Start();
             Attach(app);
-            Open(app, "row 1 Transducer Block", "Transducer Block");
+            Open(app, "row 1 tap Transducer Block", "Transducer Block");
 
-            TestApp.Do(app, "row 6 Sensor Trim");
+            TestApp.Do(app, "row 6 tap Sensor Trim");
             Wait(() => HomePage.Instance.SelectedPage == MenuPages.Method);
             var screen = TestApp.Screen(app);
             Assert.Contains("Sensor Trim", screen);
@@ -280,13 +280,13 @@ namespace DaltaNor.Tests
             Assert.Equal("Method execution in progress...", MenuDialogViewModel.Instance.StatusText);
             Assert.Contains("Enter the applied temperature.", TestApp.Screen(app));
 
-            TestApp.Do(app, "row 0 25.25", "tap Next");
+            TestApp.Do(app, "row 0 type 25.25", "tap Next");
             Wait(() => TestApp.Screen(app).Contains("Sensor trim done."));
             TestApp.Do(app, "tap Next");
             Wait(() => HomePage.Instance.SelectedPage == MenuPages.DeviceExplorer && Explorer.MenuText == "Transducer Block");
             Wait(() => Row("Trim Point").Value == "25.25");
 
-            TestApp.Do(app, "row 6 Sensor Trim");
+            TestApp.Do(app, "row 6 tap Sensor Trim");
             Wait(() => HomePage.Instance.SelectedPage == MenuPages.Method);
             TestApp.Do(app, "tap Undo");
             Wait(() => TestApp.Screen(app).Contains("Aborting Method"));
@@ -301,9 +301,9 @@ namespace DaltaNor.Tests
         {
             var app = Start();
             Attach(app);
-            Open(app, "row 1 Transducer Block", "Transducer Block");
+            Open(app, "row 1 tap Transducer Block", "Transducer Block");
 
-            TestApp.Do(app, "row 1 ?");
+            TestApp.Do(app, "row 1 tap ?");
 
             Assert.Equal(MenuPages.ItemHelp, HomePage.Instance.SelectedPage);
             var screen = TestApp.Screen(app);
@@ -335,12 +335,12 @@ namespace DaltaNor.Tests
             var app = Start("Retry\n");
             Attach(app);
             // The attached device moves to another address, so it no longer answers at the old one.
-            TestApp.Do(app, "menu", "tap Locate wireless", "row " + Listed("TT-101") + " Details", "type Address 40", "tap Save");
+            TestApp.Do(app, "menu", "tap Locate wireless", "row " + Listed("TT-101") + " tap Details", "type Address 40", "tap Save");
             Wait(() => LiveListViewModel.Instance.Items.Any(d => d.Address == "40"));
             TestApp.Do(app, "menu", "tap Status");
-            Open(app, "row 1 Transducer Block", "Transducer Block");
+            Open(app, "row 1 tap Transducer Block", "Transducer Block");
 
-            TestApp.Do(app, "row 1 3", "tap Save");
+            TestApp.Do(app, "row 1 type 3", "tap Save");
 
             Wait(() => Shown.Contains("Communications Error"));
             Wait(() => App.FF.DeviceAddr == "40" && Explorer.MenuText == "Available Blocks" && !Explorer.CommitCancelEnabled);
