@@ -54,6 +54,8 @@ namespace DaltaNor.Tests
             return done();
         }
 
+        static bool Shown(MenuPages page) => Until(() => HomePage.Instance.SelectedPage == page && HomePage.Instance.Detail == HomePage.Instance.CurrentPage);
+
         static StringWriter Output()
         {
             var output = new StringWriter();
@@ -64,6 +66,7 @@ namespace DaltaNor.Tests
         static App Open(MenuPages page, string answers = "", Action<string> prepare = null)
         {
             var app = TestApp.Start(answers, prepare);
+            DeviceExplorerViewModel.MenuControl = null;
             App.strLicState = "FullNonExpiring";
             HomePage.Instance.SetDetailPage(page);
             return app;
@@ -85,7 +88,7 @@ namespace DaltaNor.Tests
 
             TestApp.Do(app, "tap Install");
 
-            Assert.True(Until(() => HomePage.Instance.SelectedPage == MenuPages.BluetoothDevices));
+            Assert.True(Shown(MenuPages.BluetoothDevices));
             Assert.Equal(Header + "2\r\n", File.ReadAllText(Lib + "/DD Library Rev.dvm"));
             Assert.Equal(Padding, File.ReadAllText(Lib + "/000001/0101.ffo"));
             Assert.False(File.Exists(TestApp.Home + "/ZenroTra/outside.txt"));
@@ -270,6 +273,61 @@ namespace DaltaNor.Tests
             WebViewViewModel.bPDF = false;
         }
 
+        static void Library(string home, params string[] ffos)
+        {
+            Put(home + "/ZenroTra/FF/Library/DD Library Rev.dvm", Header + "1\r\n");
+            foreach (var ffo in ffos)
+            {
+                var names = ffo.Split('|');
+                Put(home + "/ZenroTra/FF/Library/" + names[0] + "/" + names[1] + "/0" + names[1].Last() + "01.ffo", ffo + "\n");
+            }
+        }
+
+        static string Today => DateTime.Now.ToString("yyyy-MM-dd");
+
+        [Fact]
+        public void ShowLibraryListsManufacturersThenTheDevicesOfOne()
+        {
+            var app = Open(MenuPages.DDLibrary, prepare: home => Library(home, "000001|0001|Acme|PT100", "000001|0002|Acme|FT200", "000002|0001|Zeta|TT"));
+
+            TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
+
+            Assert.True(Until(() => TestApp.Screen(app).Contains("row 0: Acme, 000001\nrow 1: Zeta, 000002\n")));
+            TestApp.Do(app, "row 0");
+            Assert.Contains("row 0: FT200 |   Rev: 02, DD: " + Today + "\nrow 1: PT100 |   Rev: 01, DD: " + Today + "\n", TestApp.Screen(app));
+        }
+
+        [Fact]
+        public void AUserDDFileIsCopiedIntoTheLibraryFolderTheEngineNames()
+        {
+            var app = Open(MenuPages.DDLibrary, prepare: home =>
+            {
+                Library(home, "000001|0001|Acme|PT100");
+                Put(home + "/Download/dd/0101.ffo", "000003|0007|Userco|UD1\nffo");
+                Put(home + "/Download/dd/0101.sym", "sym");
+                Put(home + "/Download/dd/0101.cff", "cff");
+                Put(home + "/Download/dd/other.txt", "");
+            });
+            TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
+            Assert.True(Shown(MenuPages.DDFileShow));
+            TestApp.Do(app, "back", "tap " + TextResource.LibraryPage_AddFileID);
+
+            Assert.Equal(MenuPages.DDFileSelect, HomePage.Instance.SelectedPage);
+            Assert.Contains("row 0: dd\n", TestApp.Screen(app));
+            TestApp.Do(app, "row 0");
+            Assert.EndsWith("row 0: 0101.ffo\n[Add File] (off)\n[Cancel]\n", TestApp.Screen(app).Replace("[Back]\n", ""));
+            TestApp.Do(app, "row 0", "tap Add File");
+            Assert.Contains("row 0: 0101.cff\n", TestApp.Screen(app));
+            TestApp.Do(app, "row 0", "tap Add File");
+
+            var target = Lib + "/000003/0007/";
+            Assert.True(Until(() => File.Exists(target + "0101.cff")));
+            Assert.Equal("sym", File.ReadAllText(target + "0101.sym"));
+            Assert.Equal(MenuPages.DDLibrary, HomePage.Instance.SelectedPage);
+            TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
+            Assert.True(Until(() => TestApp.Screen(app).Contains("row 1: Userco, 000003")));
+        }
+
         static void Status(StatusTypes type, string data) =>
             MessagingCenter.Send(DependencyService.Get<IFFcppEngine>(), "FFcitStatusMessage", (int)type + "|" + data);
 
@@ -283,7 +341,7 @@ namespace DaltaNor.Tests
                 Status(StatusTypes.DDListData, entry);
             Status(StatusTypes.DDLIistDone, "");
 
-            Assert.True(Until(() => HomePage.Instance.SelectedPage == MenuPages.DDFileShow));
+            Assert.True(Shown(MenuPages.DDFileShow));
             var show = Vm<DDLibraryShowViewModel>();
             Assert.Equal(new[] { "Acme", "Zeta Inc" }, show.Items.Select(i => i.Name));
             TestApp.Do(app, "row 0");
