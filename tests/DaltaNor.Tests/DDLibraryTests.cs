@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using DaltaNor.DependencyObjects;
@@ -10,15 +11,18 @@ using DaltaNor.TextResources;
 using DaltaNor.ViewModels;
 using DaltaNor.Views;
 using FormsBackgrounding.Messages;
-using System.IO.Compression;
 using Xamarin.Forms;
 using Xunit;
 using static DaltaNor.Views.HomePage;
 
 namespace DaltaNor.Tests
 {
-    public class DDLibraryTests
+    public class DDLibraryTests : IDisposable
     {
+        readonly TextWriter _shown = Console.Out;
+
+        public void Dispose() => Console.SetOut(_shown);
+
         const string Header = "ZenroTra, Ltd - DD Library Revsion\r\n";
         static readonly string Padding = new string('x', 1200);
 
