@@ -91,7 +91,7 @@ namespace DaltaNor.Host
 
         static void Type(Element root, string name, string value)
         {
-            var view = Views(root).FirstOrDefault(v => (name == null && v is Entry or Editor or Switch or Picker) || Named(v, name)
+            var view = Views(root).FirstOrDefault(v => name == null ? v is Entry or Editor or Switch or Picker : Named(v, name)
                 || (v is Entry e && e.Placeholder == name) || (v is Editor d && d.Placeholder == name));
             switch (view)
             {

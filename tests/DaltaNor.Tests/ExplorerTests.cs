@@ -40,7 +40,7 @@ namespace DaltaNor.Tests
             while (!done())
             {
                 if (watch.ElapsedMilliseconds > ms)
-                    throw new TimeoutException();
+                    throw new TimeoutException(Shown);
                 Thread.Sleep(20);
             }
         }
@@ -264,21 +264,20 @@ namespace DaltaNor.Tests
             Open(app, "row 1 tap Transducer Block", "Transducer Block");
 
             TestApp.Do(app, "row 6 tap Sensor Trim");
-            Wait(() => HomePage.Instance.SelectedPage == MenuPages.Method);
+            Wait(() => TestApp.Screen(app).Contains("== MethodPage =="));
             var screen = TestApp.Screen(app);
             Assert.Contains("Sensor Trim", screen);
             Assert.Contains("Put the sensor at a known, stable temperature.", screen);
 
             TestApp.Do(app, "tap Next");
-            Wait(() => HomePage.Instance.SelectedPage == MenuPages.MenuDialog);
+            Wait(() => TestApp.Screen(app).Contains("[Continue]"));
             screen = TestApp.Screen(app);
             Assert.Contains("Range Setup", screen);
             Assert.Contains("[Abort]", screen);
 
             TestApp.Do(app, "tap Continue");
-            Wait(() => HomePage.Instance.SelectedPage == MenuPages.Method);
+            Wait(() => TestApp.Screen(app).Contains("Enter the applied temperature."));
             Assert.Equal("Method execution in progress...", MenuDialogViewModel.Instance.StatusText);
-            Assert.Contains("Enter the applied temperature.", TestApp.Screen(app));
 
             TestApp.Do(app, "row 0 type 25.25", "tap Next");
             Wait(() => TestApp.Screen(app).Contains("Sensor trim done."));
@@ -287,7 +286,7 @@ namespace DaltaNor.Tests
             Wait(() => Row("Trim Point").Value == "25.25");
 
             TestApp.Do(app, "row 6 tap Sensor Trim");
-            Wait(() => HomePage.Instance.SelectedPage == MenuPages.Method);
+            Wait(() => TestApp.Screen(app).Contains("Put the sensor"));
             TestApp.Do(app, "tap Undo");
             Wait(() => TestApp.Screen(app).Contains("Aborting Method"));
             TestApp.Do(app, "tap Next");

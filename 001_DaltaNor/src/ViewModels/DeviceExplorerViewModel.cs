@@ -1059,6 +1059,8 @@ namespace DaltaNor.ViewModels
 				if (MenuControl != null)
 				{
 					MenuControl = null;
+					AttachedToDevice = false;
+					App.ConnectionState = false;
 
 					App.FF.Service.KillDeviceObject();
 

@@ -540,6 +540,8 @@ namespace DaltaNor.ViewModels
             // Active takes its dialog state from DeviceExplorerViewModel.Instance, so
             // menuDlgDlgData and its MenuItem must already be set there before this view becomes
             // active. The menu id and the first build both come from that item.
+            if (DeviceExplorerViewModel.Instance?.menuDlgDlgData == null)
+                return;
             this.menuDlgDlgData = DeviceExplorerViewModel.Instance.menuDlgDlgData;
             this.menuDialogItem = this.menuDlgDlgData.MenuItem;
             this.CurrentMenu = DeviceExplorerViewModel.Instance.CurrentMenu;

@@ -30,7 +30,7 @@ namespace DaltaNor.ViewModels
         }
 
         #region Public	Properties
-		public string Title => methodData.Title ?? string.Empty;
+		public string Title => methodData?.Title ?? string.Empty;
 
 		string _textMessage;
         public string TextMessage => _textMessage;
@@ -51,15 +51,15 @@ namespace DaltaNor.ViewModels
 		/// Exactly one of these five layout flags is true for each Help/OK/Abort combination that
 		/// has OK or Abort; with neither OK nor Abort, all five are false.
 		/// </summary>
-		public bool LayoutAbortOkHelp => !string.IsNullOrEmpty(methodData.Help) && methodData.HasOK && methodData.HasAbort;
+		public bool LayoutAbortOkHelp => !string.IsNullOrEmpty(methodData?.Help) && methodData.HasOK && methodData.HasAbort;
 
-		public bool LayoutAbortOk => string.IsNullOrEmpty(methodData.Help) && methodData.HasOK && methodData.HasAbort;
+		public bool LayoutAbortOk => string.IsNullOrEmpty(methodData?.Help) && methodData?.HasOK == true && methodData.HasAbort;
 
-		public bool LayoutAbortHelp => !string.IsNullOrEmpty(methodData.Help) && !methodData.HasOK && methodData.HasAbort;
+		public bool LayoutAbortHelp => !string.IsNullOrEmpty(methodData?.Help) && !methodData.HasOK && methodData.HasAbort;
 
-		public bool LayoutAbort => string.IsNullOrEmpty(methodData.Help) && !methodData.HasOK && methodData.HasAbort;
+		public bool LayoutAbort => string.IsNullOrEmpty(methodData?.Help) && methodData?.HasOK == false && methodData.HasAbort;
 
-		public bool LayoutHelpOk => !string.IsNullOrEmpty(methodData.Help) && methodData.HasOK && !methodData.HasAbort;
+		public bool LayoutHelpOk => !string.IsNullOrEmpty(methodData?.Help) && methodData.HasOK && !methodData.HasAbort;
 
 		public override GridLength MainBodyHeight =>  Device.Idiom == TargetIdiom.Tablet ? new GridLength(.35,GridUnitType.Star) : new GridLength(.38, GridUnitType.Star);
         /// <summary>
@@ -142,6 +142,9 @@ namespace DaltaNor.ViewModels
 
 		void RebuildScreen()
         {
+			// Until a method has asked for a dialog there is nothing to show.
+			if (methodData == null)
+				return;
 			if (methodData.Status != null)
 			{
 				// Order matters: the exact "Method Aborting..." check must come before the
