@@ -54,7 +54,7 @@ namespace DaltaNor
 
         private static void BTBytesReceived(byte[] bytes)
         {
-            // Each side hands a reply only to a request of its own that waits for it.
+            // Hart and FF each hand a reply only to a request of their own that waits for it.
             App.Hart.ReceiveBytesFromBluetooth(bytes);
             App.FF.ReceiveBytesFromBluetooth(bytes);
         }

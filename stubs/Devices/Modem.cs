@@ -35,7 +35,7 @@ namespace DaltaNor.Stubs.Devices
             var reply = Kind == "mobiLink" ? MobiLink(bytes) : Plain(bytes);
             if (reply != null)
                 lock (this)
-                    _line = _line.ContinueWith(_ => { Thread.Sleep(10); receive(reply); });
+                    _line = _line.ContinueWith(_ => { Thread.Sleep(40); receive(reply); });
         }
 
         byte[] Plain(byte[] bytes)

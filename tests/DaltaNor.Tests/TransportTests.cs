@@ -20,8 +20,12 @@ using static DaltaNor.Views.HomePage;
 
 namespace DaltaNor.Tests
 {
-    public class TransportTests
+    public class TransportTests : IDisposable
     {
+        readonly TextWriter _console = Console.Out;
+
+        public void Dispose() => Console.SetOut(_console);
+
         static BluetoothRadio Radio => (BluetoothRadio)DependencyService.Get<IBluetoothService>();
 
         static App Start(byte modemType, Action prepare = null)
@@ -29,6 +33,8 @@ namespace DaltaNor.Tests
             var app = TestApp.Start(prepare: _ =>
             {
                 Settings.Current.Set("ModemType", modemType);
+                // the Device Explorer these jobs open only opens: attaching is the explorer's job
+                Settings.Current.Set("StartUp", "0");
                 prepare?.Invoke();
             });
             App.strLicState = "FullNonExpiring";
@@ -144,21 +150,22 @@ namespace DaltaNor.Tests
         {
             var app = Start(0, () =>
             {
-                Settings.Current.Set("PollStart", "1");   // the poll on opening covers no address
-                Settings.Current.Set("PollStop", "0");
+                Settings.Current.Set("PollStart", "0");
+                Settings.Current.Set("PollStop", "2");
             });
             ConnectModem();
             Settings.Current.Set("ismobiLink", true);
             var home = HomePage.Instance;
             home.SetDetailPage(MenuPages.MultiDrop);
             var page = (MultiDropViewModel)home.Detail.BindingContext;
-
-            TestApp.Do(app, "type PollStart 0", "type PollStop 2", "tap Poll");
+            Func<string[]> rows = () => page.Items.Select(i => $"{i.Index} {i.Tag.TrimEnd('\0', ' ')} {i.Addr} {i.DeviceID}").ToArray();
             Until(() => page.Items.Count == 2);
-            Assert.Equal(new[] { "1 PT-101 1 1193046", "2 TT-202 2 43981" },
-                page.Items.Select(i => $"{i.Index} {i.Tag.TrimEnd('\0', ' ')} {i.Addr} {i.DeviceID}"));
+            Assert.Equal(new[] { "1 PT-101 1 1193046", "2 TT-202 2 43981" }, rows());
 
-            TestApp.Do(app, "row 1");
+            TestApp.Do(app, "type PollStart 2", "tap Poll");
+            Until(() => page.Items.Count == 1);
+            Assert.Equal(new[] { "0 TT-202 2 43981" }, rows());
+            TestApp.Do(app, "row 0");
             Assert.Equal(MenuPages.DeviceExplorer, home.SelectedPage);
             Assert.Equal("2", Settings.Current.Get<string>("PollAddress"));
         }
