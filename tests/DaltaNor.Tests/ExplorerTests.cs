@@ -21,8 +21,12 @@ namespace DaltaNor.Tests
     /// <summary>
     /// The live list, the Device Explorer and its pages over the FF engine stand-in and the modem.
     /// </summary>
-    public class ExplorerTests
+    public class ExplorerTests : IDisposable
     {
+        readonly TextWriter _console = Console.Out;
+
+        public void Dispose() => Console.SetOut(_console);
+
         static StringWriter _text;
         static TextWriter _out;
 
