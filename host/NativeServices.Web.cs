@@ -9,7 +9,7 @@ namespace DaltaNor.Host
     {
         /// <summary>
         /// The vendor's web server is the folder named by the setting "WebServer" (default: "web" under
-        /// the storage root); the URLs below are the platform's own, the app's come from the app.
+        /// the storage root). The app passes its own download URLs; the platform's queries use Server.
         /// </summary>
         static WebServer Web => new WebServer(Acr.Settings.Settings.Current.Get("WebServer", Path.Combine(FileServices.Home, "web")));
 
