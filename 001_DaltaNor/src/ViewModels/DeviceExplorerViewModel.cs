@@ -1059,6 +1059,8 @@ namespace DaltaNor.ViewModels
 				if (MenuControl != null)
 				{
 					MenuControl = null;
+					AttachedToDevice = false;
+					App.ConnectionState = false;
 
 					App.FF.Service.KillDeviceObject();
 
@@ -1127,6 +1129,7 @@ namespace DaltaNor.ViewModels
 
 			_networkActivityImageIndex = 0;
 			RaisePropertyChanged(() => ActivityImage);
+			UserDialogs.Instance.HideLoading();
 		}
 
 		private void NetworkActivity()
