@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Acr.Settings;
 using DaltaNor.Stubs.Cloud;
@@ -19,6 +20,8 @@ namespace DaltaNor.Tests
         {
             var app = TestApp.Start(answers, prepare);
             App.strLicState = "FullNonExpiring";
+            // An earlier test's explorer is no part of this start.
+            DeviceExplorerViewModel.Instance = null;
             return app;
         }
 
@@ -46,9 +49,9 @@ namespace DaltaNor.Tests
             Settings.Current.Set("Password", "pw");
         }
 
-        static void Until(Func<bool> done)
+        static void Until(Func<bool> done, int ms = 2000)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < ms / 10 && !done(); i++)
                 Thread.Sleep(10);
             Assert.True(done());
         }
@@ -116,27 +119,42 @@ namespace DaltaNor.Tests
         }
 
         [Fact]
-        public void SettingsPageLoadsAndSavesAndOpensTheLiveList()
+        public void SettingsPageLoadsAndSavesThenDetachesAndOpensTheLiveList()
         {
-            var app = Licensed();
-            Settings.Current.Set("DefaultModem", "mobiLink 7|00:11:22:33:44:55");
-            TestApp.Do(app, "menu", "tap Settings");
-            var vm = SettingsViewModel.Instance;
-            string screen = TestApp.Screen(app);
-            Assert.Contains("mobiLink 7", screen);
-            Assert.Contains("LastUnpolledAddr = 247", screen);
-            Assert.True(vm.ResetCommand.CanExecute(null));
+            var app = Licensed("", home =>
+            {
+                string library = Path.Combine(home, "ZenroTra", "FF", "Library");
+                Directory.CreateDirectory(Path.Combine(library, "00a1b2", "0102"));
+                File.WriteAllText(Path.Combine(library, "DD Library Rev.dvm"), "DD Library\r\n9\r\n");
+                File.WriteAllText(Path.Combine(library, "00a1b2", "0102", "0201.ffo"), "00a1b2|0102|Maker|Model\n");
+            });
+            App.Bluetooth.Service.DoDiscovery();
+            var modem = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
+            Settings.Current.Set("DefaultModem", modem.Name + "|" + modem.Address);
+            HomePage.Instance.SetDetailPage(MenuPages.LiveList);
+            Until(() => LiveListViewModel.Instance.Items.Any(d => d.Tag == "TT-101"), 5000);
+            TestApp.Do(app, "row " + LiveListViewModel.Instance.Items.ToList().FindIndex(d => d.Tag == "TT-101"));
+            Until(() => DeviceExplorerViewModel.Instance?.AttachedToDevice == true && DeviceExplorerViewModel.Instance.MenuText == "Available Blocks", 5000);
 
-            string said = Said(() => TestApp.Do(app, "type SlotTime 9", "type FirstUnpolledAddr 100", "type LastUnpolledAddr 200", "tap Save Settings"));
+            TestApp.Do(app, "menu", "tap Settings");
+            string screen = TestApp.Screen(app);
+            Assert.Contains(modem.Name, screen);
+            Assert.Contains("LastUnpolledAddr = 247", screen);
+            Assert.True(SettingsViewModel.Instance.ResetCommand.CanExecute(null));
+
+            TestApp.Do(app, "type SlotTime 9", "type FirstUnpolledAddr 100", "type LastUnpolledAddr 200", "tap Save Settings");
             Assert.Equal("9", Settings.Current.Get<string>("SlotTime"));
             Assert.Equal("100", Settings.Current.Get<string>("FirstUnpolledNode"));
             Assert.Equal("100", Settings.Current.Get<string>("NumConsecUnpolledNodes"));
+            Assert.False(DeviceExplorerViewModel.Instance.AttachedToDevice);
             Assert.Equal(MenuPages.LiveList, HomePage.Instance.SelectedPage);
 
             TestApp.Do(app, "menu", "tap Settings");
             screen = TestApp.Screen(app);
             Assert.Contains("LastUnpolledAddr = 200", screen);
             Assert.Contains("17 to 99, 201 to 255", screen);
+            // Later tests wait for the last explorer's menu, which a detached one never shows again.
+            DeviceExplorerViewModel.Instance = null;
         }
 
         [Fact]
@@ -187,6 +205,7 @@ namespace DaltaNor.Tests
         public void SetupWizardSavesTheModemTypeAndLeadsOn()
         {
             var app = Licensed();
+            Settings.Current.Set("StartUp", "0");
             var home = HomePage.Instance;
             home.SetDetailPage(MenuPages.SetupWizard);
             TestApp.Do(app, "type TCPIP on", "tap Continue");
