@@ -18,25 +18,22 @@ namespace DaltaNor.Tests
 {
     public class ConfigTests
     {
-        const string DD = "Vendor/Pressure/0101";
-        const string DeviceId = "0011220001-PT101";
+        // The simulated segment's PT-102 (stubs/FFEngine/segment.json).
+        const string DD = "00a1b2/0201/0101";
+        const string DeviceId = "00A1B20201-PX200-00452207";
 
         static StringWriter _out;
         static int _updates, _seen;
 
         /// <summary>
-        /// Starts behind the licence with the device PT101 attached, and the console captured.
+        /// Starts behind the licence with PT-102 attached through the FF engine, the console captured.
         /// </summary>
         static App Start(string answers = "", bool cloud = false)
         {
             var app = TestApp.Start(answers);
             App.strLicState = "FullNonExpiring";
             Settings.Current.Set("StartUp", "0");
-            Engine(StatusTypes.Name, "PT101");
-            Engine(StatusTypes.NameDD, DD);
-            Engine(StatusTypes.NameDevice, "Model 3051");
-            Engine(StatusTypes.DeviceId, DeviceId);
-            App.ConnectionState = true;
+            Attach();
             HomePage.Instance.SetDetailPage(MenuPages.ConfigList);
             _updates = _seen = 0;
             ConfigListViewModel.Instance.PropertyChanged += (sender, e) =>
@@ -56,37 +53,20 @@ namespace DaltaNor.Tests
             return app;
         }
 
-        class Menu : IMenuControl
-        {
-            public string Commands = "";
-            public bool IsValid => true;
-            public IScreenMenu NewMenu(uint id) => null;
-            public IScreenMenu NewWAO(uint id) => null;
-            public IScreenMenu LastMenu() => null;
-            public void Start() { }
-            public int Command(uint command) { Commands += command; return 0; }
-        }
-
-        static void Engine(StatusTypes type, string body) =>
-            MessagingCenter.Send(DependencyService.Get<IFFcppEngine>(), "FFcitStatusMessage", (int)type + "|" + body);
-
         /// <summary>
-        /// What the engine sends on command 6 for the simulated PT101.
+        /// What the device explorer does on attaching, over a modem that answers every frame.
         /// </summary>
-        static void EngineSendsConfiguration(string value = "4.2")
+        static void Attach()
         {
-            Engine(StatusTypes.ConfigStart, "Start");
-            Engine(StatusTypes.ConfigData, "B>Block,L>Variable,V>Value,U>Units");
-            Engine(StatusTypes.BlockName, "AI");
-            Engine(StatusTypes.ConfigData, "B>AI,L>Block,V>AI,U>");
-            Engine(StatusTypes.ConfigData, "B>AI,L>Process Value,V>" + value + ",U>mA");
-            Engine(StatusTypes.ConfigWriteData, "I>2,B>AI,L>Process Value,V>" + value);
-            if (value == "4.2")
-            {
-                Engine(StatusTypes.ConfigData, "B>AI,L>Damping,V>0.5,U>s");
-                Engine(StatusTypes.ConfigWriteData, "I>3,B>AI,L>Damping,V>0.5");
-            }
-            Engine(StatusTypes.ConfigEnd, "xxxxx");
+            var engine = DependencyService.Get<IFFcppEngine>();
+            engine.RegisterSendReceiveCallback((byte[] frame, int timeout, ref uint result) => frame);
+            var library = TestApp.Home + "/ZenroTra/FF/Library";
+            Directory.CreateDirectory(Path.GetDirectoryName(library + "/" + DD));
+            File.WriteAllText(library + "/" + DD + ".ffo", "");
+            engine.SetStoragePath(library);
+            Assert.Equal(0, engine.Initialize(0).DeviceIdentity(21));
+            DeviceExplorerViewModel.MenuControl = engine.InitializeMenu(0);
+            App.ConnectionState = true;
         }
 
         /// <summary>
@@ -94,9 +74,10 @@ namespace DaltaNor.Tests
         /// </summary>
         static string Save(App app, string notes = "first")
         {
+            _out.GetStringBuilder().Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type Tech Jo", "type Notes " + notes, "tap Save");
-            EngineSendsConfiguration();
+            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             return TestApp.Home + DocumentViewModel.Instance.FileLocation;
         }
 
@@ -122,28 +103,28 @@ namespace DaltaNor.Tests
             // A rebuild of the rows ends by raising BackVisible, or with the "not available" alert.
             Until(() => _updates > _seen || count == 0 && _out.ToString().Contains(TextResource.ConfigListPage_NoConfigsID));
             _seen = _updates;
-            Assert.Equal(count, ConfigListViewModel.Instance.Items.Count);
+            Assert.True(count == ConfigListViewModel.Instance.Items.Count, "rows: " + ConfigListViewModel.Instance.Items.Count + "; output:\n" + _out);
             return ConfigListViewModel.Instance.Items.ToArray();
         }
 
         /// <summary>
         /// A configuration record in the account with its .txt, .pdf and .dc; returns its config_id.
         /// </summary>
-        static string CloudRecord(string id, string pw, string tag, string dd = DD)
+        static string CloudRecord(string id, string pw, string tag)
         {
             string name = tag + "_20240131_142233", dir = Path.Combine(TestApp.Home, "upload");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, name + ".txt"), "Configuration");
             File.WriteAllText(Path.Combine(dir, name + ".pdf"), "%PDF-1.4");
-            File.WriteAllLines(Path.Combine(dir, name + ".dc"), new[] { dd, DeviceId, tag, "2~AI~Process Value~7.5" });
-            var configId = (string)JObject.Parse(CloudServer.AddFile(id, pw, tag, "Model 3051", DeviceId, name, "", "2024-01-31", " ", " ", 1))["config_id"];
+            File.WriteAllLines(Path.Combine(dir, name + ".dc"), new[] { DD, DeviceId, tag, "2002~Transducer Block~Damping~0.5" });
+            var configId = (string)JObject.Parse(CloudServer.AddFile(id, pw, tag, "PX200 Pressure", DeviceId, name, "", "2024-01-31", " ", " ", 1))["config_id"];
             foreach (var ext in new[] { ".txt", ".pdf", ".dc" })
                 Assert.True(CloudServer.SendFile(id, pw, Path.Combine(dir, name + ext), configId, 1));
             return configId;
         }
 
         /// <summary>
-        /// A local record of PT101 (saved with the cloud off) beside the cloud-only record LT5.
+        /// A local record of PT-102 (saved with the cloud off) beside the cloud-only record LT5.
         /// </summary>
         static string LocalAndCloudRecords(App app)
         {
@@ -162,31 +143,37 @@ namespace DaltaNor.Tests
             var file = Save(app);
 
             var txt = File.ReadAllLines(file + ".txt");
-            Assert.Equal(new[] { "Configuration", "File: " + file, "Tag: PT101", "Model: Model 3051", "Device ID: " + DeviceId, "DD: " + DD }, txt.Take(6));
+            Assert.Equal(new[] { "Configuration", "File: " + file, "Tag: PT-102", "Model: PX200 Pressure", "Device ID: " + DeviceId, "DD: " + DD }, txt.Take(6));
             Assert.Matches(@"^Time: (0[1-9]|1[0-2]):\d\d:\d\d [AP]M$", txt[7]);
-            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "AI,Block,AI,", "AI,Process Value,4.2,mA", "AI,Damping,0.5,s" }, txt.Skip(8));
-            Assert.Equal(new[] { DD, DeviceId, "PT101", "2~AI~Process Value~4.2", "3~AI~Damping~0.5" }, File.ReadAllLines(file + ".dc"));
+            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "Resource Block,,,", "Resource Block,Tag Description,Drum pressure," }, txt.Skip(8).Take(5));
+            Assert.Contains("Transducer Block,Damping,0.5,s", txt);
+            var dc = File.ReadAllLines(file + ".dc");
+            Assert.Equal(new[] { DD, DeviceId, "PT-102", "1001~Resource Block~Tag Description~Drum pressure" }, dc.Take(4));
+            Assert.Contains("2002~Transducer Block~Damping~0.5", dc);
+            Assert.DoesNotContain(dc, line => line.StartsWith("1005~"));
             Assert.StartsWith("%PDF", File.ReadAllText(file + ".pdf"));
             Assert.False(File.Exists(file + "pdfinput.txt"));
             var record = JObject.Parse(File.ReadAllText(Index));
-            Assert.Equal("PT101", (string)record["tag"]);
-            Assert.Equal(file, (string)record["filename"]);
+            Assert.Equal(("PT-102", "PX200 Pressure", file), ((string)record["tag"], (string)record["model"], (string)record["filename"]));
             Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
         }
 
         [Fact]
-        public void SavingOverAnEarlierFileLeavesNoOldRecords()
+        public void SavingOverAnEarlierFileLeavesNoOldTail()
         {
             var app = Start("yes\n");
             var file = Save(app);
+            File.AppendAllText(file + ".dc", "9999~Old Block~Old~1\n");
+            File.AppendAllText(file + ".txt", "Old Block,Old,1,\n");
 
+            _out.GetStringBuilder().Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type FileLocation " + file.Substring(TestApp.Home.Length), "tap Save");
-            EngineSendsConfiguration("9.9");
+            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
 
             Assert.Contains("[confirm] " + TextResource.FileOverwriteID, _out.ToString());
-            Assert.Equal(new[] { DD, DeviceId, "PT101", "2~AI~Process Value~9.9" }, File.ReadAllLines(file + ".dc"));
-            Assert.Equal("AI,Process Value,9.9,mA", File.ReadAllLines(file + ".txt").Last());
+            Assert.DoesNotContain("Old", File.ReadAllText(file + ".dc"));
+            Assert.DoesNotContain("Old", File.ReadAllText(file + ".txt"));
         }
 
         [Fact]
@@ -196,7 +183,6 @@ namespace DaltaNor.Tests
 
             var file = Save(app);
 
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             var cloud = JArray.Parse(CloudServer.GetFileList("1001", "pw", "1001", 1));
             Assert.Equal(Path.GetFileName(file), (string)cloud[0]["file_name"]);
             Assert.Equal(JObject.Parse("{'txt':true,'pdf':true,'dc':true,'jpg':false,'png':false}"), cloud[0]["file_types"]);
@@ -212,7 +198,6 @@ namespace DaltaNor.Tests
 
             var file = Save(app);
 
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             Assert.Contains("Cloud not available, local save only", _out.ToString());
             Assert.Equal("[]", CloudServer.GetFileList("1001", "pw", "1001", 1));
             Assert.True(File.Exists(file + ".pdf"));
@@ -234,7 +219,7 @@ namespace DaltaNor.Tests
             var rows = List(2);
 
             Assert.Equal(("FT7", false, true, "2024-01-31"), (rows[0].Tag, rows[0].Local, rows[0].Cloud, rows[0].Date));
-            Assert.Equal(("PT101", true, true, Path.GetFileName(file)), (rows[1].Tag, rows[1].Local, rows[1].Cloud, rows[1].FileName));
+            Assert.Equal(("PT-102", true, true, Path.GetFileName(file)), (rows[1].Tag, rows[1].Local, rows[1].Cloud, rows[1].FileName));
         }
 
         [Fact]
@@ -246,7 +231,7 @@ namespace DaltaNor.Tests
 
             var rows = List(1);
 
-            Assert.Equal(("PT101", true, false), (rows[0].Tag, rows[0].Local, rows[0].Cloud));
+            Assert.Equal(("PT-102", true, false), (rows[0].Tag, rows[0].Local, rows[0].Cloud));
             Assert.Contains("User Cloud Login Failed", _out.ToString());
         }
 
@@ -269,41 +254,46 @@ namespace DaltaNor.Tests
         }
 
         [Fact]
-        public void WriteBackChecksTheFileAgainstTheDeviceAndDownloadsIt()
+        public void WriteBackDownloadsASavedFileToTheDevice()
         {
-            var app = Start("yes\n");
-            Save(app);
+            var app = Start("yes\nyes\nyes\n");
+            var file = Save(app);
+            File.WriteAllLines(file + ".dc", File.ReadAllLines(file + ".dc").Select(l => l.StartsWith("2002~") ? "2002~Transducer Block~Damping~2" : l));
             List(1);
 
-            var menu = new Menu();
-            DeviceExplorerViewModel.MenuControl = menu;
-
             TestApp.Do(app, "row 0", "tap Write");
-            Until(() => menu.Commands == "12");
-            Engine(StatusTypes.ConfigWriteMsg, "Download Successful");
-
-            Assert.Equal(MenuPages.DeviceExplorer, HomePage.Instance.SelectedPage);
-            Assert.True(App.FF.bConfigWrite);
+            Until(() => _out.ToString().Contains("[alert] Download Configuration"));
             Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadSuccessID, _out.ToString());
+            Assert.Equal(MenuPages.DeviceExplorer, HomePage.Instance.SelectedPage);
+
+            _out.GetStringBuilder().Clear();
+            List(1);
+            TestApp.Do(app, "row 0", "tap Write");
+            Until(() => _out.ToString().Contains("[alert] Download Configuration"));
+            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadNoChangeID, _out.ToString());
+
+            Assert.Contains("Transducer Block,Damping,2,s", File.ReadAllLines(Save(app) + ".txt"));
         }
 
         [Fact]
         public void WriteBackRefusesAFileForAnotherDDAndAsksForAnotherDevice()
         {
             var app = Start("yes\nyes\nno\n");
-            Save(app);
+            var file = Save(app);
+            var dc = File.ReadAllLines(file + ".dc");
             List(1);
-            Engine(StatusTypes.NameDD, "Vendor/Flow/0201");
+            _out.GetStringBuilder().Clear();
 
+            File.WriteAllLines(file + ".dc", dc.Skip(1).Prepend("00a1b2/0102/0201"));
             TestApp.Do(app, "row 0", "tap Write");
             Assert.Contains("[alert] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DDMatchID, _out.ToString());
 
-            Engine(StatusTypes.NameDD, DD.Replace('/', '\\'));
-            Engine(StatusTypes.DeviceId, "0011220009-PT109");
+            File.WriteAllLines(file + ".dc", dc.Skip(2).Prepend("00A1B20201-PX200-00459999").Prepend(DD.Replace('/', '\\')));
             TestApp.Do(app, "tap Write");
             Assert.Contains("[confirm] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DeviceIDMatchID, _out.ToString());
+            Thread.Sleep(100);
             Assert.Equal(MenuPages.ConfigDetail, HomePage.Instance.SelectedPage);
-            Assert.False(App.FF.bConfigWrite);
+            Assert.DoesNotContain("Download Configuration", _out.ToString());
         }
 
         [Fact]
@@ -323,7 +313,7 @@ namespace DaltaNor.Tests
             list.FileCommand.Execute(rows[0]);
             rows = List(2, false);
             Assert.True(rows[0].Local && rows[0].Cloud);
-            Assert.Equal(new[] { DD, DeviceId, "LT5", "2~AI~Process Value~7.5" }, File.ReadAllLines(TestApp.Home + "/ZenroTra/LT5_20240131_142233.dc"));
+            Assert.Equal(new[] { DD, DeviceId, "LT5", "2002~Transducer Block~Damping~0.5" }, File.ReadAllLines(TestApp.Home + "/ZenroTra/LT5_20240131_142233.dc"));
             Assert.Contains("LT5_20240131_142233", File.ReadAllText(Index));
         }
 
@@ -369,7 +359,7 @@ namespace DaltaNor.Tests
 
             TestApp.Do(app, "tap Browse", "row 1", "tap Add File");
             var rows = List(1, false);
-            Assert.Equal(("PT101", "Model 3051", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
+            Assert.Equal(("PT-102", "PX200 Pressure", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
             Assert.True(File.Exists(file + ".dc"));
 
             TestApp.Do(app, "tap Browse", "row 0", "tap Add File");

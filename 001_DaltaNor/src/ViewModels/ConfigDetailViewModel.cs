@@ -103,6 +103,8 @@ namespace DaltaNor.ViewModels
         private void Return()
         {
             MessagingCenter.Unsubscribe<App>(this, "BackPressed");
+            // Coming back from the details keeps the list as it was.
+            ConfigListViewModel.Instance.bUpdateList = false;
             HomePage.Instance.SetDetailPage(HomePage.MenuPages.ConfigList);
         }
 

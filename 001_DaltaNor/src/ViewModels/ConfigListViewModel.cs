@@ -139,9 +139,6 @@ namespace DaltaNor.ViewModels
                 ConfigDetailViewModel.Instance.RaisePropertyChanged(() => ConfigDetailViewModel.Instance.FileName);
                 ConfigDetailViewModel.Instance.RaisePropertyChanged(() => ConfigDetailViewModel.Instance.Notes);
                 ConfigDetailViewModel.Instance.RaisePropertyChanged(() => ConfigDetailViewModel.Instance.CurrentConfig);
-                // Makes the next Active skip the rebuild, so coming back from details keeps the
-                // list as it was.
-                bUpdateList = false;
             }
         }
 
@@ -376,9 +373,9 @@ namespace DaltaNor.ViewModels
             if (b == 0) bCloud = false;
             else bCloud = true;
 
-            // bUpdateList is false only when returning from the detail page opened by the Item
-            // setter. That one return skips the rebuild and keeps the current list. The flag is
-            // then reset so later visits rebuild.
+            // bUpdateList is false only when the detail page's Back returns here. That one return
+            // skips the rebuild and keeps the current list. The flag is then reset so later visits
+            // rebuild.
             if (bUpdateList) Update();
             bUpdateList = true;
             // The hardware-back subscription is dropped in Inactive, Back, Button2 and the Item
