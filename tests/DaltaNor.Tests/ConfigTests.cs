@@ -158,6 +158,19 @@ namespace DaltaNor.Tests
             Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
         }
 
+        [Theory]
+        [InlineData(8, "Roboto#20Light")]
+        [InlineData(9, "Droid#20Sans#20Fallback")]
+        public void SaveEmbedsTheFontOfTheDDLanguage(byte language, string font)
+        {
+            var app = Start();
+            Settings.Current.Set("DDLanguage", language);
+
+            var file = Save(app);
+
+            Assert.Contains("+" + font, File.ReadAllText(file + ".pdf"));
+        }
+
         [Fact]
         public void SavingOverAnEarlierFileLeavesNoOldTail()
         {
