@@ -66,7 +66,7 @@ namespace DaltaNor.Host
                     Row(page, int.Parse(parts[1]), parts.Length > 2 ? parts[2] : null);
                     break;
                 default:
-                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N [tap TEXT | type TEXT | TEXT] | menu | back | quit");
+                    Console.WriteLine("? tap TEXT | type NAME TEXT | row N [tap TEXT | type TEXT] | menu | back | quit");
                     break;
             }
             return true;
@@ -91,7 +91,7 @@ namespace DaltaNor.Host
 
         static void Type(Element root, string name, string value)
         {
-            var view = Views(root).FirstOrDefault(v => (name == null && v is Entry or Editor or Switch or Picker) || Named(v, name)
+            var view = Views(root).FirstOrDefault(v => name == null ? v is Entry or Editor or Switch or Picker : Named(v, name)
                 || (v is Entry e && e.Placeholder == name) || (v is Editor d && d.Placeholder == name));
             switch (view)
             {
@@ -137,10 +137,6 @@ namespace DaltaNor.Host
                     Tap(cell.View, words.Length > 1 ? words[1] : "");
                 else if (words[0] == "type")
                     Type(cell.View, null, words.Length > 1 ? words[1] : "");
-                else if (Views(cell.View).OfType<Button>().Any(b => string.Equals(b.Text?.Trim(), action, StringComparison.OrdinalIgnoreCase)))
-                    Tap(cell.View, action);
-                else
-                    Type(cell.View, null, action);
             }
         }
 
