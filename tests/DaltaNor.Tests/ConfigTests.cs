@@ -26,14 +26,46 @@ namespace DaltaNor.Tests
         static int _updates, _seen;
 
         /// <summary>
-        /// Starts behind the licence with PT-102 attached through the FF engine, the console captured.
+        /// Starts behind the licence with PT-102 of the simulated segment attached over the mobiLink
+        /// modem, the console captured: picked in the live list as a user does, or quickly through
+        /// the engine as the explorer attaches.
         /// </summary>
-        static App Start(string answers = "", bool cloud = false)
+        static App Start(string answers = "", bool cloud = false, bool liveList = false)
         {
-            var app = TestApp.Start(answers);
+            _out = new StringWriter();
+            // An attach an earlier test's explorer started may still be waiting out its delay.
+            var earlier = DeviceExplorerViewModel.Instance;
+            var clock = Stopwatch.StartNew();
+            while (earlier != null && !earlier.MenuVisible && clock.ElapsedMilliseconds < 2500)
+                Thread.Sleep(20);
+            var app = TestApp.Start(answers, home =>
+            {
+                var library = Path.Combine(home, "ZenroTra", "FF", "Library");
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(library, DD)));
+                File.WriteAllText(Path.Combine(library, "DD Library Rev.dvm"), "ZenroTra, Ltd - DD Library Revsion\r\n9\r\n");
+                File.WriteAllText(Path.Combine(library, DD + ".ffo"), "");
+            });
             App.strLicState = "FullNonExpiring";
-            Settings.Current.Set("StartUp", "0");
-            Attach();
+            App.Bluetooth.Service.DoDiscovery();
+            var modem = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
+            if (liveList)
+            {
+                Settings.Current.Set("DefaultModem", modem.Name + "|" + modem.Address);
+                HomePage.Instance.SetDetailPage(MenuPages.LiveList);
+                Until(() => LiveListViewModel.Instance.Items.Any(d => d.Tag == "PT-102"));
+                TestApp.Do(app, "row " + LiveListViewModel.Instance.Items.ToList().FindIndex(d => d.Tag == "PT-102"));
+                Until(() => DeviceExplorerViewModel.Instance?.AttachedToDevice == true);
+            }
+            else
+            {
+                Settings.Current.Set("StartUp", "0");
+                Assert.True(App.Bluetooth.Service.Connect(modem));
+                var engine = DependencyService.Get<IFFcppEngine>();
+                engine.SetStoragePath(TestApp.Home + "/ZenroTra/FF/Library");
+                Assert.Equal(0, engine.Initialize(0).DeviceIdentity(21));
+                DeviceExplorerViewModel.MenuControl = engine.InitializeMenu(0);
+                App.ConnectionState = true;
+            }
             HomePage.Instance.SetDetailPage(MenuPages.ConfigList);
             _updates = _seen = 0;
             ConfigListViewModel.Instance.PropertyChanged += (sender, e) =>
@@ -48,25 +80,9 @@ namespace DaltaNor.Tests
                 Settings.Current.Set("LicenseID", "1001");
                 Settings.Current.Set("Password", "pw");
             }
-            _out = new StringWriter();
+            _out.GetStringBuilder().Clear();
             Console.SetOut(_out);
             return app;
-        }
-
-        /// <summary>
-        /// What the device explorer does on attaching, over a modem that answers every frame.
-        /// </summary>
-        static void Attach()
-        {
-            var engine = DependencyService.Get<IFFcppEngine>();
-            engine.RegisterSendReceiveCallback((byte[] frame, int timeout, ref uint result) => frame);
-            var library = TestApp.Home + "/ZenroTra/FF/Library";
-            Directory.CreateDirectory(Path.GetDirectoryName(library + "/" + DD));
-            File.WriteAllText(library + "/" + DD + ".ffo", "");
-            engine.SetStoragePath(library);
-            Assert.Equal(0, engine.Initialize(0).DeviceIdentity(21));
-            DeviceExplorerViewModel.MenuControl = engine.InitializeMenu(0);
-            App.ConnectionState = true;
         }
 
         /// <summary>
@@ -138,7 +154,7 @@ namespace DaltaNor.Tests
         [Fact]
         public void SaveWritesTheRecordDcPdfAndIndex()
         {
-            var app = Start();
+            var app = Start(liveList: true);
 
             var file = Save(app);
 
