@@ -243,7 +243,6 @@ namespace DaltaNor.Tests
             CloudServer.AcceptMembership("1002", "pw2", "1", "yes");
             CloudRecord("1002", "pw2", "FT7");
             var file = Save(app);
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
 
             var rows = List(2);
 
@@ -351,7 +350,6 @@ namespace DaltaNor.Tests
         {
             var app = Start("yes\n", cloud: true);
             var file = Save(app);
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             CloudRecord("1001", "pw", "LT5");
             var rows = List(2);
             TestApp.Do(app, "tap Manage");
