@@ -16,14 +16,32 @@ using static DaltaNor.Views.HomePage;
 
 namespace DaltaNor.Tests
 {
-    public class ConfigTests
+    public class ConfigTests : IDisposable
     {
         // The simulated segment's PT-102 (stubs/FFEngine/segment.json).
         const string DD = "00a1b2/0201/0101";
         const string DeviceId = "00A1B20201-PX200-00452207";
 
         static StringWriter _out;
+        static TextWriter _console;
         static int _updates, _seen;
+        readonly TextWriter _before = Console.Out;
+
+        public void Dispose() => Console.SetOut(_before);
+
+        /// <summary>
+        /// What the console dialogs and the viewer printed (the app writes from several threads).
+        /// </summary>
+        static string Shown
+        {
+            get { lock (_console) return _out.ToString(); }
+        }
+
+        static void Clear()
+        {
+            lock (_console)
+                _out.GetStringBuilder().Clear();
+        }
 
         /// <summary>
         /// Starts behind the licence with PT-102 of the simulated segment attached over the mobiLink
@@ -32,7 +50,7 @@ namespace DaltaNor.Tests
         /// </summary>
         static App Start(string answers = "", bool cloud = false, bool liveList = false)
         {
-            _out = new StringWriter();
+            _console = TextWriter.Synchronized(_out = new StringWriter());
             // An attach an earlier test's explorer started may still be waiting out its delay.
             var earlier = DeviceExplorerViewModel.Instance;
             var clock = Stopwatch.StartNew();
@@ -80,8 +98,8 @@ namespace DaltaNor.Tests
                 Settings.Current.Set("LicenseID", "1001");
                 Settings.Current.Set("Password", "pw");
             }
-            _out.GetStringBuilder().Clear();
-            Console.SetOut(_out);
+            Clear();
+            Console.SetOut(_console);
             return app;
         }
 
@@ -90,10 +108,10 @@ namespace DaltaNor.Tests
         /// </summary>
         static string Save(App app, string notes = "first")
         {
-            _out.GetStringBuilder().Clear();
+            Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type Tech Jo", "type Notes " + notes, "tap Save");
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
+            Until(() => Shown.Contains(TextResource.Configuration_SaveCompID));
             return TestApp.Home + DocumentViewModel.Instance.FileLocation;
         }
 
@@ -104,7 +122,7 @@ namespace DaltaNor.Tests
             var clock = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out; output:\n" + _out);
+                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out; output:\n" + Shown);
                 Thread.Sleep(20);
             }
         }
@@ -117,9 +135,9 @@ namespace DaltaNor.Tests
             if (open)
                 HomePage.Instance.SetDetailPage(MenuPages.ConfigList);
             // A rebuild of the rows ends by raising BackVisible, or with the "not available" alert.
-            Until(() => _updates > _seen || count == 0 && _out.ToString().Contains(TextResource.ConfigListPage_NoConfigsID));
+            Until(() => _updates > _seen || count == 0 && Shown.Contains(TextResource.ConfigListPage_NoConfigsID));
             _seen = _updates;
-            Assert.True(count == ConfigListViewModel.Instance.Items.Count, "rows: " + ConfigListViewModel.Instance.Items.Count + "; output:\n" + _out);
+            Assert.True(count == ConfigListViewModel.Instance.Items.Count, "rows: " + ConfigListViewModel.Instance.Items.Count + "; output:\n" + Shown);
             return ConfigListViewModel.Instance.Items.ToArray();
         }
 
@@ -171,7 +189,7 @@ namespace DaltaNor.Tests
             Assert.False(File.Exists(file + "pdfinput.txt"));
             var record = JObject.Parse(File.ReadAllText(Index));
             Assert.Equal(("PT-102", "PX200 Pressure", file), ((string)record["tag"], (string)record["model"], (string)record["filename"]));
-            Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
+            Assert.Contains("[pdf] " + file + ".pdf", Shown);
         }
 
         [Theory]
@@ -195,12 +213,12 @@ namespace DaltaNor.Tests
             File.AppendAllText(file + ".dc", "9999~Old Block~Old~1\n");
             File.AppendAllText(file + ".txt", "Old Block,Old,1,\n");
 
-            _out.GetStringBuilder().Clear();
+            Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type FileLocation " + file.Substring(TestApp.Home.Length), "tap Save");
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
+            Until(() => Shown.Contains(TextResource.Configuration_SaveCompID));
 
-            Assert.Contains("[confirm] " + TextResource.FileOverwriteID, _out.ToString());
+            Assert.Contains("[confirm] " + TextResource.FileOverwriteID, Shown);
             Assert.DoesNotContain("Old", File.ReadAllText(file + ".dc"));
             Assert.DoesNotContain("Old", File.ReadAllText(file + ".txt"));
         }
@@ -227,7 +245,7 @@ namespace DaltaNor.Tests
 
             var file = Save(app);
 
-            Assert.Contains("Cloud not available, local save only", _out.ToString());
+            Assert.Contains("Cloud not available, local save only", Shown);
             Assert.Equal("[]", CloudServer.GetFileList("1001", "pw", "1001", 1));
             Assert.True(File.Exists(file + ".pdf"));
             Assert.Contains(Path.GetFileName(file), File.ReadAllText(Index));
@@ -260,7 +278,7 @@ namespace DaltaNor.Tests
             var rows = List(1);
 
             Assert.Equal(("PT-102", true, false), (rows[0].Tag, rows[0].Local, rows[0].Cloud));
-            Assert.Contains("User Cloud Login Failed", _out.ToString());
+            Assert.Contains("User Cloud Login Failed", Shown);
         }
 
         [Fact]
@@ -270,15 +288,15 @@ namespace DaltaNor.Tests
             var file = LocalAndCloudRecords(app);
             var rows = List(2);
             Assert.Equal("LT5", rows[0].Tag);
-            _out.GetStringBuilder().Clear();
+            Clear();
 
             TestApp.Do(app, "row 0", "tap View");
-            Until(() => _out.ToString().Contains("[pdf] "));
-            Assert.Contains("[pdf] " + TestApp.Home + "/ZenroTra/DeviceConfig.pdf", _out.ToString());
+            Until(() => Shown.Contains("[pdf] "));
+            Assert.Contains("[pdf] " + TestApp.Home + "/ZenroTra/DeviceConfig.pdf", Shown);
             Assert.True(File.Exists(TestApp.Home + "/ZenroTra/LT5_20240131_142233.pdf"));
 
             TestApp.Do(app, "back", "row 1", "tap View");
-            Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
+            Assert.Contains("[pdf] " + file + ".pdf", Shown);
         }
 
         [Fact]
@@ -290,15 +308,15 @@ namespace DaltaNor.Tests
             List(1);
 
             TestApp.Do(app, "row 0", "tap Write");
-            Until(() => _out.ToString().Contains("[alert] Download Configuration"));
-            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadSuccessID, _out.ToString());
+            Until(() => Shown.Contains("[alert] Download Configuration"));
+            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadSuccessID, Shown);
             Assert.Equal(MenuPages.DeviceExplorer, HomePage.Instance.SelectedPage);
 
-            _out.GetStringBuilder().Clear();
+            Clear();
             List(1);
             TestApp.Do(app, "row 0", "tap Write");
-            Until(() => _out.ToString().Contains("[alert] Download Configuration"));
-            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadNoChangeID, _out.ToString());
+            Until(() => Shown.Contains("[alert] Download Configuration"));
+            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadNoChangeID, Shown);
 
             Assert.Contains("Transducer Block,Damping,2,s", File.ReadAllLines(Save(app) + ".txt"));
         }
@@ -310,18 +328,18 @@ namespace DaltaNor.Tests
             var file = Save(app);
             var dc = File.ReadAllLines(file + ".dc");
             List(1);
-            _out.GetStringBuilder().Clear();
+            Clear();
 
             File.WriteAllLines(file + ".dc", dc.Skip(1).Prepend("00a1b2/0102/0201"));
             TestApp.Do(app, "row 0", "tap Write");
-            Assert.Contains("[alert] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DDMatchID, _out.ToString());
+            Assert.Contains("[alert] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DDMatchID, Shown);
 
             File.WriteAllLines(file + ".dc", dc.Skip(2).Prepend("00A1B20201-PX200-00459999").Prepend(DD.Replace('/', '\\')));
             TestApp.Do(app, "tap Write");
-            Assert.Contains("[confirm] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DeviceIDMatchID, _out.ToString());
+            Assert.Contains("[confirm] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DeviceIDMatchID, Shown);
             Thread.Sleep(100);
             Assert.Equal(MenuPages.ConfigDetail, HomePage.Instance.SelectedPage);
-            Assert.DoesNotContain("Download Configuration", _out.ToString());
+            Assert.DoesNotContain("Download Configuration", Shown);
         }
 
         [Fact]
@@ -390,7 +408,7 @@ namespace DaltaNor.Tests
             Assert.True(File.Exists(file + ".dc"));
 
             TestApp.Do(app, "tap Browse", "row 0", "tap Add File");
-            Assert.Contains(TextResource.BrowseFilePage_FilesMissingID, _out.ToString());
+            Assert.Contains(TextResource.BrowseFilePage_FilesMissingID, Shown);
             Assert.False(File.Exists(TestApp.Home + "/ZenroTra/Lone.pdf"));
         }
     }
