@@ -23,6 +23,8 @@ namespace DaltaNor.Tests
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("DALTANOR_HOME", Home);
             Acr.Settings.Settings.Current = null;
+            // A new process starts with no device attached.
+            App.ConnectionState = false;
             // Pages and view models of an earlier app would still hear the app's messages.
             typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static)?.Invoke(null, null);
             while (Rg.Plugins.Popup.Services.PopupNavigation.Instance.Top != null)

@@ -175,6 +175,7 @@ namespace DaltaNor.ViewModels
                 // The first line of the file is skipped; the revision is taken from the second
                 // line, so this returns null when the file has fewer than two lines.
                 rtn = Reader.ReadLine();
+                Reader.Dispose();
             }
             return rtn;
         }
