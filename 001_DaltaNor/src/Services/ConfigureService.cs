@@ -1115,11 +1115,7 @@ namespace DaltaNor.Services
             str = string.Format(TextResource.ConfigHeader_DateID, s);
             _date = string.Format($"{dtNow.Year:0000}-{dtNow.Month:00}-{dtNow.Day:00}");
             dbFileStream.WriteLine(str);
-            string st;
-            if (dtNow.Hour > 11 && dtNow.Hour < 24)
-                st = string.Format($"{dtNow.Hour - 12:00}:{dtNow.Minute:00}:{dtNow.Second:00} PM");
-            else
-                st = string.Format($"{dtNow.Hour:00}:{dtNow.Minute:00}:{dtNow.Second:00} AM");
+            string st = dtNow.ToString("hh:mm:ss tt", CultureInfo.InvariantCulture);
             str = string.Format(TextResource.ConfigHeader_TimeID, st);
             dbFileStream.WriteLine(str);
             str = string.Format(TextResource.ConfigHeader_TechID, TechName);
@@ -1142,7 +1138,7 @@ namespace DaltaNor.Services
         /// <summary>
         /// Create the PDF from the Calibration check record
         /// </summary>
-        public static void CreateCalCheckPDF()
+        public static void CreateCalCheckPDF(string strConfigFile = null)
         {
             INativeServices native;
 
@@ -1162,13 +1158,13 @@ namespace DaltaNor.Services
 
             string strHeader = string.Empty;
             string strFooter = string.Empty;
-            string strConfigFile = string.Empty;
 
             if (Settings.Current.Contains("Header"))
                 strHeader = Settings.Current.Get<string>("Header");
             if (Settings.Current.Contains("Footer"))
                 strFooter = Settings.Current.Get<string>("Footer");
-            if (Settings.Current.Contains("CalFileLocation"))
+            // Without a record named by the caller, the report is the most recently defined check.
+            if (strConfigFile == null && Settings.Current.Contains("CalFileLocation"))
                 strConfigFile = path + Settings.Current.Get<string>("CalFileLocation");
 
 

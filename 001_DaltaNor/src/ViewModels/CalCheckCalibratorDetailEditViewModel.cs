@@ -218,9 +218,9 @@ namespace DaltaNor.ViewModels
                 var path = fileServices.ExternalStoragePath;
                 var calibratorData = FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorData.txt");
                 var stram = calibratorData.OpenWrite();
-                StreamWriter sw = new StreamWriter(stram, Encoding.UTF8);
+                StreamWriter sw = new StreamWriter(stram, new UTF8Encoding(false));
                 // OpenWrite is not assumed to append, so the writer seeks to the end before
-                // writing, which keeps existing lines intact.
+                // writing, which keeps existing lines intact; no BOM goes in front of the line.
                 sw.BaseStream.Seek(0, SeekOrigin.End);
                 string sLine = Manufacturer + "," + Model + "," + SerialNum + "," + ExpDate;
                 sw.WriteLine(sLine);
@@ -253,8 +253,6 @@ namespace DaltaNor.ViewModels
             StreamReader sr = new StreamReader(FileSystem.Current.AppData.GetFile(strFilePath + "CalibratorData.txt").OpenRead());
             string line;
             StreamWriter sw = new StreamWriter(FileSystem.Current.AppData.GetFile(strFilePath + "CalibratorDataNew.txt").OpenWrite(), Encoding.UTF8);
-            int nCount = 0;
-            bool bDeleteLine = false;
             while (true)
             {
                 if (sr.EndOfStream) break;
@@ -262,22 +260,7 @@ namespace DaltaNor.ViewModels
                 // The string match is exact, so a record whose stored text differs in any
                 // character is not removed.
                 if (line != sLastLine)
-                {
-                    if (bDeleteLine)
-                    {
-                        // When the matched line is the first in the file, the next kept line loses
-                        // its first character. That character is taken to be a leading marker,
-                        // such as a UTF-8 BOM read as a char, carried by the first line. Only the
-                        // line right after a first-line match is trimmed.
-                        line = line.Substring(1);
-                        bDeleteLine = false;
-                    }
                     sw.WriteLine(line);
-                } else
-                {
-                    if (nCount == 0) bDeleteLine = true;
-                }
-                nCount++;
             }
             sr.Dispose();
             sr = null;
@@ -320,7 +303,7 @@ namespace DaltaNor.ViewModels
             string line;
             if (bNewCalibrator)
             {
-                StreamWriter sw1 = new StreamWriter(FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorData.txt").OpenWrite(), Encoding.UTF8);
+                StreamWriter sw1 = new StreamWriter(FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorData.txt").OpenWrite(), new UTF8Encoding(false));
                 sw1.BaseStream.Seek(0, SeekOrigin.End);
                 sw1.WriteLine(sNewLine);
                 sw1.Dispose();
@@ -329,29 +312,20 @@ namespace DaltaNor.ViewModels
             {
                 StreamWriter sw = new StreamWriter(FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorDataNew.txt").OpenWrite(), Encoding.UTF8);
                 StreamReader sr = new StreamReader(FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorData.txt").OpenRead());
-                int nCount = 0;
-                bool bDeleteLine = false;
                 while (true)
                 {
                     if (sr.EndOfStream) break;
                     line = sr.ReadLine();
                     if (line != sLastLine)
                     {
-                        if (bDeleteLine)
-                        {
-                            line = line.Substring(1);
-                            bDeleteLine = false;
-                        }
                         sw.WriteLine(line);
                     }
                     else
                     {
-                        if (nCount == 0) bDeleteLine = true;
                         // Every duplicate of the old line is replaced, so identical entries stay
                         // identical.
                         sw.WriteLine(sNewLine);
                     }
-                    nCount++;
                 }
                 sr.Dispose();
                 sr = null;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -112,24 +113,13 @@ namespace DaltaNor.ViewModels
         public override void Active()
         {
             CalVarsDone = false;
-            // The fetch runs on a worker thread while this thread spins; something outside this
+            // The fetch runs on a worker thread while this thread waits; something outside this
             // class must set CalVarsDone to true once the variable list has arrived.
             Task.Run(() => DeviceExplorerViewModel.MenuControl.Command(17u));
-            var wait = 0;
-            // Busy-wait capped at 100,000,000 iterations rather than a time limit, so how long it
-            // lasts depends on the device's speed.
-            while (!CalVarsDone)
-            {
-                wait++;
-                if (wait == 100000000)
-                {
-                    break;
-                }
-            }
 
-            // Reaching the cap is treated as a connection problem: the user is alerted and sent
+            // No list within 3 s is treated as a connection problem: the user is alerted and sent
             // back to the list, and nothing is loaded or subscribed.
-            if (wait == 100000000)
+            if (!SpinWait.SpinUntil(() => CalVarsDone, 3000))
             {
                 UserDialogs.Instance.Alert(TextResource.CalCheckDefine_ProbDevConnectID, TextResource.CalCheckListPage_CalCheckErrorID);
                 HomePage.Instance.SetDetailPage(HomePage.MenuPages.CalCheckList);
@@ -332,13 +322,13 @@ namespace DaltaNor.ViewModels
 
         private async void PVHit()
         {
-            // The popup works on indexes into _pvLabels; unused slots past the loaded entries are
-            // null and are passed into the picker list as they are.
+            // The popup works on indexes into _pvLabels; only the slots loaded from this device's
+            // entries are offered.
             PickerPopupViewModel model = new PickerPopupViewModel
             {
                 ID = 0,
                 OriginalValue = _pvIndex,
-                Items = _pvLabels.ToList(),
+                Items = _pvLabels.Take(App.FF._strCalVarEntry.Count).ToList(),
                 Index = _pvIndex,
                 Title = "Variable selection",
                 OkAction = this.PVPickerOk,

@@ -752,7 +752,7 @@ namespace DaltaNor.ViewModels
                         // failure and later records are not tried.
                         if (reOrderedList[i].Local && reOrderedList[i].Cloud == false)
                         {
-                            tempItem = new DirFile("0", reOrderedList[i].Tag, reOrderedList[i].DeviceID, reOrderedList[i].DeviceModel, reOrderedList[i].Date, reOrderedList[i].FileName, reOrderedList[i].Notes, reOrderedList[i].AsFoundLeft, reOrderedList[i].Signature, false, "0", true);
+                            tempItem = new DirFile("0", reOrderedList[i].Tag, reOrderedList[i].DeviceID, reOrderedList[i].DeviceModel, reOrderedList[i].Date, reOrderedList[i].FileName, reOrderedList[i].Notes, reOrderedList[i].AsFoundLeft.Substring(3), reOrderedList[i].Signature, false, "0", true);
                             upStatus = await CalCheckUpload(tempItem, true);
                             if (!upStatus)
                                 break;
@@ -781,7 +781,7 @@ namespace DaltaNor.ViewModels
                         {
                             // The copy keeps the real CloudIndex because the download looks the
                             // record up by it.
-                            tempItem = new DirFile("0", reOrderedList[i].Tag, reOrderedList[i].DeviceID, reOrderedList[i].DeviceModel, reOrderedList[i].Date, reOrderedList[i].FileName, reOrderedList[i].Notes, reOrderedList[i].AsFoundLeft, reOrderedList[i].Signature, true, reOrderedList[i].CloudIndex, false);
+                            tempItem = new DirFile("0", reOrderedList[i].Tag, reOrderedList[i].DeviceID, reOrderedList[i].DeviceModel, reOrderedList[i].Date, reOrderedList[i].FileName, reOrderedList[i].Notes, reOrderedList[i].AsFoundLeft.Substring(3), reOrderedList[i].Signature, true, reOrderedList[i].CloudIndex, false);
                             downloadStatus = await CalCheckDownload(tempItem, true);
                             if (!downloadStatus)
                                 break;

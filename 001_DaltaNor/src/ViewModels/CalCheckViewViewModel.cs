@@ -457,10 +457,8 @@ namespace DaltaNor.ViewModels
         {
             if (exit)
             {
-                // The flag is set before the create call, so the creating code can read it while
-                // it runs.
                 bCreatePDF = true;
-                ConfigureService.CreateCalCheckPDF();
+                ConfigureService.CreateCalCheckPDF(CalRecordFileName);
             }
         }
 

@@ -179,10 +179,11 @@ namespace DaltaNor.ViewModels
         {
             // Unsubscribes first, so that repeated back presses do not send the requests again.
             MessagingCenter.Unsubscribe<App>(this, "BackPressed");
+            // Each answer arrives as "SNReceived" into App.Bluetooth.SNModem, so each is read right
+            // after its own request.
             MessagingCenter.Send<IBluetoothService>(App.Bluetooth.Service, "GetTegamModel");
-            MessagingCenter.Send<IBluetoothService>(App.Bluetooth.Service, "GetTegamSN");
-
             Model = App.Bluetooth.SNModem;
+            MessagingCenter.Send<IBluetoothService>(App.Bluetooth.Service, "GetTegamSN");
             SN = App.Bluetooth.SNModem;
 
             RaisePropertyChanged(() => Model);

@@ -507,7 +507,7 @@ namespace DaltaNor.ViewModels
             if ((cloud == 1) && (bIsConnected))
             {
                 //write the device record to DB on cloud
-                string cloudFileName = CalCheckFile.Substring(11);
+                string cloudFileName = CalCheckFile.Substring(10);
                 string addnew = string.Empty;
                 String CalCheckID = string.Empty;
 
@@ -569,6 +569,7 @@ namespace DaltaNor.ViewModels
             UserDialogs.Instance.HideLoading();
             // When the record lives only in the cloud, the PDF is copied to DeviceCalCheck.pdf and
             // the viewer opens the copy. The local report files are deleted further down.
+            // Otherwise CreateCalCheckPDF has already opened the PDF.
             if ((cloud == 1) && (bIsConnected) && copyLocal == 0 && !bNoConnection)
             {
                 string tempFileName = ext_path + Path2 + "DeviceCalCheck.pdf";
@@ -582,10 +583,6 @@ namespace DaltaNor.ViewModels
                 // The viewer is launched on the UI thread because this method resumes after
                 // awaits.
                 Device.BeginInvokeOnMainThread(() => native.LaunchPDFViewer(tempFileName));
-            }
-            else
-            {
-                Device.BeginInvokeOnMainThread(() => native.LaunchPDFViewer(fileName));
             }
             UserDialogs.Instance.Alert(TextResource.CalCheckPage_SaveCompID, TextResource.CalCheckListPage_CalCheckID, null);
             // Local .txt and .pdf files are removed only when local copying is off and no upload
