@@ -160,6 +160,7 @@ namespace DaltaNor.Tests
             Assert.Matches(@"FileLocation = /ZenroTra/PT-102_\d{8}_\d{6}", screen);
             Assert.Contains("[Pressure]", screen);
             Assert.Contains("bar", screen);
+            Assert.Contains("URV = 40\nLRV = 0\n", screen);
 
             TestApp.Do(app, "tap Pressure");
             screen = TestApp.Screen(app);

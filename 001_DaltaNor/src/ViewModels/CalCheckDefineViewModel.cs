@@ -113,6 +113,7 @@ namespace DaltaNor.ViewModels
         public override void Active()
         {
             CalVarsDone = false;
+            URV = string.Empty;
             // The fetch runs on a worker thread while this thread waits; something outside this
             // class must set CalVarsDone to true once the variable list has arrived.
             Task.Run(() => DeviceExplorerViewModel.MenuControl.Command(17u));
@@ -134,22 +135,26 @@ namespace DaltaNor.ViewModels
                 if (Settings.Current.Contains("Notes"))
                     Notes = Settings.Current.Get<string>("Notes");
 
-                // These defaults (3 points, range 0 to 100) apply only when no earlier value was
-                // saved.
+                // The default of 3 points applies only when no earlier value was saved.
                 if (Settings.Current.Contains("NumPoints"))
                     NumPoints = Settings.Current.Get<string>("NumPoints");
                 else
                     NumPoints = "3";
 
-                if (Settings.Current.Contains("CalLRV"))
-                    LRV = Settings.Current.Get<string>("CalLRV");
-                else
-                    LRV = "0";
+                // The range is the one the device sent (CalDataRange); only without one does the
+                // saved range, or 0 to 100, apply.
+                if (URV == string.Empty)
+                {
+                    if (Settings.Current.Contains("CalLRV"))
+                        LRV = Settings.Current.Get<string>("CalLRV");
+                    else
+                        LRV = "0";
 
-                if (Settings.Current.Contains("CalURV"))
-                    URV = Settings.Current.Get<string>("CalURV");
-                else
-                    URV = "100";
+                    if (Settings.Current.Contains("CalURV"))
+                        URV = Settings.Current.Get<string>("CalURV");
+                    else
+                        URV = "100";
+                }
 
                 if (Settings.Current.Contains("CurrentCalibrator"))
                     CurrentCalibrator = Settings.Current.Get<string>("CurrentCalibrator");
