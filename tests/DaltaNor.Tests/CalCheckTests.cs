@@ -182,10 +182,12 @@ namespace DaltaNor.Tests
         public void DefineWithoutAnAnswerFromTheDeviceReportsTheConnection()
         {
             Start();
-            // This app has no device: an earlier test's explorer lets its device go.
-            DeviceExplorerViewModel.Instance?.DetachFromDevice();
+            // This app has no device, whatever menu control an earlier test's explorer left.
+            var menu = DeviceExplorerViewModel.MenuControl;
+            DeviceExplorerViewModel.MenuControl = null;
 
             HomePage.Instance.SetDetailPage(MenuPages.CalCheckDefine);
+            DeviceExplorerViewModel.MenuControl = menu;
 
             Assert.Contains("Pressure transducer appears to be disconnected", Shown);
             Assert.Equal(MenuPages.CalCheckList, HomePage.Instance.SelectedPage);
