@@ -92,13 +92,9 @@ namespace DaltaNor.Host
         /// </summary>
         public bool Register(int licenseId, string password, string deviceSN, string company, string email)
         {
-            var license = SK_XmlDoc.Empty();
-            var installationId = new SK_StringPointer();
             var request = SK_XmlDoc.Empty();
-            return _context != null
-                && Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
-                && Ok(PLUSNative.SK_XmlNodeGetValueString(Flags, license, LicenseNode + "/InstallationID", false, installationId))
-                && Ok(PLUSNative.SK_SOLO_CheckInstallationStatusGetRequest(_context, Flags, installationId.Value, request, new SK_StringPointer()))
+            return InstallationId(out string installationId)
+                && Ok(PLUSNative.SK_SOLO_CheckInstallationStatusGetRequest(_context, Flags, installationId, request, new SK_StringPointer()))
                 && CallWebService(SK_FlagsConstants.SkConstWebserviceCheckinstallationUrl, request, SK_XmlDoc.Empty());
         }
 
@@ -107,15 +103,25 @@ namespace DaltaNor.Host
         /// </summary>
         public bool Deactivate()
         {
-            var license = SK_XmlDoc.Empty();
-            var installationId = new SK_StringPointer();
             var request = SK_XmlDoc.Empty();
-            return _context != null
-                && Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
-                && Ok(PLUSNative.SK_XmlNodeGetValueString(Flags, license, LicenseNode + "/InstallationID", false, installationId))
-                && Ok(PLUSNative.SK_SOLO_DeactivateInstallationGetRequest(_context, Flags, installationId.Value, request, new SK_StringPointer()))
+            return InstallationId(out string installationId)
+                && Ok(PLUSNative.SK_SOLO_DeactivateInstallationGetRequest(_context, Flags, installationId, request, new SK_StringPointer()))
                 && CallWebService(SK_FlagsConstants.SkConstWebserviceDeactivateinstallationUrl, request, SK_XmlDoc.Empty())
                 && Ok(PLUSNative.SK_FileDelete(Flags, _licenseFile));
+        }
+
+        /// <summary>
+        /// The installation ID of the loaded licence.
+        /// </summary>
+        bool InstallationId(out string installationId)
+        {
+            var license = SK_XmlDoc.Empty();
+            var value = new SK_StringPointer();
+            bool ok = _context != null
+                && Ok(PLUSNative.SK_PLUS_LicenseGetXmlDocument(_context, Flags, license))
+                && Ok(PLUSNative.SK_XmlNodeGetValueString(Flags, license, LicenseNode + "/InstallationID", false, value));
+            installationId = value.Value;
+            return ok;
         }
 
         /// <summary>
