@@ -16,27 +16,74 @@ using static DaltaNor.Views.HomePage;
 
 namespace DaltaNor.Tests
 {
-    public class ConfigTests
+    public class ConfigTests : IDisposable
     {
-        const string DD = "Vendor/Pressure/0101";
-        const string DeviceId = "0011220001-PT101";
+        // The simulated segment's PT-102 (stubs/FFEngine/segment.json).
+        const string DD = "00a1b2/0201/0101";
+        const string DeviceId = "00A1B20201-PX200-00452207";
 
         static StringWriter _out;
+        static TextWriter _console;
         static int _updates, _seen;
+        readonly TextWriter _before = Console.Out;
+
+        public void Dispose() => Console.SetOut(_before);
 
         /// <summary>
-        /// Starts behind the licence with the device PT101 attached, and the console captured.
+        /// What the console dialogs and the viewer printed (the app writes from several threads).
         /// </summary>
-        static App Start(string answers = "", bool cloud = false)
+        static string Shown
         {
-            var app = TestApp.Start(answers);
+            get { lock (_console) return _out.ToString(); }
+        }
+
+        static void Clear()
+        {
+            lock (_console)
+                _out.GetStringBuilder().Clear();
+        }
+
+        /// <summary>
+        /// Starts behind the licence with PT-102 of the simulated segment attached over the mobiLink
+        /// modem, the console captured: picked in the live list as a user does, or quickly through
+        /// the engine as the explorer attaches.
+        /// </summary>
+        static App Start(string answers = "", bool cloud = false, bool liveList = false)
+        {
+            _console = TextWriter.Synchronized(_out = new StringWriter());
+            // An attach an earlier test's explorer started may still be waiting out its delay.
+            var earlier = DeviceExplorerViewModel.Instance;
+            var clock = Stopwatch.StartNew();
+            while (earlier != null && !earlier.MenuVisible && clock.ElapsedMilliseconds < 2500)
+                Thread.Sleep(20);
+            var app = TestApp.Start(answers, home =>
+            {
+                var library = Path.Combine(home, "ZenroTra", "FF", "Library");
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(library, DD)));
+                File.WriteAllText(Path.Combine(library, "DD Library Rev.dvm"), "ZenroTra, Ltd - DD Library Revsion\r\n9\r\n");
+                File.WriteAllText(Path.Combine(library, DD + ".ffo"), "");
+            });
             App.strLicState = "FullNonExpiring";
-            Settings.Current.Set("StartUp", "0");
-            Engine(StatusTypes.Name, "PT101");
-            Engine(StatusTypes.NameDD, DD);
-            Engine(StatusTypes.NameDevice, "Model 3051");
-            Engine(StatusTypes.DeviceId, DeviceId);
-            App.ConnectionState = true;
+            App.Bluetooth.Service.DoDiscovery();
+            var modem = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
+            if (liveList)
+            {
+                Settings.Current.Set("DefaultModem", modem.Name + "|" + modem.Address);
+                HomePage.Instance.SetDetailPage(MenuPages.LiveList);
+                Until(() => LiveListViewModel.Instance.Items.Any(d => d.Tag == "PT-102"));
+                TestApp.Do(app, "row " + LiveListViewModel.Instance.Items.ToList().FindIndex(d => d.Tag == "PT-102"));
+                Until(() => DeviceExplorerViewModel.Instance?.AttachedToDevice == true);
+            }
+            else
+            {
+                Settings.Current.Set("StartUp", "0");
+                Assert.True(App.Bluetooth.Service.Connect(modem));
+                var engine = DependencyService.Get<IFFcppEngine>();
+                engine.SetStoragePath(TestApp.Home + "/ZenroTra/FF/Library");
+                Assert.Equal(0, engine.Initialize(0).DeviceIdentity(21));
+                DeviceExplorerViewModel.MenuControl = engine.InitializeMenu(0);
+                App.ConnectionState = true;
+            }
             HomePage.Instance.SetDetailPage(MenuPages.ConfigList);
             _updates = _seen = 0;
             ConfigListViewModel.Instance.PropertyChanged += (sender, e) =>
@@ -51,42 +98,9 @@ namespace DaltaNor.Tests
                 Settings.Current.Set("LicenseID", "1001");
                 Settings.Current.Set("Password", "pw");
             }
-            _out = new StringWriter();
-            Console.SetOut(_out);
+            Clear();
+            Console.SetOut(_console);
             return app;
-        }
-
-        class Menu : IMenuControl
-        {
-            public string Commands = "";
-            public bool IsValid => true;
-            public IScreenMenu NewMenu(uint id) => null;
-            public IScreenMenu NewWAO(uint id) => null;
-            public IScreenMenu LastMenu() => null;
-            public void Start() { }
-            public int Command(uint command) { Commands += command; return 0; }
-        }
-
-        static void Engine(StatusTypes type, string body) =>
-            MessagingCenter.Send(DependencyService.Get<IFFcppEngine>(), "FFcitStatusMessage", (int)type + "|" + body);
-
-        /// <summary>
-        /// What the engine sends on command 6 for the simulated PT101.
-        /// </summary>
-        static void EngineSendsConfiguration(string value = "4.2")
-        {
-            Engine(StatusTypes.ConfigStart, "Start");
-            Engine(StatusTypes.ConfigData, "B>Block,L>Variable,V>Value,U>Units");
-            Engine(StatusTypes.BlockName, "AI");
-            Engine(StatusTypes.ConfigData, "B>AI,L>Block,V>AI,U>");
-            Engine(StatusTypes.ConfigData, "B>AI,L>Process Value,V>" + value + ",U>mA");
-            Engine(StatusTypes.ConfigWriteData, "I>2,B>AI,L>Process Value,V>" + value);
-            if (value == "4.2")
-            {
-                Engine(StatusTypes.ConfigData, "B>AI,L>Damping,V>0.5,U>s");
-                Engine(StatusTypes.ConfigWriteData, "I>3,B>AI,L>Damping,V>0.5");
-            }
-            Engine(StatusTypes.ConfigEnd, "xxxxx");
         }
 
         /// <summary>
@@ -94,9 +108,10 @@ namespace DaltaNor.Tests
         /// </summary>
         static string Save(App app, string notes = "first")
         {
+            Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type Tech Jo", "type Notes " + notes, "tap Save");
-            EngineSendsConfiguration();
+            Until(() => Shown.Contains(TextResource.Configuration_SaveCompID));
             return TestApp.Home + DocumentViewModel.Instance.FileLocation;
         }
 
@@ -107,7 +122,7 @@ namespace DaltaNor.Tests
             var clock = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out; output:\n" + _out);
+                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out; output:\n" + Shown);
                 Thread.Sleep(20);
             }
         }
@@ -120,30 +135,30 @@ namespace DaltaNor.Tests
             if (open)
                 HomePage.Instance.SetDetailPage(MenuPages.ConfigList);
             // A rebuild of the rows ends by raising BackVisible, or with the "not available" alert.
-            Until(() => _updates > _seen || count == 0 && _out.ToString().Contains(TextResource.ConfigListPage_NoConfigsID));
+            Until(() => _updates > _seen || count == 0 && Shown.Contains(TextResource.ConfigListPage_NoConfigsID));
             _seen = _updates;
-            Assert.Equal(count, ConfigListViewModel.Instance.Items.Count);
+            Assert.True(count == ConfigListViewModel.Instance.Items.Count, "rows: " + ConfigListViewModel.Instance.Items.Count + "; output:\n" + Shown);
             return ConfigListViewModel.Instance.Items.ToArray();
         }
 
         /// <summary>
         /// A configuration record in the account with its .txt, .pdf and .dc; returns its config_id.
         /// </summary>
-        static string CloudRecord(string id, string pw, string tag, string dd = DD)
+        static string CloudRecord(string id, string pw, string tag)
         {
             string name = tag + "_20240131_142233", dir = Path.Combine(TestApp.Home, "upload");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, name + ".txt"), "Configuration");
             File.WriteAllText(Path.Combine(dir, name + ".pdf"), "%PDF-1.4");
-            File.WriteAllLines(Path.Combine(dir, name + ".dc"), new[] { dd, DeviceId, tag, "2~AI~Process Value~7.5" });
-            var configId = (string)JObject.Parse(CloudServer.AddFile(id, pw, tag, "Model 3051", DeviceId, name, "", "2024-01-31", " ", " ", 1))["config_id"];
+            File.WriteAllLines(Path.Combine(dir, name + ".dc"), new[] { DD, DeviceId, tag, "2002~Transducer Block~Damping~0.5" });
+            var configId = (string)JObject.Parse(CloudServer.AddFile(id, pw, tag, "PX200 Pressure", DeviceId, name, "", "2024-01-31", " ", " ", 1))["config_id"];
             foreach (var ext in new[] { ".txt", ".pdf", ".dc" })
                 Assert.True(CloudServer.SendFile(id, pw, Path.Combine(dir, name + ext), configId, 1));
             return configId;
         }
 
         /// <summary>
-        /// A local record of PT101 (saved with the cloud off) beside the cloud-only record LT5.
+        /// A local record of PT-102 (saved with the cloud off) beside the cloud-only record LT5.
         /// </summary>
         static string LocalAndCloudRecords(App app)
         {
@@ -157,36 +172,55 @@ namespace DaltaNor.Tests
         [Fact]
         public void SaveWritesTheRecordDcPdfAndIndex()
         {
-            var app = Start();
+            var app = Start(liveList: true);
 
             var file = Save(app);
 
             var txt = File.ReadAllLines(file + ".txt");
-            Assert.Equal(new[] { "Configuration", "File: " + file, "Tag: PT101", "Model: Model 3051", "Device ID: " + DeviceId, "DD: " + DD }, txt.Take(6));
+            Assert.Equal(new[] { "Configuration", "File: " + file, "Tag: PT-102", "Model: PX200 Pressure", "Device ID: " + DeviceId, "DD: " + DD }, txt.Take(6));
             Assert.Matches(@"^Time: (0[1-9]|1[0-2]):\d\d:\d\d [AP]M$", txt[7]);
-            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "AI,Block,AI,", "AI,Process Value,4.2,mA", "AI,Damping,0.5,s" }, txt.Skip(8));
-            Assert.Equal(new[] { DD, DeviceId, "PT101", "2~AI~Process Value~4.2", "3~AI~Damping~0.5" }, File.ReadAllLines(file + ".dc"));
+            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "Resource Block,,,", "Resource Block,Tag Description,Drum pressure," }, txt.Skip(8).Take(5));
+            Assert.Contains("Transducer Block,Damping,0.5,s", txt);
+            var dc = File.ReadAllLines(file + ".dc");
+            Assert.Equal(new[] { DD, DeviceId, "PT-102", "1001~Resource Block~Tag Description~Drum pressure" }, dc.Take(4));
+            Assert.Contains("2002~Transducer Block~Damping~0.5", dc);
+            Assert.DoesNotContain(dc, line => line.StartsWith("1005~"));
             Assert.StartsWith("%PDF", File.ReadAllText(file + ".pdf"));
             Assert.False(File.Exists(file + "pdfinput.txt"));
             var record = JObject.Parse(File.ReadAllText(Index));
-            Assert.Equal("PT101", (string)record["tag"]);
-            Assert.Equal(file, (string)record["filename"]);
-            Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
+            Assert.Equal(("PT-102", "PX200 Pressure", file), ((string)record["tag"], (string)record["model"], (string)record["filename"]));
+            Assert.Contains("[pdf] " + file + ".pdf", Shown);
+        }
+
+        [Theory]
+        [InlineData(8, "Roboto#20Light")]
+        [InlineData(9, "Droid#20Sans#20Fallback")]
+        public void SaveEmbedsTheFontOfTheDDLanguage(byte language, string font)
+        {
+            var app = Start();
+            Settings.Current.Set("DDLanguage", language);
+
+            var file = Save(app);
+
+            Assert.Contains("+" + font, File.ReadAllText(file + ".pdf"));
         }
 
         [Fact]
-        public void SavingOverAnEarlierFileLeavesNoOldRecords()
+        public void SavingOverAnEarlierFileLeavesNoOldTail()
         {
             var app = Start("yes\n");
             var file = Save(app);
+            File.AppendAllText(file + ".dc", "9999~Old Block~Old~1\n");
+            File.AppendAllText(file + ".txt", "Old Block,Old,1,\n");
 
+            Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
             TestApp.Do(app, "type FileLocation " + file.Substring(TestApp.Home.Length), "tap Save");
-            EngineSendsConfiguration("9.9");
+            Until(() => Shown.Contains(TextResource.Configuration_SaveCompID));
 
-            Assert.Contains("[confirm] " + TextResource.FileOverwriteID, _out.ToString());
-            Assert.Equal(new[] { DD, DeviceId, "PT101", "2~AI~Process Value~9.9" }, File.ReadAllLines(file + ".dc"));
-            Assert.Equal("AI,Process Value,9.9,mA", File.ReadAllLines(file + ".txt").Last());
+            Assert.Contains("[confirm] " + TextResource.FileOverwriteID, Shown);
+            Assert.DoesNotContain("Old", File.ReadAllText(file + ".dc"));
+            Assert.DoesNotContain("Old", File.ReadAllText(file + ".txt"));
         }
 
         [Fact]
@@ -196,7 +230,6 @@ namespace DaltaNor.Tests
 
             var file = Save(app);
 
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             var cloud = JArray.Parse(CloudServer.GetFileList("1001", "pw", "1001", 1));
             Assert.Equal(Path.GetFileName(file), (string)cloud[0]["file_name"]);
             Assert.Equal(JObject.Parse("{'txt':true,'pdf':true,'dc':true,'jpg':false,'png':false}"), cloud[0]["file_types"]);
@@ -212,8 +245,7 @@ namespace DaltaNor.Tests
 
             var file = Save(app);
 
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
-            Assert.Contains("Cloud not available, local save only", _out.ToString());
+            Assert.Contains("Cloud not available, local save only", Shown);
             Assert.Equal("[]", CloudServer.GetFileList("1001", "pw", "1001", 1));
             Assert.True(File.Exists(file + ".pdf"));
             Assert.Contains(Path.GetFileName(file), File.ReadAllText(Index));
@@ -229,12 +261,11 @@ namespace DaltaNor.Tests
             CloudServer.AcceptMembership("1002", "pw2", "1", "yes");
             CloudRecord("1002", "pw2", "FT7");
             var file = Save(app);
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
 
             var rows = List(2);
 
             Assert.Equal(("FT7", false, true, "2024-01-31"), (rows[0].Tag, rows[0].Local, rows[0].Cloud, rows[0].Date));
-            Assert.Equal(("PT101", true, true, Path.GetFileName(file)), (rows[1].Tag, rows[1].Local, rows[1].Cloud, rows[1].FileName));
+            Assert.Equal(("PT-102", true, true, Path.GetFileName(file)), (rows[1].Tag, rows[1].Local, rows[1].Cloud, rows[1].FileName));
         }
 
         [Fact]
@@ -246,8 +277,8 @@ namespace DaltaNor.Tests
 
             var rows = List(1);
 
-            Assert.Equal(("PT101", true, false), (rows[0].Tag, rows[0].Local, rows[0].Cloud));
-            Assert.Contains("User Cloud Login Failed", _out.ToString());
+            Assert.Equal(("PT-102", true, false), (rows[0].Tag, rows[0].Local, rows[0].Cloud));
+            Assert.Contains("User Cloud Login Failed", Shown);
         }
 
         [Fact]
@@ -257,53 +288,58 @@ namespace DaltaNor.Tests
             var file = LocalAndCloudRecords(app);
             var rows = List(2);
             Assert.Equal("LT5", rows[0].Tag);
-            _out.GetStringBuilder().Clear();
+            Clear();
 
             TestApp.Do(app, "row 0", "tap View");
-            Until(() => _out.ToString().Contains("[pdf] "));
-            Assert.Contains("[pdf] " + TestApp.Home + "/ZenroTra/DeviceConfig.pdf", _out.ToString());
+            Until(() => Shown.Contains("[pdf] "));
+            Assert.Contains("[pdf] " + TestApp.Home + "/ZenroTra/DeviceConfig.pdf", Shown);
             Assert.True(File.Exists(TestApp.Home + "/ZenroTra/LT5_20240131_142233.pdf"));
 
             TestApp.Do(app, "back", "row 1", "tap View");
-            Assert.Contains("[pdf] " + file + ".pdf", _out.ToString());
+            Assert.Contains("[pdf] " + file + ".pdf", Shown);
         }
 
         [Fact]
-        public void WriteBackChecksTheFileAgainstTheDeviceAndDownloadsIt()
+        public void WriteBackDownloadsASavedFileToTheDevice()
         {
-            var app = Start("yes\n");
-            Save(app);
+            var app = Start("yes\nyes\nyes\n");
+            var file = Save(app);
+            File.WriteAllLines(file + ".dc", File.ReadAllLines(file + ".dc").Select(l => l.StartsWith("2002~") ? "2002~Transducer Block~Damping~2" : l));
             List(1);
 
-            var menu = new Menu();
-            DeviceExplorerViewModel.MenuControl = menu;
-
             TestApp.Do(app, "row 0", "tap Write");
-            Until(() => menu.Commands == "12");
-            Engine(StatusTypes.ConfigWriteMsg, "Download Successful");
-
+            Until(() => Shown.Contains("[alert] Download Configuration"));
+            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadSuccessID, Shown);
             Assert.Equal(MenuPages.DeviceExplorer, HomePage.Instance.SelectedPage);
-            Assert.True(App.FF.bConfigWrite);
-            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadSuccessID, _out.ToString());
+
+            Clear();
+            List(1);
+            TestApp.Do(app, "row 0", "tap Write");
+            Until(() => Shown.Contains("[alert] Download Configuration"));
+            Assert.Contains("[alert] Download Configuration: " + TextResource.Message_DownloadNoChangeID, Shown);
+
+            Assert.Contains("Transducer Block,Damping,2,s", File.ReadAllLines(Save(app) + ".txt"));
         }
 
         [Fact]
         public void WriteBackRefusesAFileForAnotherDDAndAsksForAnotherDevice()
         {
             var app = Start("yes\nyes\nno\n");
-            Save(app);
+            var file = Save(app);
+            var dc = File.ReadAllLines(file + ".dc");
             List(1);
-            Engine(StatusTypes.NameDD, "Vendor/Flow/0201");
+            Clear();
 
+            File.WriteAllLines(file + ".dc", dc.Skip(1).Prepend("00a1b2/0102/0201"));
             TestApp.Do(app, "row 0", "tap Write");
-            Assert.Contains("[alert] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DDMatchID, _out.ToString());
+            Assert.Contains("[alert] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DDMatchID, Shown);
 
-            Engine(StatusTypes.NameDD, DD.Replace('/', '\\'));
-            Engine(StatusTypes.DeviceId, "0011220009-PT109");
+            File.WriteAllLines(file + ".dc", dc.Skip(2).Prepend("00A1B20201-PX200-00459999").Prepend(DD.Replace('/', '\\')));
             TestApp.Do(app, "tap Write");
-            Assert.Contains("[confirm] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DeviceIDMatchID, _out.ToString());
+            Assert.Contains("[confirm] " + TextResource.ConfigDetailPage_WriteConfigID + ": " + TextResource.ConfigDetailPage_DeviceIDMatchID, Shown);
+            Thread.Sleep(100);
             Assert.Equal(MenuPages.ConfigDetail, HomePage.Instance.SelectedPage);
-            Assert.False(App.FF.bConfigWrite);
+            Assert.DoesNotContain("Download Configuration", Shown);
         }
 
         [Fact]
@@ -323,7 +359,7 @@ namespace DaltaNor.Tests
             list.FileCommand.Execute(rows[0]);
             rows = List(2, false);
             Assert.True(rows[0].Local && rows[0].Cloud);
-            Assert.Equal(new[] { DD, DeviceId, "LT5", "2~AI~Process Value~7.5" }, File.ReadAllLines(TestApp.Home + "/ZenroTra/LT5_20240131_142233.dc"));
+            Assert.Equal(new[] { DD, DeviceId, "LT5", "2002~Transducer Block~Damping~0.5" }, File.ReadAllLines(TestApp.Home + "/ZenroTra/LT5_20240131_142233.dc"));
             Assert.Contains("LT5_20240131_142233", File.ReadAllText(Index));
         }
 
@@ -332,7 +368,6 @@ namespace DaltaNor.Tests
         {
             var app = Start("yes\n", cloud: true);
             var file = Save(app);
-            Until(() => _out.ToString().Contains(TextResource.Configuration_SaveCompID));
             CloudRecord("1001", "pw", "LT5");
             var rows = List(2);
             TestApp.Do(app, "tap Manage");
@@ -369,11 +404,11 @@ namespace DaltaNor.Tests
 
             TestApp.Do(app, "tap Browse", "row 1", "tap Add File");
             var rows = List(1, false);
-            Assert.Equal(("PT101", "Model 3051", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
+            Assert.Equal(("PT-102", "PX200 Pressure", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
             Assert.True(File.Exists(file + ".dc"));
 
             TestApp.Do(app, "tap Browse", "row 0", "tap Add File");
-            Assert.Contains(TextResource.BrowseFilePage_FilesMissingID, _out.ToString());
+            Assert.Contains(TextResource.BrowseFilePage_FilesMissingID, Shown);
             Assert.False(File.Exists(TestApp.Home + "/ZenroTra/Lone.pdf"));
         }
     }
