@@ -92,7 +92,10 @@ namespace DaltaNor.Stubs.Devices
             return Seal(bytes[0], bytes[1], echo);
         }
 
-        static byte[] Seal(byte seq, byte type, byte[] payload = null)
+        /// <summary>
+        /// A mobiLink frame: sequence, type, total length (low byte first), payload, CRC.
+        /// </summary>
+        internal static byte[] Seal(byte seq, byte type, byte[] payload = null)
         {
             int n = (payload?.Length ?? 0) + 6;
             var frame = new byte[] { seq, type, (byte)n, (byte)(n >> 8) }.Concat(payload ?? new byte[0]).Concat(new byte[2]).ToArray();

@@ -116,35 +116,12 @@ namespace DaltaNor.Stubs.FFEngine
             {
                 var payload = new List<byte> { 0x01, 0x00, (byte)op, (byte)node };
                 payload.AddRange(Encoding.ASCII.GetBytes(data));
-                var frame = new byte[payload.Count + 6];
-                frame[0] = _seq;
-                frame[1] = 0x20;
-                frame[2] = (byte)frame.Length;
-                frame[3] = (byte)(frame.Length >> 8);
-                payload.CopyTo(frame, 4);
-                var crc = Crc(frame, frame.Length - 2);
-                frame[frame.Length - 2] = (byte)crc;
-                frame[frame.Length - 1] = (byte)(crc >> 8);
+                var frame = Devices.Modem.Seal(_seq, 0x20, payload.ToArray());
                 _seq = (byte)((_seq + 1) % 64);
                 uint result = 0;
                 var reply = callback(frame, 3000, ref result);
                 return reply != null && result == 0 && reply.Length >= 6 && reply[0] == frame[0] && reply[1] == frame[1];
             }
-        }
-
-        /// <summary>
-        /// The modem's CRC-16: reflected polynomial 0x8408, initial 0, complemented.
-        /// </summary>
-        static ushort Crc(byte[] bytes, int count)
-        {
-            ushort crc = 0;
-            for (int n = 0; n < count; n++)
-            {
-                int b = bytes[n];
-                for (int i = 0; i < 8; i++, b >>= 1)
-                    crc = ((b ^ crc) & 1) == 1 ? (ushort)((crc >> 1) ^ 0x8408) : (ushort)(crc >> 1);
-            }
-            return (ushort)~crc;
         }
     }
 }
