@@ -55,11 +55,11 @@ namespace DaltaNor.Tests
         /// </summary>
         static App Start(string answers = "", bool scan = true, bool modem = true)
         {
+            _out = TextWriter.Synchronized(_text = new StringWriter());
+            Console.SetOut(_out);
             // An attach an earlier test's explorer started may still be waiting out its delay.
             var earlier = DeviceExplorerViewModel.Instance;
             try { Wait(() => earlier == null || earlier.MenuVisible, 2500); } catch (TimeoutException) { }
-            _out = TextWriter.Synchronized(_text = new StringWriter());
-            Console.SetOut(_out);
             var app = TestApp.Start(answers, home =>
             {
                 var library = Path.Combine(home, "ZenroTra", "FF", "Library");
