@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Threading;
 using System.IO;
 using System.Reflection;
 using DaltaNor.Host;
@@ -19,6 +22,7 @@ namespace DaltaNor.Tests
 
         public static App Start(string answers = "", Action<string> prepare = null)
         {
+            WaitForQuietModem();
             Home = Path.Combine(Path.GetTempPath(), "daltanor-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("DALTANOR_HOME", Home);
@@ -37,6 +41,26 @@ namespace DaltaNor.Tests
         }
 
         public static bool ShutDown { get; private set; }
+
+        /// <summary>
+        /// An earlier app's engine may still be talking to its modem (a rescan or identify a test
+        /// left running); once the next app is up, those replies would reach the new app's requests.
+        /// Waits until the earlier FF has had no request waiting for a second.
+        /// </summary>
+        static void WaitForQuietModem()
+        {
+            if (App.FF == null)
+                return;
+            var queue = (ICollection)typeof(FF).GetField("_packetQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(App.FF);
+            var quiet = Stopwatch.StartNew();
+            var limit = Stopwatch.StartNew();
+            while (quiet.ElapsedMilliseconds < 1000 && limit.ElapsedMilliseconds < 15000)
+            {
+                if (queue.Count != 0)
+                    quiet.Restart();
+                Thread.Sleep(20);
+            }
+        }
 
         public static void Answer(string answers) => Console.SetIn(new StringReader(answers));
 
