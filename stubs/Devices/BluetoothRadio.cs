@@ -1,6 +1,7 @@
 // Stand-in for the phone's Bluetooth radio (classic and BLE): its scan finds the modems of
-// stubs/modems.json in reach (BLE ones in BLE mode, the others in classic mode), it connects to one
-// and carries bytes to it; the modem's replies come back as "BTBytesReceived".
+// stubs/modems.json in reach (BLE ones in BLE mode, the others in classic mode), whose paired ones it
+// lists from the start; it connects to one and carries bytes to it; the modem's replies come back as
+// "BTBytesReceived".
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,6 +18,8 @@ namespace DaltaNor.Stubs.Devices
 
         public BluetoothRadio()
         {
+            foreach (var modem in Modems.Where(m => m.Paired))
+                Devices.Add(new Device(modem.Name, modem.Address) { Paired = true });
             MessagingCenter.Subscribe<IBluetoothService>(this, "GetSN", sender =>
             {
                 if (_modem != null)

@@ -22,6 +22,10 @@ namespace DaltaNor.Stubs.Devices
         public string Kind { get; set; }
         public string SerialNumber { get; set; }
         public int Battery { get; set; }
+        /// <summary>
+        /// Paired with the phone: the radio lists it among its devices from the start.
+        /// </summary>
+        public bool Paired { get; set; }
         public List<Instrument> Instruments { get; set; } = new List<Instrument>();
 
         byte[] _response;   // mobiLink: the payload of the reply the next poll collects

@@ -50,8 +50,8 @@ namespace DaltaNor.Tests
         }
 
         /// <summary>
-        /// Starts behind the licence with a DD library holding the segment's DDs and the mobiLink
-        /// modem found and chosen; with scan, opens the live list and waits for its three devices.
+        /// Starts behind the licence with a DD library holding the segment's DDs and the paired mobiLink
+        /// modem chosen, as after a restart; with scan, opens the live list and waits for its three devices.
         /// </summary>
         static App Start(string answers = "", bool scan = true, bool modem = true)
         {
@@ -74,7 +74,6 @@ namespace DaltaNor.Tests
             App.strLicState = "FullNonExpiring";
             if (modem)
             {
-                App.Bluetooth.Service.DoDiscovery();
                 var found = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
                 Settings.Current.Set("DefaultModem", found.Name + "|" + found.Address);
             }

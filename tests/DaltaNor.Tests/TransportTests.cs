@@ -42,12 +42,12 @@ namespace DaltaNor.Tests
         }
 
         /// <summary>
-        /// Connects the one modem a scan finds in the mode the modem type sets.
+        /// Connects the one modem a scan finds in the mode the modem type sets, listed after the paired one.
         /// </summary>
         static void ConnectModem()
         {
             Radio.DoDiscovery();
-            Assert.True(Radio.Connect(Radio.Devices.Single()));
+            Assert.True(Radio.Connect(Radio.Devices.Last()));
         }
 
         static void Until(Func<bool> done, int ms = 5000)
@@ -70,16 +70,16 @@ namespace DaltaNor.Tests
 
         [Theory]
         [InlineData(0, "mobiLink20481|00:1B:DC:05:20:81", "row 0: mobiLink20481 | 00:1B:DC:05:20:81 | 20481 | 87%")]
-        [InlineData(1, "HART-BLE 3307|C4:7F:51:33:07:01", "row 0: HART-BLE 3307 | C4:7F:51:33:07:01 | 3307 | 64%")]
+        [InlineData(1, "HART-BLE 3307|C4:7F:51:33:07:01", ": HART-BLE 3307 | C4:7F:51:33:07:01 | 3307 | 64%")]
         public void BluetoothPageScansConnectsShowsTheModemAndDisconnects(byte modemType, string defaultModem, string row)
         {
             var app = Start(modemType);
             var home = HomePage.Instance;
             home.SetDetailPage(MenuPages.BluetoothDevices);
             TestApp.Do(app, "tap Scan");
-            Until(() => TestApp.Screen(app).Contains(defaultModem.Split('|')[0]));
-
-            TestApp.Do(app, "row 0");
+            // the BLE page lists the paired mobiLink modem too
+            Until(() => Radio.Devices.Any(d => defaultModem.StartsWith(d.Name + "|")));
+            TestApp.Do(app, "row " + Radio.Devices.ToList().FindIndex(d => defaultModem.StartsWith(d.Name + "|")));
             Until(() => home.SelectedPage == MenuPages.LiveList);
             Assert.Equal(defaultModem, Settings.Current.Get<string>("DefaultModem"));
             Assert.Equal(modemType == 0, Settings.Current.Get<bool>("ismobiLink"));
@@ -101,6 +101,7 @@ namespace DaltaNor.Tests
         {
             var app = Start(modemType);
             Radio.Modems.Clear();
+            Radio.Devices.Clear();
             var output = CaptureOutput();
             HomePage.Instance.SetDetailPage(MenuPages.BluetoothDevices);
             TestApp.Do(app, "tap Scan");
