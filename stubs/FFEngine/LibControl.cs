@@ -1,7 +1,9 @@
 // Stand-in for the FF stack's live list (ILibControl) on the simulated segment: the scan, the
-// identity of each node, the choice of the device to attach and the change of address and tag.
+// identity of each node, the choice of the device to attach, the change of address and tag, and the
+// mobiLink session set-up it asks the app for.
 using System.Linq;
 using System.Threading.Tasks;
+using Acr.Settings;
 using DaltaNor.FFcppEngine;
 
 namespace DaltaNor.Stubs.FFEngine
@@ -16,16 +18,23 @@ namespace DaltaNor.Stubs.FFEngine
         public int CreateCom() => 0;
         public int CreateInterface() => 0;
         public int CreateListener() => 0;
-        public int DoCommand(uint command) => 0;
+
+        /// <summary>
+        /// 1: the mobiLink session set-up the engine asked for with MobiLinkInit; 1 back when it fails.
+        /// </summary>
+        public int DoCommand(uint command) => command == 1 && !App.FF.mobiLinkInit() ? 1 : 0;
 
         Device Node(int address) => _engine.Segment.Devices.FirstOrDefault(d => d.Address == address);
 
         /// <summary>
-        /// 1 when the modem does not answer the scan; otherwise the listener reports each node it
+        /// Over a mobiLink modem it first asks for the session set-up (MobiLinkInit), as the engine
+        /// does. 1 when the modem does not answer the scan; otherwise the listener reports each node it
         /// finds (LiveListAdd) a moment later, as the token goes round the segment.
         /// </summary>
         public int OpenPort(ushort slotTime, byte maxResponseDelay, byte minInterPduDelay, byte firstUnpolledNode, byte numConsecUnpolledNodes)
         {
+            if (Settings.Current.Get<bool>("ismobiLink", false))
+                _engine.Status(StatusTypes.MobiLinkInit);
             if (!_engine.Talk('S', 0))
                 return 1;
             Task.Run(async () =>

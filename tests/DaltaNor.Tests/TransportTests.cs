@@ -128,18 +128,18 @@ namespace DaltaNor.Tests
         [Fact]
         public void FfTransportSetsUpTheMobiLinkSessionAndCarriesEngineFrames()
         {
-            Start(0);
+            Start(0, () => Settings.Current.Set("DefaultModem", "mobiLink20481|00:1B:DC:05:20:81"));
             var send = (SendReceiveCallback)Delegate.CreateDelegate(typeof(SendReceiveCallback), App.FF, "HartSendBytesOutWithReply");
             byte[] frame = { 0x05, 0x0A, 0x0A, 0x00, 0x01, 0x01, 0xAB, 0xCD, 0x1E, 0xB8 };
             uint result = 0;
             Assert.Null(send(frame, 0, ref result));
 
-            ConnectModem();
             var replies = new List<byte[]>();
             MessagingCenter.Subscribe<IBluetoothService, byte[]>(this, "BTBytesReceived", (sender, bytes) => replies.Add(bytes));
-            Assert.True(App.FF.mobiLinkInit());
-            // disconnect, FF connect (answered as HART connect), session close: the modem checks the app's CRC, the app ignores the modem's
-            Until(() => replies.Count == 3);
+            HomePage.Instance.SetDetailPage(MenuPages.LiveList);
+            Until(() => LiveListViewModel.Instance.Items.Count == 3 && LiveListViewModel.Instance.Status.StartsWith("Live List V"), 15000);
+            // opening the segment first sets up the session: disconnect, FF connect (answered as HART connect), session close;
+            // the modem checks the app's CRC, the app ignores the modem's
             Assert.Equal(new byte[] { 0x00, 0x01, 0x06, 0x00, 0xF3, 0xF1 }, replies[0]);
             Assert.Equal(new byte[] { 0x01, 0x10, 0x06, 0x00, 0x01, 0x32 }, replies[1]);
             Assert.Equal(new byte[] { 0x02, 0x0D, 0x06, 0x00, 0x26, 0x6D }, replies[2]);
