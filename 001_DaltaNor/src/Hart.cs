@@ -353,6 +353,7 @@ namespace DaltaNor
                                             };
 
             byte bluetooth_type = Settings.Current.Get<byte>("ModemType", 0);
+            bTCPIP = bluetooth_type == 2;
             if (bluetooth_type == 3) {bmobiLink = false; bUSB = true;}
             else
             {
@@ -523,6 +524,7 @@ namespace DaltaNor
                                             };
 
             byte bluetooth_type = Settings.Current.Get<byte>("ModemType", 0);
+            bTCPIP = bluetooth_type == 2;
             if (bluetooth_type == 3) { bmobiLink = false; bUSB = true; }
             else
             {

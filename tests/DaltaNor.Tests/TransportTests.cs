@@ -192,6 +192,9 @@ namespace DaltaNor.Tests
             var h = App.Hart;
             Assert.Equal(new byte[] { 0xE1, 0xA5, 0x00, 0x00, 0xC1, 0x11, 0x04, 0x00, 0xAB, 0xCD, 1, 3 },
                 new[] { h.nManID, h.nDeviceType, h.nDeviceID_1, h.nDeviceID_2, h.nDeviceID_3, h.nInstManID, h.nInstDeviceType, h.nInstDeviceID_1, h.nInstDeviceID_2, h.nInstDeviceID_3, h.nInstIOCard, h.nInstIOChannel });
+            // the poll goes to the gateway wrapped in command 77 for card 1, channel 3, sub-device 11 04 00ABCD
+            h.HartSendDiscoveryMulti(0);
+            Assert.Equal(new byte[] { 0x82, 0xA1, 0xA5, 0x00, 0x00, 0xC1, 77, 11, 1, 3, 5, 0x82, 0x11, 0x04, 0x00, 0xAB, 0xCD, 0 }, gateway.Request.Take(18));
         }
 
         [Fact]
@@ -281,6 +284,8 @@ namespace DaltaNor.Tests
 
             public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
+            public byte[] Request { get; private set; }
+
             public void Dispose() => _listener.Stop();
 
             void Serve()
@@ -293,7 +298,7 @@ namespace DaltaNor.Tests
                     var body = new byte[(header[6] << 8 | header[7]) - 8];
                     stream.ReadExactly(body);
                     if (header[2] == 3)
-                        body = Answer(body);
+                        body = Answer(Request = body);
                     int n = body.Length + 8;
                     stream.Write(new byte[] { 1, 1, header[2], 0, header[4], header[5], (byte)(n >> 8), (byte)n }.Concat(body).ToArray());
                 }
