@@ -201,9 +201,10 @@ namespace DaltaNor.Tests
         public void GatewayThatCannotBeReachedIsReported()
         {
             var output = CaptureOutput();
-            Start(2);
+            var app = Start(2);
             HomePage.Instance.SetDetailPage(MenuPages.GatewayNetwork);
-            Assert.Contains("Error opening socket", output());
+            TestApp.Do(app, "tap Retry");
+            Assert.Equal(2, output().Split("Error opening socket").Length - 1);
         }
 
         [Fact]

@@ -267,10 +267,14 @@ namespace DaltaNor.ViewModels
 			var service1 = DependencyService.Get<DependencyObjects.INativeServices>();
 			if (service1.GetIsConnected()) // check if IP connection now exists
 			{
-				// Update runs whatever the fill result is, so a failed fill that leaves the list
-				// empty throws in Update.
 				bool b= service1.FillNetwork();
-				Update();
+				if (b) Update();
+				else
+				{
+					UserDialogs.Instance.Alert("Error opening socket. Check the IP Address", TextResources.TextResource.GatewayNetworkPage_ErrorID);
+					ButtonText = "Retry";
+					RaisePropertyChanged(() => ButtonText);
+				}
 			}
 			else
 			{
