@@ -92,6 +92,7 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap Disconnect");
             Assert.False(App.Bluetooth.ValidConnection);
             Assert.Equal("", Settings.Current.Get<string>("DefaultModem"));
+            Assert.Null(((dynamic)home.Detail.BindingContext).SelectedDevice);
         }
 
         [Theory]

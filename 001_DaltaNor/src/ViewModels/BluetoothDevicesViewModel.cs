@@ -362,7 +362,7 @@ namespace DaltaNor.ViewModels
                     DeviceExplorerViewModel.Instance.DetachFromDevice();
 
 			// Disconnect itself does not clear DefaultModem, so the stored default modem is
-			// re-marked as connected. Only DisconnectMsg clears the setting afterwards.
+			// re-marked as connected. DisconnectMsg clears the setting before it calls this.
 			SelectedDevice = null;
 
 		    RaisePropertyChanged(() => SelectedDevice);
@@ -372,15 +372,15 @@ namespace DaltaNor.ViewModels
         {
             if (DisconnectEnabled)
             {
-                App.Bluetooth.Service.Disconnect();
-                Disconnect();
-
                 string strValue;
                 strValue = string.Empty;
-                // Clearing DefaultModem to "" stops Active and the SelectedDevice setter from
-                // treating any modem as connected.
+                // Clearing DefaultModem to "" first stops Disconnect, Active and the SelectedDevice
+                // setter from treating any modem as connected.
                 Settings.Current.Set("DefaultModem", strValue);
                 Settings.Current.Set("SNModem", strValue);
+
+                App.Bluetooth.Service.Disconnect();
+                Disconnect();
                 UserDialogs.Instance.Alert(TextResource.DisconnectFromModemID, TextResource.WirelessID);
             }
             
