@@ -1,7 +1,7 @@
-// Stand-in for the phone's Bluetooth radio (classic and BLE): its scan finds the modems of
-// stubs/modems.json in reach (BLE ones in BLE mode, the others in classic mode), whose paired ones it
-// lists from the start; it connects to one and carries bytes to it; the modem's replies come back as
-// "BTBytesReceived".
+// Stand-in for the phone's Bluetooth radio (classic and BLE): its scan finds the modems and Tegam
+// calibrators of modems.json ($DALTANOR_HOME's, else the shipped one) in reach (BLE ones in BLE mode,
+// the others in classic mode), whose paired ones it lists from the start; it connects to one and
+// carries bytes to it; the modem's replies come back as "BTBytesReceived".
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,6 +18,11 @@ namespace DaltaNor.Stubs.Devices
 
         public BluetoothRadio()
         {
+            foreach (var modem in Modem.Load().Where(m => m.Kind != "usb"))
+                if (modem.Kind == "tegam")
+                    TegamCalibrator.PutInReach(this, modem.Name, modem.Address, modem.Model, modem.SerialNumber);
+                else
+                    Modems.Add(modem);
             foreach (var modem in Modems.Where(m => m.Paired))
                 Devices.Add(new Device(modem.Name, modem.Address) { Paired = true });
             MessagingCenter.Subscribe<IBluetoothService>(this, "GetSN", sender =>
@@ -35,7 +40,7 @@ namespace DaltaNor.Stubs.Devices
         /// <summary>
         /// The modems in reach; a test may take them away.
         /// </summary>
-        public List<Modem> Modems { get; } = Modem.Load().Where(m => m.Kind != "usb").ToList();
+        public List<Modem> Modems { get; } = new List<Modem>();
 
         public bool IsBle { get; set; }
         public bool IsBleSupported => true;

@@ -1,4 +1,4 @@
-// Stand-in for the HART modems listed in stubs/modems.json (a mobiLink modem on classic Bluetooth,
+// Stand-in for the HART modems listed in modems.json (a mobiLink modem on classic Bluetooth,
 // a BLE modem, a USB modem) with the instruments on their loops. A modem answers each message
 // written to it with at most one whole message, on its own line after Write has returned, in the
 // framing of its kind (gaps/hart.md §2).
@@ -26,13 +26,26 @@ namespace DaltaNor.Stubs.Devices
         /// Paired with the phone: the radio lists it among its devices from the start.
         /// </summary>
         public bool Paired { get; set; }
+        /// <summary>
+        /// "tegam": the calibrator's model.
+        /// </summary>
+        public string Model { get; set; }
         public List<Instrument> Instruments { get; set; } = new List<Instrument>();
 
         byte[] _response;   // mobiLink: the payload of the reply the next poll collects
         Task _line = Task.CompletedTask;
 
         public static List<Modem> Load() =>
-            JsonConvert.DeserializeObject<List<Modem>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "stubs", "modems.json")));
+            JsonConvert.DeserializeObject<List<Modem>>(File.ReadAllText(Data("modems.json")));
+
+        /// <summary>
+        /// A stand-in's data file: the one in the storage root ($DALTANOR_HOME) when present, else the shipped copy.
+        /// </summary>
+        internal static string Data(string name)
+        {
+            var path = Path.Combine(Host.FileServices.Home, name);
+            return File.Exists(path) ? path : Path.Combine(AppContext.BaseDirectory, "stubs", name);
+        }
 
         public void Write(byte[] bytes, Action<byte[]> receive)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the phone's USB port with the "usb" modem of stubs/modems.json plugged in: it connects
+// Stand-in for the phone's USB port with the "usb" modem of modems.json plugged in: it connects
 // to the modem and carries bytes to it; the modem's replies come back as "USBBytesReceived".
 using System.Linq;
 using DaltaNor.Bluetooth;

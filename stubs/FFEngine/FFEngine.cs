@@ -1,5 +1,5 @@
 // Stand-in for the native FF stack and DD engine (IFFcppEngine) over the simulated H1 segment of
-// stubs/segment.json. It reaches the segment through the modem: a live-list scan, an identify, an
+// segment.json. It reaches the segment through the modem: a live-list scan, an identify, an
 // attach and each write go out as one mobiLink frame through the callback FF registers, and no
 // answer means no modem (no devices, a communication error).
 using System.Collections.Generic;

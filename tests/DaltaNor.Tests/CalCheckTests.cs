@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using Acr.Settings;
 using DaltaNor.Stubs.Cloud;
-using DaltaNor.Stubs.Devices;
 using DaltaNor.ViewModels;
 using DaltaNor.Views;
 using Newtonsoft.Json.Linq;
@@ -40,9 +39,9 @@ namespace DaltaNor.Tests
             }
         }
 
-        static App Start(string answers = "", bool cloud = false)
+        static App Start(string answers = "", bool cloud = false, Action<string> prepare = null)
         {
-            var app = TestApp.Start(answers);
+            var app = TestApp.Start(answers, prepare);
             App.strLicState = "FullNonExpiring";
             if (cloud)
             {
@@ -357,8 +356,8 @@ namespace DaltaNor.Tests
         [Fact]
         public void TegamPageConnectsToTheCalibratorInTheSettingsAndShowsModelAndSerialNumber()
         {
-            var app = Start();
-            TegamCalibrator.PutInReach((BluetoothRadio)App.Bluetooth.Service, "TEGAM 940", "00:0E:0B:94:00:01", "940", "T12345");
+            var app = Start(prepare: home => File.WriteAllText(Path.Combine(home, "modems.json"),
+                "[{ 'Name': 'TEGAM 940', 'Address': '00:0E:0B:94:00:01', 'Kind': 'tegam', 'Model': '940', 'SerialNumber': 'T12345' }]"));
             Settings.Current.Set("Calibrator", "TEGAM 940|00:0E:0B:94:00:01");
 
             HomePage.Instance.SetDetailPage(MenuPages.Calibrator);
