@@ -162,7 +162,7 @@ namespace DaltaNor
                         var addFile = FileSystem.Current.GetFile(statusData + file.Name);
                         if (!addFile.Directory.Exists)
                             addFile.Directory.Create();
-                        var ddFileStream = addFile.OpenWrite();
+                        var ddFileStream = addFile.Create();
                         fileStream.CopyTo(ddFileStream);
                         fileStream.Dispose();
                         ddFileStream.Dispose();
@@ -176,7 +176,7 @@ namespace DaltaNor
                             addFile = FileSystem.Current.GetFile(statusData + file.Name);
                             if (!addFile.Directory.Exists)
                                 addFile.Directory.Create();
-                            ddFileStream = addFile.OpenWrite();
+                            ddFileStream = addFile.Create();
                             fileStream.CopyTo(ddFileStream);
                             fileStream.Dispose();
                             ddFileStream.Dispose();
@@ -190,7 +190,7 @@ namespace DaltaNor
                                 addFile = FileSystem.Current.GetFile(statusData + file.Name);
                                 if (!addFile.Directory.Exists)
                                     addFile.Directory.Create();
-                                ddFileStream = addFile.OpenWrite();
+                                ddFileStream = addFile.Create();
                                 fileStream.CopyTo(ddFileStream);
                                 fileStream.Dispose();
                                 ddFileStream.Dispose();

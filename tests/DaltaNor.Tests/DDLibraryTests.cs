@@ -311,6 +311,9 @@ namespace DaltaNor.Tests
                 Put(home + "/Download/dd/0101.sym", "sym");
                 Put(home + "/Download/dd/0101.cff", "cff");
                 Put(home + "/Download/dd/other.txt", "");
+                // Earlier, longer copies are replaced.
+                Put(Lib + "/000003/0007/0101.sym", Padding);
+                Put(Lib + "/000003/0007/0101.cff", Padding);
             });
             TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
             Assert.True(Shown(MenuPages.DDFileShow));
@@ -322,11 +325,13 @@ namespace DaltaNor.Tests
             Assert.EndsWith("row 0: 0101.ffo\n[Add File] (off)\n[Cancel]\n", TestApp.Screen(app).Replace("[Back]\n", ""));
             TestApp.Do(app, "row 0", "tap Add File");
             Assert.Contains("row 0: 0101.cff\n", TestApp.Screen(app));
+            var output = Output();
             TestApp.Do(app, "row 0", "tap Add File");
 
             var target = Lib + "/000003/0007/";
-            Assert.True(Until(() => File.Exists(target + "0101.cff")));
+            Assert.True(Until(() => output.ToString().Contains(TextResource.HART_DD_FileAddSuccessID.Split('\n')[0])));
             Assert.Equal("sym", File.ReadAllText(target + "0101.sym"));
+            Assert.Equal("cff", File.ReadAllText(target + "0101.cff"));
             Assert.Equal(MenuPages.DDLibrary, HomePage.Instance.SelectedPage);
             TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
             Assert.True(Until(() => TestApp.Screen(app).Contains("row 1: Userco, 000003")));
