@@ -233,6 +233,7 @@ namespace DaltaNor.Tests
             {
                 Put(Web(home, "dd_library/getappversion.php"), current);
                 Put(Web(home, "dd_library/getdownloadprogram.php"), Padding);
+                Put(home + "/ZenroTra/com.zenrotra.devcomff.apk", Padding + "of an older, longer program");
             });
             TestApp.Do(app, "tap " + TextResource.Menu_ProgramUpdateID);
             Assert.Equal(MenuPages.ProgramUpdate, HomePage.Instance.SelectedPage);

@@ -357,7 +357,7 @@ namespace DaltaNor.ViewModels
 
 			IFile outfile = FileSystem.Current.GetFile(filename);
 
-			Stream outStream = outfile.OpenWrite();
+			Stream outStream = outfile.Create();
 
 			int contentLength = Convert.ToInt32(ContentLength);
 
