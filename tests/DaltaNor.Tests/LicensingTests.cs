@@ -310,6 +310,11 @@ namespace DaltaNor.Tests
             Assert.Contains(shown, screen);
             Assert.Contains("000-000-0000", screen);
             Assert.Contains("http://localhost/", screen);
+
+            // A library installed meanwhile is shown on the next visit.
+            WriteDDLibrary(TestApp.Home, "Rev 3");
+            TestApp.Do(app, "tap Check Version", "tap Back");
+            Assert.Contains("DD Revision: Rev 3", TestApp.Screen(app));
         }
 
         [Fact]

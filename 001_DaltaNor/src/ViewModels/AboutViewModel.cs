@@ -119,6 +119,8 @@ namespace DaltaNor.ViewModels
             // Subscribed each time the page becomes active; Return removes it, so back always
             // leads to the device explorer.
             MessagingCenter.Subscribe<App>(this, "BackPressed", it);
+            // The page is built once; the revision is read again on each visit.
+            RaisePropertyChanged(() => DDVersion);
         }
 
         private void Return()
