@@ -229,7 +229,7 @@ namespace DaltaNor.Tests
         public void ProgramUpdateComparesVersionsDownloadsTheProgramAndContactsSupport()
         {
             var current = Version.Plugin.CrossVersion.Current.Version;
-            var app = Open(MenuPages.About, prepare: home =>
+            var app = Open(MenuPages.DDLibrary, prepare: home =>
             {
                 Put(Web(home, "dd_library/getappversion.php"), current);
                 Put(Web(home, "dd_library/getdownloadprogram.php"), Padding);
@@ -241,7 +241,6 @@ namespace DaltaNor.Tests
 
             Put(Web(TestApp.Home, "dd_library/getappversion.php"), "99.0");
             var output = Output();
-            HomePage.Instance.SetDetailPage(MenuPages.About);
             TestApp.Do(app, "tap " + TextResource.Menu_ProgramUpdateID);
             Assert.Contains(TextResource.UpdatePage_UpdateAvailID, TestApp.Screen(app));
             TestApp.Do(app, "tap Install");

@@ -506,7 +506,7 @@ namespace DaltaNor.ViewModels
 
         void UpdatesCheck()
         {
-            
+            HomePage.Instance.SetDetailPage(HomePage.MenuPages.ProgramUpdate);
         }
 
         /// <summary>

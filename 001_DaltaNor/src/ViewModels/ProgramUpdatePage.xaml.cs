@@ -254,7 +254,9 @@ namespace DaltaNor.ViewModels
 
 		private void UpdatesCheck()
 		{
-
+			// Active compares the versions again; Inactive first so BackPressed stays subscribed once.
+			Inactive();
+			Active();
 		}
 
 		private void LibraryInstall()
