@@ -29,8 +29,8 @@ namespace DaltaNor.Host
         public bool FileExist(string path) => File.Exists(path);
 
         /// <summary>
-        /// This machine has no SD card.
+        /// The SD card stand-in: the folder named by DALTANOR_SDCARD; none ("") when it is unset.
         /// </summary>
-        public string sdCardPath() => "";
+        public string sdCardPath() => Environment.GetEnvironmentVariable("DALTANOR_SDCARD") ?? "";
     }
 }

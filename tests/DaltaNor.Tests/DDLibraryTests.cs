@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
-using DaltaNor.DependencyObjects;
 using DaltaNor.FFcppEngine;
 using DaltaNor.Host;
 using DaltaNor.TextResources;
@@ -21,7 +20,11 @@ namespace DaltaNor.Tests
     {
         readonly TextWriter _shown = Console.Out;
 
-        public void Dispose() => Console.SetOut(_shown);
+        public void Dispose()
+        {
+            Console.SetOut(_shown);
+            Environment.SetEnvironmentVariable("DALTANOR_SDCARD", null);
+        }
 
         const string Header = "ZenroTra, Ltd - DD Library Revsion\r\n";
         static readonly string Padding = new string('x', 1200);
@@ -191,38 +194,52 @@ namespace DaltaNor.Tests
             Assert.True(File.Exists(TestApp.Home + "/DDLibrary.zip"));
         }
 
-        class SdCardFiles : IFileServices
-        {
-            public string ExternalStoragePath => TestApp.Home;
-            public string InternalStoragePath => TestApp.Home + "/internal";
-            public bool FileExist(string path) => File.Exists(path);
-            public string sdCardPath() => TestApp.Home + "/sd";
-        }
-
         [Fact]
-        public void TheSdCardToggleSwitchesTheLibraryPath()
+        public void TheSdCardToggleSwitchesTheLibraryPathWhichTheListingAndTheExplorerKeep()
         {
             var app = Open(MenuPages.DDLibrary, prepare: home =>
             {
-                Put(home + "/ZenroTra/FF/Library/DD Library Rev.dvm", Header + "1\r\n");
+                Library(home, "000001|0001|Acme|PT100");
                 Put(home + "/sd/ZenroTra/FF/Library/DD Library Rev.dvm", Header + "7\r\n");
+                Put(home + "/sd/ZenroTra/FF/Library/00a1b2/0102/0201.ffo", "00a1b2|0102|Sdco|TX300\n");
             });
             var library = Vm<DDLibraryViewModel>();
             Assert.DoesNotContain("[" + TextResource.DDLibraryPage_SetToSDCardID + "]", TestApp.Screen(app));
             Assert.Equal(Lib, library.DDLibraryLocation);
 
             // A machine with an SD card.
-            DependencyService.RegisterSingleton<IFileServices>(new SdCardFiles());
+            var sd = TestApp.Home + "/sd/ZenroTra/FF/Library";
+            Environment.SetEnvironmentVariable("DALTANOR_SDCARD", TestApp.Home + "/sd");
             HomePage.Instance.SetDetailPage(MenuPages.About);
             HomePage.Instance.SetDetailPage(MenuPages.DDLibrary);
             TestApp.Do(app, "tap " + TextResource.DDLibraryPage_SetToSDCardID);
-            Assert.Equal(TestApp.Home + "/sd/ZenroTra/FF/Library", library.DDLibraryLocation);
+            Assert.Equal(sd, library.DDLibraryLocation);
             Assert.Equal("DD Revision: 7", library.DDVersion);
             Assert.False(library.AddButtonEnabled);
 
             TestApp.Do(app, "tap " + TextResource.DDLibraryPage_SetToDefaultID);
             Assert.Equal(Lib, library.DDLibraryLocation);
             Assert.Equal("DD Revision: 1", library.DDVersion);
+
+            // Chosen again, the SD card is where the next start's pages and the explorer look.
+            TestApp.Do(app, "tap " + TextResource.DDLibraryPage_SetToSDCardID);
+            app = Startup.Start();
+            App.strLicState = "FullNonExpiring";
+            HomePage.Instance.SetDetailPage(MenuPages.About);
+            Assert.Contains("DD Revision: 7", TestApp.Screen(app));
+            HomePage.Instance.SetDetailPage(MenuPages.DDLibrary);
+            Assert.Equal(sd, Vm<DDLibraryViewModel>().DDLibraryLocation);
+            TestApp.Do(app, "tap " + TextResource.LibraryPage_ShowFileID);
+            Assert.True(Until(() => TestApp.Screen(app).Contains("row 0: Sdco, 00a1b2\n")));
+            Assert.Contains(TextResource.DDLibraryPage_PathID + sd + "\n", TestApp.Screen(app));
+
+            App.Bluetooth.Service.DoDiscovery();
+            var modem = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
+            Acr.Settings.Settings.Current.Set("DefaultModem", modem.Name + "|" + modem.Address);
+            HomePage.Instance.SetDetailPage(MenuPages.LiveList);
+            Assert.True(Until(() => LiveListViewModel.Instance.Items.Any(d => d.Tag == "TT-101")));
+            TestApp.Do(app, "row " + LiveListViewModel.Instance.Items.ToList().FindIndex(d => d.Tag == "TT-101"));
+            Assert.True(Until(() => DeviceExplorerViewModel.Instance?.AttachedToDevice == true));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Input;
 using DaltaNor.Views;
 using Acr.IO;
+using Acr.Settings;
 using Acr.UserDialogs;
 using DaltaNor.Style;
 using Xamarin.Forms;
@@ -157,7 +158,7 @@ namespace DaltaNor.ViewModels
             string Path = string.Empty;
             IFileServices Service = DependencyService.Get<IFileServices>();
 
-            Path = Service.ExternalStoragePath + StringResources.DDLibraryDirectory;
+            Path = Settings.Current.Get<string>("DDLibraryPath", Service.ExternalStoragePath + StringResources.DDLibraryDirectory);
             // Each read of DDVersion also sets the storage path on App.FF.Service to the
             // device-description library directory, not only this page's file lookup.
             App.FF.Service.SetStoragePath(Path);

@@ -1,4 +1,5 @@
 using Acr.IO;
+using Acr.Settings;
 using Acr.UserDialogs;
 using DaltaNor.DependencyObjects;
 using DaltaNor.Style;
@@ -96,7 +97,7 @@ namespace DaltaNor.ViewModels
 
             IFileServices fileServices = DependencyService.Get<IFileServices>();
 
-            libraryPath = fileServices.ExternalStoragePath + StringResources.DDLibraryDirectory;
+            libraryPath = Settings.Current.Get<string>("DDLibraryPath", fileServices.ExternalStoragePath + StringResources.DDLibraryDirectory);
             App.FF.Service.SetStoragePath(libraryPath);
             CurrentPathShort = libraryPath;
 

@@ -101,8 +101,8 @@ namespace DaltaNor.ViewModels
 #endregion
 
         /// <summary>
-        /// The storage path is set to internal storage first. Active() only reports whether that
-        /// path matches the SD card.
+        /// The storage path is the one LibChange stored under "DDLibraryPath", else internal
+        /// storage. Active() only reports whether that path matches the SD card.
         /// </summary>
         public DDLibraryViewModel()
         {
@@ -116,7 +116,7 @@ namespace DaltaNor.ViewModels
 
             IFileServices iFileService = DependencyService.Get<IFileServices>();
             string path = iFileService.ExternalStoragePath;
-            libraryPath = path + StringResources.DDLibraryDirectory;
+            libraryPath = Settings.Current.Get<string>("DDLibraryPath", path + StringResources.DDLibraryDirectory);
             App.FF.Service.SetStoragePath(libraryPath);
         }
 
@@ -493,6 +493,7 @@ namespace DaltaNor.ViewModels
             }
             else
             UserDialogs.Instance.Alert(TextResources.TextResource.DDLibraryPage_MoveOKID, TextResources.TextResource.DDLibraryID, null);
+            Settings.Current.Set<string>("DDLibraryPath", libraryPath);
             App.FF.Service.SetStoragePath(libraryPath);
             RaisePropertyChanged(() => SDCardVisible);
             RaisePropertyChanged(() => SDCardText);

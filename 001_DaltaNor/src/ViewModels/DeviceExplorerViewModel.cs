@@ -713,8 +713,8 @@ namespace DaltaNor.ViewModels
 			// set up path to the drives
 			string strExternalStoragePath = fileServices.ExternalStoragePath;
 
-			// append the DD library
-			string path = strExternalStoragePath + StringResources.DDLibraryDirectory;
+			// the DD library the user chose, else the one in storage
+			string path = Settings.Current.Get<string>("DDLibraryPath", strExternalStoragePath + StringResources.DDLibraryDirectory);
 
 			// test to make sure we have a valid directory full of DDs
 			string strValidPath = $"{path}/DD Library Rev.dvm";
