@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Input;
 using DaltaNor.Views;
 using Acr.IO;
+using Acr.Settings;
 using Acr.UserDialogs;
 using DaltaNor.Style;
 using Xamarin.Forms;
@@ -119,6 +120,8 @@ namespace DaltaNor.ViewModels
             // Subscribed each time the page becomes active; Return removes it, so back always
             // leads to the device explorer.
             MessagingCenter.Subscribe<App>(this, "BackPressed", it);
+            // The page is built once; the revision is read again on each visit.
+            RaisePropertyChanged(() => DDVersion);
         }
 
         private void Return()
@@ -155,7 +158,7 @@ namespace DaltaNor.ViewModels
             string Path = string.Empty;
             IFileServices Service = DependencyService.Get<IFileServices>();
 
-            Path = Service.ExternalStoragePath + StringResources.DDLibraryDirectory;
+            Path = Settings.Current.Get<string>("DDLibraryPath", Service.ExternalStoragePath + StringResources.DDLibraryDirectory);
             // Each read of DDVersion also sets the storage path on App.FF.Service to the
             // device-description library directory, not only this page's file lookup.
             App.FF.Service.SetStoragePath(Path);

@@ -254,7 +254,9 @@ namespace DaltaNor.ViewModels
 
 		private void UpdatesCheck()
 		{
-
+			// Active compares the versions again; Inactive first so BackPressed stays subscribed once.
+			Inactive();
+			Active();
 		}
 
 		private void LibraryInstall()
@@ -357,7 +359,7 @@ namespace DaltaNor.ViewModels
 
 			IFile outfile = FileSystem.Current.GetFile(filename);
 
-			Stream outStream = outfile.OpenWrite();
+			Stream outStream = outfile.Create();
 
 			int contentLength = Convert.ToInt32(ContentLength);
 
