@@ -215,12 +215,17 @@ namespace DaltaNor.Tests
 
             Clear();
             HomePage.Instance.SetDetailPage(MenuPages.Document);
-            TestApp.Do(app, "type FileLocation " + file.Substring(TestApp.Home.Length), "tap Save");
+            TestApp.Do(app, "type FileLocation " + file.Substring(TestApp.Home.Length), "type Notes second", "tap Save");
             Until(() => Shown.Contains(TextResource.Configuration_SaveCompID));
 
             Assert.Contains("[confirm] " + TextResource.FileOverwriteID, Shown);
             Assert.DoesNotContain("Old", File.ReadAllText(file + ".dc"));
             Assert.DoesNotContain("Old", File.ReadAllText(file + ".txt"));
+            var rows = List(1);
+            Assert.Equal((true, false, "second"), (rows[0].Local, rows[0].Cloud, rows[0].Notes));
+            Clear();
+            TestApp.Do(app, "row 0", "tap View");
+            Assert.Contains("[pdf] " + file + ".pdf", Shown);
         }
 
         [Fact]

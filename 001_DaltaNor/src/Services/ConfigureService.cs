@@ -408,6 +408,10 @@ namespace DaltaNor.Services
                 if (!_currentDir.Exists) _currentDir.Create();
 
                 IFile file = FileSystem.Current.GetFile(path + databasePath + "ConfigurationDataFF.txt");
+                // The index holds one line a file: a save under a name it already holds replaces
+                // that line.
+                string[] lines = file.Exists ? File.ReadAllLines(path + databasePath + "ConfigurationDataFF.txt") : new string[0];
+                int same = Array.FindIndex(lines, l => Path.GetFileName(JsonConvert.DeserializeObject<ConfigDBData>(l.TrimStart(',')).filename) == Path.GetFileName(_fileName));
                 StreamWriter dbConfigFileStream = null;
                 if (file.Exists)
                 {
@@ -434,9 +438,19 @@ namespace DaltaNor.Services
                 // comma is added only when the file already holds data beyond a possible
                 // byte-order mark. An existing file is reopened with a writer that writes no
                 // byte-order mark.
-                if (dbConfigFileStream.BaseStream.Position > 4)
-                    output = output.Insert(0, ",");
-                dbConfigFileStream.WriteLine(output);
+                if (same >= 0)
+                {
+                    lines[same] = (same > 0 ? "," : "") + output;
+                    dbConfigFileStream.BaseStream.SetLength(0);
+                    foreach (string line in lines)
+                        dbConfigFileStream.WriteLine(line);
+                }
+                else
+                {
+                    if (dbConfigFileStream.BaseStream.Position > 4)
+                        output = output.Insert(0, ",");
+                    dbConfigFileStream.WriteLine(output);
+                }
                 dbConfigFileStream.Dispose();
                 dbConfigFileStream = null;
                 dbConfigFileStream = null;
