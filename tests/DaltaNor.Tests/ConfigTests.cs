@@ -404,17 +404,19 @@ namespace DaltaNor.Tests
             foreach (var ext in new[] { ".pdf", ".dc", ".txt" })
                 File.Move(file + ext, Path.Combine(download, Path.GetFileName(file) + ext));
             File.Delete(Index);
-            File.WriteAllText(Path.Combine(download, "Lone.pdf"), "%PDF-1.4");
+            string dc = Path.Combine(download, Path.GetFileName(file) + ".dc");
+            File.Move(dc, dc + ".away");
             List(0);
-
-            TestApp.Do(app, "tap Browse", "row 1", "tap Add File");
-            var rows = List(1, false);
-            Assert.Equal(("PT-102", "PX200 Pressure", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
-            Assert.True(File.Exists(file + ".dc"));
 
             TestApp.Do(app, "tap Browse", "row 0", "tap Add File");
             Assert.Contains(TextResource.BrowseFilePage_FilesMissingID, Shown);
-            Assert.False(File.Exists(TestApp.Home + "/ZenroTra/Lone.pdf"));
+            Assert.False(File.Exists(file + ".pdf") || File.Exists(file + ".txt"));
+
+            File.Move(dc + ".away", dc);
+            TestApp.Do(app, "row 0", "tap Add File");
+            var rows = List(1, false);
+            Assert.Equal(("PT-102", "PX200 Pressure", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
+            Assert.True(File.Exists(file + ".dc"));
         }
     }
 }

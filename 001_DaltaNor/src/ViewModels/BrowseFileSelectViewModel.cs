@@ -346,16 +346,19 @@ namespace DaltaNor.ViewModels
                     else
                         noConfigFile = true;
 
-                    // The PDF was copied before the .dc and .txt checks. When either is missing,
-                    // the copied PDF is removed so no partial import stays in the destination
+                    // The files are copied as they are checked. When the .dc or .txt is missing,
+                    // every copied file is removed so no partial import stays in the destination
                     // folder.
                     if (noConfigFile)
                     {
                         UserDialogs.Instance.Alert(TextResource.BrowseFilePage_FilesMissingID, TextResource.BrowseFilePage_TitleID);
-                        // delete pdf file
-                        checkExisting = FileSystem.Current.GetFile(destination + file + ".pdf");
-                        if (checkExisting.Exists)
-                            checkExisting.Delete();
+                        // delete the copied files
+                        foreach (string ext in new[] { ".pdf", ".dc", ".txt" })
+                        {
+                            checkExisting = FileSystem.Current.GetFile(destination + file + ext);
+                            if (checkExisting.Exists)
+                                checkExisting.Delete();
+                        }
                     }
                     else
                     {
