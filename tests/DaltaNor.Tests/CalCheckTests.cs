@@ -216,6 +216,11 @@ namespace DaltaNor.Tests
         public void SignWritesTheRecordItsIndexLineAndPdfAndUploadsIt()
         {
             var app = StartAttached("As Left\n", cloud: true);
+            // The view as a view of a cloud record leaves it.
+            HomePage.Instance.SetDetailPage(MenuPages.CalCheckView);
+            CalCheckViewViewModel.Instance.bCloud = true;
+            CalCheckViewViewModel.Instance.CloudIndex = CloudRecord("CC_1", "CC");
+            HomePage.Instance.SetDetailPage(MenuPages.CalCheckList);
             TestApp.Do(app, "tap New");
             Run(app, "10", "15", "10.000", "15.000");
 
@@ -237,7 +242,7 @@ namespace DaltaNor.Tests
             Assert.Single(Shown.Split('\n'), l => l.StartsWith("[pdf] "));
             Assert.Contains("Saving complete", Shown);
 
-            var cloud = (JObject)JArray.Parse(CloudServer.GetFileList("1001", "pw", "1001", 2)).Single();
+            var cloud = (JObject)JArray.Parse(CloudServer.GetFileList("1001", "pw", "1001", 2)).Single(r => (string)r["tag"] == "PT-102");
             Assert.Equal((name, "PT-102", "Left", "Jo Smith", true, true), ((string)cloud["file_name"], (string)cloud["tag"], (string)cloud["caltype"], (string)cloud["signature"], (bool)cloud["file_types"]["txt"], (bool)cloud["file_types"]["pdf"]));
             Assert.Equal("Calibration Type: As Left", CalCheckViewViewModel.Instance.AsFoundAsLeft);
         }

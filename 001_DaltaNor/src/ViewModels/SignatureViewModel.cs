@@ -293,6 +293,7 @@ namespace DaltaNor.ViewModels
             string Path2;
             string LicenseID;
             string LicensePW;
+            String CalCheckID = string.Empty;
             string ext_path = directories.ExternalStoragePath;
 
             strCalCheckFile = string.Empty;
@@ -509,7 +510,6 @@ namespace DaltaNor.ViewModels
                 //write the device record to DB on cloud
                 string cloudFileName = CalCheckFile.Substring(10);
                 string addnew = string.Empty;
-                String CalCheckID = string.Empty;
 
                 // Any upload error sets bNoConnection. That flag skips the remaining uploads,
                 // keeps the local files from being deleted and stops the temporary PDF copy.
@@ -601,8 +601,11 @@ namespace DaltaNor.ViewModels
             HomePage.Instance.SetDetailPage(HomePage.MenuPages.CalCheckView);
             // Passes just the file name, the text after the last '/', together with the type, date
             // and signer to the view page, then refreshes it. bCreatePDF is set false because the
-            // PDF already exists.
+            // PDF already exists. The record is shown from the cloud, by its new ID, only when its
+            // local files were removed after the cloud save.
             CalCheckViewViewModel.Instance.CalRecordFileName = strCalCheckFile.Substring(strCalCheckFile.LastIndexOf('/') + 1);
+            CalCheckViewViewModel.Instance.bCloud = (cloud == 1) && (bIsConnected) && copyLocal == 0 && !bNoConnection;
+            CalCheckViewViewModel.Instance.CloudIndex = CalCheckID;
             CalCheckViewViewModel.Instance.AsFoundAsLeft = "Calibration Type: As " + asFound;
             CalCheckViewViewModel.Instance.bCreatePDF = false;
             CalCheckViewViewModel.Instance.SignatureDate = strDate;
