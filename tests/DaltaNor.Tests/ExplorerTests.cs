@@ -284,10 +284,12 @@ namespace DaltaNor.Tests
             Assert.Equal("Method execution in progress...", MenuDialogViewModel.Instance.StatusText);
 
             TestApp.Do(app, "row 0 type 25.25", "tap Next");
+            Wait(() => TestApp.Screen(app).Contains("Set the simulation jumper."));
+            TestApp.Do(app, "row 0 tap Off", "tap Next");
             Wait(() => TestApp.Screen(app).Contains("Sensor trim done."));
             TestApp.Do(app, "tap Next");
             Wait(() => HomePage.Instance.SelectedPage == MenuPages.DeviceExplorer && Explorer.MenuText == "Transducer Block");
-            Wait(() => Row("Trim Point").Value == "25.25");
+            Wait(() => Row("Trim Point").Value == "25.25" && Row("Simulate").Val == 1);
 
             TestApp.Do(app, "row 6 tap Sensor Trim");
             Wait(() => TestApp.Screen(app).Contains("Put the sensor"));

@@ -71,6 +71,13 @@ namespace DaltaNor.ViewModels
         /// </summary>
         private void Clicked()
         {
+            // The Method page has no device menu: as its text and date cells do, the value only
+            // goes to the item.
+            if (_deviceExploerServices.CurrentMenu == null)
+            {
+                Val = _mi.Val == (uint)0 ? (uint)1 : (uint)0;
+                return;
+            }
             _deviceExploerServices.CurrentMenu.PreEdit(ExternalId);
             // 0 becomes 1 and any other value becomes 0.
             _mi.Val = _mi.Val == (uint)0 ? (uint)1 : (uint)0;
