@@ -298,18 +298,18 @@ namespace DaltaNor.Stubs.Cloud
 		{
 			if (d.Login(id, pw) == null)
 				return Error("Login failed");
-			var groups = d.Groups.Where(g => groupId != "" ? g.group_id == groupId : string.Equals(d.User(g.admin_id)?.email, adminEmail, StringComparison.OrdinalIgnoreCase)).ToList();
+			var groups = d.Groups.Where(g => !string.IsNullOrEmpty(groupId) ? g.group_id == groupId : string.Equals(d.User(g.admin_id)?.email, adminEmail, StringComparison.OrdinalIgnoreCase)).ToList();
 			return groups.Count == 0 ? Error("Group not found") : new JArray(groups.Select(g => GroupJson(d, g))).ToString(Formatting.None);
 		});
 
-		/// <summary>The caller's group (groupId may be empty), for its members.</summary>
+		/// <summary>The caller's group (groupId may be empty or missing), for its members.</summary>
 		public static string GroupAdminInfo(string id, string pw, string groupId) => Run(d =>
 		{
 			var a = d.Login(id, pw);
 			if (a == null)
 				return Error("Login failed");
 			var g = d.GroupOf(a);
-			return g == null || groupId != "" && groupId != g.group_id ? Error("Not a member of this group") : new JArray(GroupJson(d, g)).ToString(Formatting.None);
+			return g == null || !string.IsNullOrEmpty(groupId) && groupId != g.group_id ? Error("Not a member of this group") : new JArray(GroupJson(d, g)).ToString(Formatting.None);
 		});
 
 		public static string GetPendingJoinRequests(string id, string pw) => Run(d =>

@@ -305,6 +305,8 @@ namespace DaltaNor.Tests
             Assert.Contains("[Back]", Manage(app, "1002"));
             Assert.Contains("Waiting on Admin", TestApp.Screen(app));
 
+            // A new user page, as after a restart, has no requested group ID.
+            Watch(MenuPages.UserManagement, new DaltaNor.Views.Pages.UserPage(), "SelectedCopy");
             Manage(app, "1001");
             Await(app, "Width7", "tap View Members");
             string screen = TestApp.Screen(app);
