@@ -74,10 +74,12 @@ namespace DaltaNor.Host
 
         static void Tap(Element root, string caption)
         {
-            var button = Views(root).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase));
+            var buttons = Views(root).OfType<Button>().Where(b => string.Equals(b.Text?.Trim().TrimEnd('.'), caption.TrimEnd('.'), StringComparison.OrdinalIgnoreCase)).ToList();
+            // A finger taps only a shown, enabled button.
+            var button = buttons.FirstOrDefault(b => b.IsVisible && b.IsEnabled);
             if (button == null)
             {
-                Console.WriteLine("no button " + caption);
+                Console.WriteLine(buttons.Count == 0 ? "no button " + caption : "button " + caption + (buttons.Any(b => b.IsVisible) ? " is disabled" : " is hidden"));
                 return;
             }
             if (button.Command != null)

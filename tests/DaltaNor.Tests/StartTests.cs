@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Com.Garravan.Client.Interop.Jni.Plusnative;
@@ -21,6 +23,13 @@ namespace DaltaNor.Tests
             Assert.Equal("Unlicensed", App.strLicState);
             Assert.Equal(MenuPages.Licensing, HomePage.Instance.SelectedPage);
             Assert.Contains("[Activate License]", TestApp.Screen(app));
+
+            var was = Console.Out;
+            var said = new StringWriter();
+            Console.SetOut(said);
+            TestApp.Do(app, "tap Update Registration", "tap Privacy Policy", "tap Send Email");
+            Console.SetOut(was);
+            Assert.Equal("button Update Registration is hidden\nbutton Send Email is disabled\n", said.ToString());
         }
 
         [Fact]
