@@ -103,7 +103,7 @@ namespace DaltaNor.Tests
             Assert.Contains(TextResource.DDLibraryPage_InstallCompleteMsgID, output.ToString());
 
             // The next start finds the library: the page says it is up to date.
-            var again = Startup.Start();
+            var again = TestApp.Restart();
             App.strLicState = "FullNonExpiring";
             Assert.True(DeviceExplorerViewModel.SetLibraryPath());
             HomePage.Instance.SetDetailPage(MenuPages.DDLibrary);
@@ -223,7 +223,7 @@ namespace DaltaNor.Tests
 
             // Chosen again, the SD card is where the next start's pages and the explorer look.
             TestApp.Do(app, "tap " + TextResource.DDLibraryPage_SetToSDCardID);
-            app = Startup.Start();
+            app = TestApp.Restart();
             App.strLicState = "FullNonExpiring";
             HomePage.Instance.SetDetailPage(MenuPages.About);
             Assert.Contains("DD Revision: 7", TestApp.Screen(app));

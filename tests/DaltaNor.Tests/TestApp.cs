@@ -26,6 +26,18 @@ namespace DaltaNor.Tests
             Home = Path.Combine(Path.GetTempPath(), "daltanor-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("DALTANOR_HOME", Home);
+            return Restart(() =>
+            {
+                Answer(answers);
+                prepare?.Invoke(Home);
+            });
+        }
+
+        /// <summary>
+        /// Starts the app again on the same storage folder, as a new process would.
+        /// </summary>
+        public static App Restart(Action prepare = null)
+        {
             Acr.Settings.Settings.Current = null;
             // A new process starts with no device attached.
             App.ConnectionState = false;
@@ -33,8 +45,7 @@ namespace DaltaNor.Tests
             typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static)?.Invoke(null, null);
             while (Rg.Plugins.Popup.Services.PopupNavigation.Instance.Top != null)
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync().Wait();
-            Answer(answers);
-            prepare?.Invoke(Home);
+            prepare?.Invoke();
             NativeServices.Exit = () => ShutDown = true;
             ShutDown = false;
             return Startup.Start();
