@@ -61,7 +61,8 @@ namespace DaltaNor.Tests
         [Fact]
         public void EveryPageIsBuiltOnceAndCached()
         {
-            TestApp.Start();
+            // The explorer only opens: an attach running on would open its own page amid these.
+            TestApp.Start(prepare: _ => Acr.Settings.Settings.Current.Set("StartUp", "0"));
             App.strLicState = "FullNonExpiring";
             var home = HomePage.Instance;
             var pages = (Page[])typeof(HomePage).GetField("_pages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(home);
