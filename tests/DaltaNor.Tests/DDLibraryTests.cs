@@ -233,7 +233,6 @@ namespace DaltaNor.Tests
             Assert.True(Until(() => TestApp.Screen(app).Contains("row 0: Sdco, 00a1b2\n")));
             Assert.Contains(TextResource.DDLibraryPage_PathID + sd + "\n", TestApp.Screen(app));
 
-            App.Bluetooth.Service.DoDiscovery();
             var modem = App.Bluetooth.Service.Devices.First(d => d.Name.Contains("mobiLink"));
             Acr.Settings.Settings.Current.Set("DefaultModem", modem.Name + "|" + modem.Address);
             HomePage.Instance.SetDetailPage(MenuPages.LiveList);
