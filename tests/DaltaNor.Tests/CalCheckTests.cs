@@ -244,6 +244,20 @@ namespace DaltaNor.Tests
             var cloud = (JObject)JArray.Parse(CloudServer.GetFileList("1001", "pw", "1001", 2)).Single(r => (string)r["tag"] == "PT-102");
             Assert.Equal((name, "PT-102", "Left", "Jo Smith", true, true), ((string)cloud["file_name"], (string)cloud["tag"], (string)cloud["caltype"], (string)cloud["signature"], (bool)cloud["file_types"]["txt"], (bool)cloud["file_types"]["pdf"]));
             Assert.Equal("Calibration Type: As Left", CalCheckViewViewModel.Instance.AsFoundAsLeft);
+
+            // With the cloud off and Copy Files disabled, the record stays local.
+            Settings.Current.Set("Cloud", (byte)0);
+            Settings.Current.Set("CopyLocal", (byte)0);
+            Thread.Sleep(1000);
+            HomePage.Instance.SetDetailPage(MenuPages.CalCheckList);
+            TestApp.Do(app, "tap New");
+            Run(app, "10", "15", "10.000", "15.000");
+            TestApp.Do(app, "type SignatureName Ann", "tap Accept");
+            Wait(() => CalCheckViewViewModel.Instance.CalRecordFileName == Base && CalCheckViewViewModel.Instance.ItemsPV.Count == 2);
+            Assert.True(File.Exists(Base + ".txt") && File.Exists(Base + ".pdf"));
+            HomeMenuViewModel.Instance.CalCheckCommand.Execute(null);
+            TestApp.Do(app, "row " + CalCheckListViewModel.Instance.Items.ToList().FindIndex(r => r.Signature == "Ann"), "tap View");
+            Assert.Contains("row 1: 2 | 15.000 bar | 12.250 bar | 55.00%", TestApp.Screen(app));
         }
 
         [Fact]

@@ -585,9 +585,9 @@ namespace DaltaNor.ViewModels
                 Device.BeginInvokeOnMainThread(() => native.LaunchPDFViewer(tempFileName));
             }
             UserDialogs.Instance.Alert(TextResource.CalCheckPage_SaveCompID, TextResource.CalCheckListPage_CalCheckID, null);
-            // Local .txt and .pdf files are removed only when local copying is off and no upload
-            // error occurred.
-            if (copyLocal == 0 && !bNoConnection)
+            // Local .txt and .pdf files are removed only when the cloud is on, local copying is off
+            // and no upload error occurred.
+            if (cloud == 1 && copyLocal == 0 && !bNoConnection)
             {
                 var deleter = FileSystem.Current.Public.GetFile(CalCheckPathRoot + ".txt");
                 if (deleter.Exists)
