@@ -13,7 +13,8 @@ namespace DaltaNor.Host
 {
     /// <summary>
     /// The phone's part of Xamarin.Forms: an Android platform with one UI thread, the caller's.
-    /// BeginInvokeOnMainThread runs the action at once; StartTimer uses a real timer.
+    /// BeginInvokeOnMainThread runs the action at once on the UI thread, and from another thread
+    /// once the screen command in hand is done; StartTimer uses a real timer.
     /// </summary>
     public class FormsPlatform : IPlatformServices, ISystemResourcesProvider
     {
@@ -29,7 +30,16 @@ namespace DaltaNor.Host
         public string RuntimePlatform => Device.Android;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        /// <summary>
+        /// Held by a screen command while it runs, as the phone's one UI thread is.
+        /// </summary>
+        public static readonly object UIThread = new object();
+
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            lock (UIThread)
+                action();
+        }
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {

@@ -38,9 +38,15 @@ namespace DaltaNor.Host
         }
 
         /// <summary>
-        /// Runs one command line; false on "quit".
+        /// Runs one command line, holding the UI thread; false on "quit".
         /// </summary>
         public static bool Execute(App app, string line)
+        {
+            lock (FormsPlatform.UIThread)
+                return Run(app, line);
+        }
+
+        static bool Run(App app, string line)
         {
             var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0)

@@ -75,7 +75,9 @@ namespace DaltaNor.Tests
         {
             var app = Start(modemType);
             var home = HomePage.Instance;
-            home.SetDetailPage(MenuPages.BluetoothDevices);
+            // a Settings save with no modem stored opens the live list, which hands on to this page
+            TestApp.Do(app, "menu", "tap Settings", "tap Save Settings");
+            Until(() => home.SelectedPage == MenuPages.BluetoothDevices);
             TestApp.Do(app, "tap Scan");
             // the BLE page lists the paired mobiLink modem too
             Until(() => Radio.Devices.Any(d => defaultModem.StartsWith(d.Name + "|")));
@@ -86,6 +88,9 @@ namespace DaltaNor.Tests
             // the live list connects once more before it starts the FF stack
             Until(() => LiveListViewModel.Instance.Status != null);
             Assert.True(App.Bluetooth.ValidConnection);
+            if (modemType == 0)
+                Until(() => LiveListViewModel.Instance.Status == "Live List Verified"
+                    && LiveListViewModel.Instance.Items.Select(d => d.Tag).OrderBy(t => t).SequenceEqual(new[] { "FV-103", "PT-102", "TT-101" }));
 
             home.SetDetailPage(MenuPages.BluetoothDevices);
             Assert.Contains(row, TestApp.Screen(app));
