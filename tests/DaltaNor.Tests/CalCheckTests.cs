@@ -248,6 +248,7 @@ namespace DaltaNor.Tests
             // With the cloud off and Copy Files disabled, the record stays local.
             Settings.Current.Set("Cloud", (byte)0);
             Settings.Current.Set("CopyLocal", (byte)0);
+            // The record's name holds the second it is defined in, and a name in use asks to be overwritten.
             Thread.Sleep(1000);
             HomePage.Instance.SetDetailPage(MenuPages.CalCheckList);
             TestApp.Do(app, "tap New");
