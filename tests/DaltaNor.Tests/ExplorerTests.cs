@@ -95,14 +95,21 @@ namespace DaltaNor.Tests
         static void Attach(App app, string tag = "TT-101")
         {
             TestApp.Do(app, "row " + Listed(tag));
-            Wait(() => Explorer != null && Explorer.AttachedToDevice && Explorer.MenuText == "Available Blocks");
+            Wait(() => Explorer != null && Explorer.AttachedToDevice && MenuShown(app, "Available Blocks"));
         }
 
         static void Open(App app, string row, string menu)
         {
             TestApp.Do(app, row);
-            Wait(() => Explorer.MenuText == menu && Explorer.MenuItems.Count > 0);
+            Wait(() => MenuShown(app, menu));
         }
+
+        /// <summary>
+        /// The explorer shows the menu, its rows on the screen too: a worker thread builds the menu
+        /// and sets its title before the list takes the new rows.
+        /// </summary>
+        static bool MenuShown(App app, string menu) => Explorer.MenuText == menu && Explorer.MenuItems.Count > 0
+            && TestApp.Screen(app).Contains("row 0: " + Explorer.MenuItems[0].LabelText + " |");
 
         static BaseMenuItemViewModel Row(string label) => Explorer.MenuItems.Single(r => r.LabelText == label);
 
@@ -199,7 +206,7 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap Back");
             Wait(() => Explorer.MenuText == "Transducer Block");
             TestApp.Do(app, "back");
-            Wait(() => Explorer.MenuText == "Available Blocks");
+            Wait(() => MenuShown(app, "Available Blocks"));
             Assert.False(Explorer.BackVisible);
 
             Open(app, "row 0 tap Resource Block", "Resource Block");
@@ -287,7 +294,7 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "row 0 tap Off", "tap Next");
             Wait(() => TestApp.Screen(app).Contains("Sensor trim done."));
             TestApp.Do(app, "tap Next");
-            Wait(() => HomePage.Instance.SelectedPage == MenuPages.DeviceExplorer && Explorer.MenuText == "Transducer Block");
+            Wait(() => HomePage.Instance.SelectedPage == MenuPages.DeviceExplorer && MenuShown(app, "Transducer Block"));
             Wait(() => Row("Trim Point").Value == "25.25" && Row("Simulate").Val == 1);
 
             TestApp.Do(app, "row 6 tap Sensor Trim");
