@@ -366,7 +366,7 @@ namespace DaltaNor
                 else
                     SendBytesToBluetooth(pollMsg);
 
-                _packetQueue.Enqueue(pktEvent);
+                EnqueueWaiter(pktEvent);
 
                 // Four-second wait per attempt; in modem mode a reply only moves on to the
                 // acknowledge loop.
@@ -387,8 +387,8 @@ namespace DaltaNor
             }
             byte replyCnt = 0;
             bool bSuccess = false;
-            // Loops until a reply with count byte above 8 arrives, with no retry limit, so a
-            // silent modem blocks this thread indefinitely.
+            // Loops until a reply with count byte above 8 arrives, or until an acknowledge gets
+            // no reply.
             while (!bSuccess)
             {
                 mobilinkAck[0] = seq;
@@ -404,8 +404,9 @@ namespace DaltaNor
                 mobilinkAck[5] = (byte)(crchart >> 8);
 
                 SendBytesToBluetooth(mobilinkAck);
-                _packetQueue.Enqueue(pktEvent);
-                if (pktEvent.packetEvent.WaitOne(3000) && pktEvent.packetData.Length >= 6)
+                EnqueueWaiter(pktEvent);
+                bool bReplied = pktEvent.packetEvent.WaitOne(3000);
+                if (bReplied && pktEvent.packetData.Length >= 6)
                 {
                     replyCnt = pktEvent.packetData[2];
                 }
@@ -416,12 +417,13 @@ namespace DaltaNor
                 if (replyCnt > 8)
                 {
                     bSuccess = true;
-                    if(_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                 }
                 seq++;
                 if (seq > 63)
                     seq = 0;
+                if (!bReplied)
+                    break;
             }
             if (bSuccess)
             {
@@ -429,8 +431,7 @@ namespace DaltaNor
                 // address.
                 if (pktEvent.packetData[5] == 1)
                 {
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     pktEvent.packetData[0] = _pollAddress;
                     return pktEvent.packetData;
                 }
@@ -456,8 +457,7 @@ namespace DaltaNor
                     }
                 }
             }
-            if (_packetQueue.Count != 0)
-                _packetQueue.Dequeue();
+            DequeueWaiter();
             byte[] ack1 = new byte[1];
             ack1[0] = _pollAddress;
             return ack1;
@@ -467,6 +467,21 @@ namespace DaltaNor
         private void HartSendBytesOut(byte[] bytes)
         {
             SendBytesToBluetooth(bytes);
+        }
+
+        private void EnqueueWaiter(PacketEvent pktEvent)
+        {
+            lock (_receiveLock)
+                _packetQueue.Enqueue(pktEvent);
+        }
+
+        private void DequeueWaiter()
+        {
+            lock (_receiveLock)
+            {
+                if (_packetQueue.Count != 0)
+                    _packetQueue.Dequeue();
+            }
         }
 
         /// <summary>
@@ -484,13 +499,12 @@ namespace DaltaNor
                 bFailed = false;
 
                 SendBytesToBluetooth(bytes);
-                _packetQueue.Enqueue(pktEvent);
+                EnqueueWaiter(pktEvent);
                 if (pktEvent.packetEvent.WaitOne(3000) && pktEvent.packetData.Length >= 6)
                     replyCnt = pktEvent.packetData[2];
                 else
                 {
-                    if(_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     bFailed = true;
                 }
                 if (!bFailed)
@@ -500,16 +514,14 @@ namespace DaltaNor
                     int length = (pktEvent.packetData[3] << 8) | pktEvent.packetData[2];
                     if (length != pktEvent.packetData.Length)
                     {
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();
+                        DequeueWaiter();
                         bFailed = true;
                     }
 
                     if (pktEvent.packetData[5] == 0x01)
                     {
                         result = (pktEvent.packetData == null || length == 0) ? NO_RESPONSE : PARTIAL_PKT;
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();
+                        DequeueWaiter();
                         bFailed = true;
                     }
                 }
@@ -600,7 +612,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(byte1);
                 PacketEvent pktEvent = new PacketEvent();
-                _packetQueue.Enqueue(pktEvent);
+                EnqueueWaiter(pktEvent);
                 if (pktEvent.packetEvent.WaitOne(3000))
                 {
                     // Assumes the reply has at least two bytes.
@@ -614,8 +626,7 @@ namespace DaltaNor
                     if(bSuccess == false)
                         return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
 
             unsafe
@@ -632,7 +643,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(byte2);
                 PacketEvent pktEvent = new PacketEvent();
-                _packetQueue.Enqueue(pktEvent);
+                EnqueueWaiter(pktEvent);
                 if (pktEvent.packetEvent.WaitOne(5000))
                 {
                     byte pMsgId = pktEvent.packetData[1];
@@ -643,8 +654,7 @@ namespace DaltaNor
                 {
                     return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
 
             unsafe
@@ -661,7 +671,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(byte3);
                 PacketEvent pktEvent = new PacketEvent();
-                _packetQueue.Enqueue(pktEvent);
+                EnqueueWaiter(pktEvent);
                 if (pktEvent.packetEvent.WaitOne(3000))
                 {
                     byte pMsgId = pktEvent.packetData[1];
@@ -672,8 +682,7 @@ namespace DaltaNor
                 {
                     return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
             return true;
         }
