@@ -397,7 +397,7 @@ namespace DaltaNor
                 }
                 else
                 {
-                    if (App.Bluetooth.Service.IsBle && !bmobiLink)  //if the length of a packet is bigger than 20 bytes - put together packets and their length <= 153
+                    if (App.Bluetooth.Service.IsBle && !bmobiLink && i == 0)  //if the length of a packet is bigger than 20 bytes - put together packets and their length <= 153
                     {
                         List<byte> myTemp = discoveryBytes.ToList();
                         myTemp.Insert(0, (byte)myTemp.Count);
@@ -456,6 +456,7 @@ namespace DaltaNor
                 else
                 {
                     byteCount = 0;
+                    break;
                 }
                 if (byteCount > 8)
                 {
@@ -561,7 +562,7 @@ namespace DaltaNor
                 }
                 else
                 {
-                    if (App.Bluetooth.Service.IsBle && !bmobiLink)  //if the length of a packet is bigger than 20 bytes - put together packets and their length <= 153
+                    if (App.Bluetooth.Service.IsBle && !bmobiLink && i == 0)  //if the length of a packet is bigger than 20 bytes - put together packets and their length <= 153
                     {
                         List<byte> myTemp = discoveryBytes.ToList();
                         myTemp.Insert(0, (byte)myTemp.Count);
@@ -620,6 +621,7 @@ namespace DaltaNor
                 else
                 {
                     byteCount = 0;
+                    break;
                 }
                 if (byteCount > 8)
                 {
