@@ -39,8 +39,9 @@ namespace DaltaNor.ViewModels
             foreach (var device in App.Bluetooth.Service.Devices)
             {
                 // ReSharper disable once PossibleNullReferenceException
-                if (device.Name.Contains("mobiLink") ||
-                    device.Name.StartsWith("mL"))
+                if (device.Name != null &&
+                    (device.Name.Contains("mobiLink") ||
+                    device.Name.StartsWith("mL")))
                     _devices.Add(new BTDevice(device));
             }
         }
