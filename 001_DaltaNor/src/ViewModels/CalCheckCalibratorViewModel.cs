@@ -103,6 +103,12 @@ namespace DaltaNor.ViewModels
             get { return _selectedItem; }
             set
             {
+                if (value == null)
+                {
+                    _selectedItem = null;
+                    return;
+                }
+
                 // Unsubscribe before navigating so that this page's back handler does not also
                 // fire while the detail page is shown.
                 MessagingCenter.Unsubscribe<App>(this, "BackPressed");
@@ -110,8 +116,8 @@ namespace DaltaNor.ViewModels
                 _selectedItem = value;
                 HomePage.Instance.SetDetailPage(HomePage.MenuPages.CalCheckCalibratorDetail);
 
-                // The setter reads value straight away, so assigning null, for example when the
-                // list clears its selection, throws here.
+                // The setter reads value straight away; a null, for example when the list clears
+                // its selection, returns earlier, so value is set here.
                 CalCheckCalibratorDetailViewModel.Instance.Manufacturer = _selectedItem.Manufacturer;
                 CalCheckCalibratorDetailViewModel.Instance.Model = _selectedItem.Model;
                 CalCheckCalibratorDetailViewModel.Instance.SerialNum = _selectedItem.SerialNum;
