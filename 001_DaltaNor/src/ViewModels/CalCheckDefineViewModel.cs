@@ -198,8 +198,14 @@ namespace DaltaNor.ViewModels
         private void Update()
         {
             _items.Clear();
+            Array.Clear(_pvLabels, 0, _pvLabels.Length);
+            Array.Clear(_pvUnits, 0, _pvUnits.Length);
+            Array.Clear(_pvID, 0, _pvID.Length);
 
             int num_commands = App.FF._strCalVarEntry.Count;
+
+            if (_pvIndex >= num_commands)
+                _pvIndex = 0;
 
             for (int x = 0; x < num_commands; x++)
             {
