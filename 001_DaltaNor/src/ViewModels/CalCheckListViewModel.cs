@@ -590,10 +590,9 @@ namespace DaltaNor.ViewModels
                 var currentName = sortedList[i].FileName.Replace(databasePath, "");
                 var previousName = sortedList[i - 1].FileName.Replace(databasePath, "");
                 // Only a pair with the same name where one entry is cloud-only and the other
-                // local-only is merged; two cloud entries with the same name both stay, since
-                // Cloud equals Local fails for neither but the flags differ from the pair rule
-                // only through the current item.
-                if (currentName == previousName && sortedList[i].Cloud != sortedList[i].Local)
+                // local-only is merged; two cloud entries with the same name both stay.
+                if (currentName == previousName && sortedList[i].Cloud != sortedList[i].Local
+                    && sortedList[i - 1].Cloud != sortedList[i - 1].Local && sortedList[i].Cloud != sortedList[i - 1].Cloud)
                 {
                     sortedList[i].Cloud = true;
                     sortedList[i].Local = true;
@@ -950,9 +949,8 @@ namespace DaltaNor.ViewModels
 
                 // Add record to new file except for this one we're trying to remove.
                 line = reader.ReadLine();
-                // Matching is by substring, so every line containing this file name is dropped,
-                // including records whose names contain it.
-                if (!line.Contains(item.FileName))
+                // Matching is by the record's file name, whole or as its last path part.
+                if (!LineHasFileName(line, item.FileName))
                 {
                     if (bRemoveComma)
                     {
@@ -990,6 +988,23 @@ namespace DaltaNor.ViewModels
 
             if(!suppressMsg)
                 UserDialogs.Instance.Alert("Local Delete successful", "Cal Check Management");
+        }
+
+        private static bool LineHasFileName(string line, string fileName)
+        {
+            CalCheckDBData data;
+            try
+            {
+                data = JsonConvert.DeserializeObject<CalCheckDBData>(line.TrimStart('\uFEFF', ','));
+            }
+            catch (JsonException)
+            {
+                return line.Contains(fileName);
+            }
+            if (data == null || data.filename == null)
+                return false;
+            var name = data.filename.Substring(data.filename.LastIndexOf('/') + 1);
+            return data.filename == fileName || name == fileName;
         }
 
         /// <summary>
