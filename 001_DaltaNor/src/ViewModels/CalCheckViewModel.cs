@@ -123,6 +123,7 @@ namespace DaltaNor.ViewModels
 		{
 			Apply = string.Empty;
 			_pvReading = string.Empty;
+			_pvData = string.Empty;
 			Points = string.Empty;
 
 			RaisePropertyChanged(() => Apply);
@@ -241,13 +242,14 @@ namespace DaltaNor.ViewModels
 
 		private void CalPointSave()
 		{
-			// Saving is refused until CalData has stored at least one reading.
+			// Saving is refused until CalData has stored a new reading since the last save.
 			dbFileStream = ConfigureService.dbFileStream;
 			if (_pvData == "")
 				UserDialogs.Instance.Alert("Not ready to save", "CalCheck");
 			else {
 				dbFileStream.WriteLine(_pvData);
 				dbFileStream.Flush();
+				_pvData = string.Empty;
 				_curPoint++;
 				// When the last point has been saved, the cal point command is turned off, the log
 				// is closed and the user is asked for the check type.
