@@ -1078,7 +1078,7 @@ namespace DaltaNor.ViewModels
         }
         /// <summary>
         /// Deletes the txt, dc and pdf files for the entry, then rewrites the record file without
-        /// every line containing its FileName. Missing files are skipped.
+        /// every line whose record file name matches its FileName. Missing files are skipped.
         /// </summary>
         void LocalDelete(DirFile item, bool suppressMsg)
         {
@@ -1110,8 +1110,8 @@ namespace DaltaNor.ViewModels
             {
                 if (sourceFile.EndOfStream) break;
                 S = sourceFile.ReadLine();
-                // Matching is by substring, so any line containing this file name is dropped.
-                if (!S.Contains(item.FileName))
+                // Matching is by the record's file name, so only lines for this entry are dropped.
+                if (!IsRecordFor(S, item.FileName))
                 {
                     if (prevWasComma)
                     {
@@ -1141,6 +1141,14 @@ namespace DaltaNor.ViewModels
             del.Delete();
 
             if (!suppressMsg) UserDialogs.Instance.Alert("Local Delete successful", "Configuration Management");
+        }
+        private static bool IsRecordFor(string line, string fileName)
+        {
+            ConfigDBData d;
+            try { d = JsonConvert.DeserializeObject<ConfigDBData>(line.TrimStart(',', '\uFEFF', ' ')); }
+            catch (JsonException) { return false; }
+            if (d == null || d.filename == null || fileName == null) return false;
+            return d.filename.Substring(d.filename.LastIndexOf('/') + 1) == fileName.Substring(fileName.LastIndexOf('/') + 1);
         }
         /// <summary>
         /// Needs an active subscription from the last login check. Deletes the txt, pdf and dc
