@@ -223,9 +223,12 @@ namespace DaltaNor.ViewModels
                 UserDialogs.Instance.Alert("Directory Invalid. Going back to last valid directory", TextResource.DDLibraryErrorID);
                 // Reading the directory failed; retry with the last valid directory. The selection
                 // and change notifications below run after the retry as well.
-                _currentDir = _lastValidDir;
                 _filesVisible = true;
-                Update();
+                if (_lastValidDir != null && _currentDir != _lastValidDir)
+                {
+                    _currentDir = _lastValidDir;
+                    Update();
+                }
             }
 
             _selectedItem = null;
