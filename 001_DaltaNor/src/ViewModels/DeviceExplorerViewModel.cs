@@ -381,6 +381,7 @@ namespace DaltaNor.ViewModels
 
 		public async void AttachToDevice()
 		{
+			_attaching = true;
 			UserDialogs.Instance.ShowLoading(TextResource.ConnectingID);
 			_deviceInitDone = false;
             _deviceTagDone = false;
@@ -390,6 +391,7 @@ namespace DaltaNor.ViewModels
             await Task.Delay(2000);
 
 			await Task.Run(() => Attach());
+			_attaching = false;
 
 			RebuildMenu();
 
