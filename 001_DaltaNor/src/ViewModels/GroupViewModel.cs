@@ -502,8 +502,8 @@ namespace DaltaNor.ViewModels
                 // errors":["Not a member"],... the message shown is Not a member without its
                 // quotes.
                 int p = result.IndexOf("errors\":[");
-                int z = result.IndexOf("],", p + 9);
-                var msg = result.Substring(p + 10, z - p -11);
+                int z = p < 0 ? -1 : result.IndexOf("],", p + 9);
+                var msg = (p >= 0 && z - p - 11 >= 0) ? result.Substring(p + 10, z - p -11) : result;
 
                 UserDialogs.Instance.Alert(msg, "Group Managment");
                 result = "0";
