@@ -460,6 +460,12 @@ namespace DaltaNor.ViewModels
 				nativeSvc.DisableIdleTimer(false);
 
 				UserDialogs.Instance.Alert("Error downloading DD Library.  Try again");
+
+				Status = TextResource.DDLibraryPage_DownloadErrorID;
+				RaisePropertyChanged(() => Status);
+				ProgressVisible = false;
+				RaisePropertyChanged(() => ProgressVisible);
+				return;
 			}
 
 			IFile testFile = FileSystem.Current.Public.GetFile(fileServices.ExternalStoragePath + "/DDLibrary.zip");
