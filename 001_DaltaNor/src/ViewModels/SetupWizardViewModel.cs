@@ -122,6 +122,10 @@ namespace DaltaNor.ViewModels
                     return;
                 }
             }
+            else if (_modemType == 0)
+            {
+                App.Bluetooth.Service.IsBle = false;
+            }
             // Saved before the library check, so the choice persists even when the user is sent to
             // the library page.
             Settings.Current.Set("ModemType", _modemType);
