@@ -112,6 +112,7 @@ namespace DaltaNor.ViewModels
             {
                 case FieldType.String:
                 case FieldType.Password:
+                case FieldType.DateTime:
                     return Keyboard.Default;
 
                 case FieldType.UnsignedInt:
@@ -121,8 +122,8 @@ namespace DaltaNor.ViewModels
                 case FieldType.Time:
                 case FieldType.Diff:
                 case FieldType.Timevalue:
-                    // Time, Diff and Timevalue take the numeric keyboard, while DateTime is not
-                    // listed here and so throws.
+                    // Time, Diff and Timevalue take the numeric keyboard, while DateTime takes
+                    // the default keyboard.
                     return Keyboard.Numeric;
 
                 case FieldType.Hex:
