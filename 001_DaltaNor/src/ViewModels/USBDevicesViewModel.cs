@@ -210,7 +210,7 @@ namespace DaltaNor.ViewModels
         }
 
         /// <summary>
-        /// async void, so a Connect exception is not seen by the command that started it.
+        /// A Connect exception, such as from an unplugged device, counts as a failed connect.
         /// </summary>
         async void ConnectToDevice()
         {
@@ -219,7 +219,15 @@ namespace DaltaNor.ViewModels
             // the port time to settle first.
             Disconnect();
             await Task.Delay(500);
-            var result = await Task.Run<bool>(() => App.USBPort.Service.Connect());
+            bool result;
+            try
+            {
+                result = await Task.Run<bool>(() => App.USBPort.Service.Connect());
+            }
+            catch (Exception)
+            {
+                result = false;
+            }
 
             if (result)
             {
