@@ -417,7 +417,7 @@ namespace DaltaNor
                     else
                         SendBytesToBluetooth(discoveryBytes);
                 }
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(4000))
                 {
                     if (bmobiLink)
@@ -448,7 +448,7 @@ namespace DaltaNor
                 crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
                 crcMobiLink[5] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(crcMobiLink);
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(3000))
                 {
                     byteCount = packetEvent.packetData[2];
@@ -462,8 +462,7 @@ namespace DaltaNor
                 {
                     resealed = true;
                     /// This is to remove the extra Queued packet with CRC0 (0x7 - CRC0) 
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                 }
                 seq++;
                 if (seq > 63) seq = 0;
@@ -474,8 +473,7 @@ namespace DaltaNor
                 if (packetEvent.packetData[5] == 1)
                 {
                     ///This is needed to insure that the bad packet is released from the queue
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     packetEvent.packetData[0] = _pollAddress;
                     return packetEvent.packetData;
                 }
@@ -495,8 +493,7 @@ namespace DaltaNor
             }
             else
             {
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
                 return (new byte[] { _pollAddress });
             }
         }
@@ -582,7 +579,7 @@ namespace DaltaNor
                     else
                         SendBytesToBluetooth(discoveryBytes);
                 }
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(6000))
                 {
                     if (bmobiLink)
@@ -613,7 +610,7 @@ namespace DaltaNor
                 crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
                 crcMobiLink[5] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(crcMobiLink);
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(2000))
                 {
                     byteCount = packetEvent.packetData[2];
@@ -627,8 +624,7 @@ namespace DaltaNor
                 {
                     resealed = true;
                     /// This is to remove the extra Queued packet with CRC0 (0x7 - CRC0) 
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                 }
                 seq++;
                 if (seq > 63) seq = 0;
@@ -639,8 +635,7 @@ namespace DaltaNor
                 if (packetEvent.packetData[5] == 1)
                 {
                     ///This is needed to insure that the bad packet is released from the queue
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     packetEvent.packetData[0] = pollAddress;
                     return packetEvent.packetData;
                 }
@@ -660,14 +655,28 @@ namespace DaltaNor
             }
             else
             {
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
                 return (new byte[] { pollAddress });
             }
         }
         private void HartSendBytesOut(byte[] bytes)
         {
             SendBytesToBluetooth(bytes);
+        }
+
+        private void EnqueueWaiter(PacketEvent packetEvent)
+        {
+            lock (_receiveLock)
+                _packetQueue.Enqueue(packetEvent);
+        }
+
+        private void DequeueWaiter()
+        {
+            lock (_receiveLock)
+            {
+                if (_packetQueue.Count != 0)
+                    _packetQueue.Dequeue();
+            }
         }
 
         public byte[] HartSendBytesOutWithReply(byte[] bytes, int timeout, ref uint result)
@@ -716,15 +725,14 @@ namespace DaltaNor
                 newBytes[newBytes.Length - 2] = (byte)(crcTemp & (byte)0xFF);
                 newBytes[newBytes.Length - 1] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(newBytes);
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(6000))
                 {
                     byteCount = packetEvent.packetData[2];
                 }
                 else
                 {
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     Task.Delay(1000).Wait(); 
                     return null;
                 }
@@ -744,8 +752,8 @@ namespace DaltaNor
                     crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
                     crcMobiLink[5] = (byte)(crcTemp >> 8);
                     SendBytesToBluetooth(crcMobiLink);
-                    _packetQueue.Clear();
-                    _packetQueue.Enqueue(packetEvent);
+                    lock (_receiveLock) _packetQueue.Clear();
+                    EnqueueWaiter(packetEvent);
                     if (packetEvent.packetEvent.WaitOne(3000))
                     {
                         if(packetEvent.packetData.Length > 2)
@@ -758,15 +766,13 @@ namespace DaltaNor
                     else
                     {
                         byteCount = 0;
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();                        
+                        DequeueWaiter();
                         return null;
                     }
                     if (byteCount > 8)
                     {
                         resealed = true;
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();
+                        DequeueWaiter();
                     }
                     seq++;
                     if (seq > 63) seq = 0;
@@ -776,15 +782,13 @@ namespace DaltaNor
                     int myLength = packetEvent.packetData[3] << 8 | packetEvent.packetData[2];
                     if (myLength != packetEvent.packetData.Length)
                     {
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();
+                        DequeueWaiter();
                         return null;
                     }
                     if (packetEvent.packetData[5] == 1)
                     {
                         result = (packetEvent.packetData != null && myLength != 0) ? PARTIAL_PKT : NO_RESPONSE;
-                        if (_packetQueue.Count != 0)
-                            _packetQueue.Dequeue();
+                        DequeueWaiter();
                         return null;
                     }
                     else
@@ -802,8 +806,7 @@ namespace DaltaNor
                 }
                 else
                 {
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     return null;
                 }
             }
@@ -813,7 +816,7 @@ namespace DaltaNor
 
                 PacketEvent packetEvent = new PacketEvent();
 
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (bTCPIP) timeout += 1500;
                 if (bUSB)
                 {
@@ -827,8 +830,7 @@ namespace DaltaNor
                  else
                  {
                     result = (packetEvent.packetData != null && packetEvent.packetData.Length != 0) ? PARTIAL_PKT : NO_RESPONSE;
-                    if (_packetQueue.Count != 0)
-                        _packetQueue.Dequeue();
+                    DequeueWaiter();
                     return null;
                  }    
             }
@@ -1201,7 +1203,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(disconnect);
                 PacketEvent packetEvent = new PacketEvent();
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(3000))
                 {
                     byte pktID = packetEvent.packetData[1];
@@ -1214,8 +1216,7 @@ namespace DaltaNor
                 {
                     return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
             unsafe
             {
@@ -1231,7 +1232,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(connect);
                 PacketEvent packetEvent = new PacketEvent();
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(5000))
                 {
                     byte pktID = packetEvent.packetData[1];
@@ -1244,8 +1245,7 @@ namespace DaltaNor
                 {
                     return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
             unsafe
             {
@@ -1261,7 +1261,7 @@ namespace DaltaNor
             {
                 SendBytesToBluetooth(sessionClose);
                 PacketEvent packetEvent = new PacketEvent();
-                _packetQueue.Enqueue(packetEvent);
+                EnqueueWaiter(packetEvent);
                 if (packetEvent.packetEvent.WaitOne(3000))
                 {
                     byte pktID = packetEvent.packetData[1];
@@ -1274,8 +1274,7 @@ namespace DaltaNor
                 {
                     return false;
                 }
-                if (_packetQueue.Count != 0)
-                    _packetQueue.Dequeue();
+                DequeueWaiter();
             }
             return true;
         }
