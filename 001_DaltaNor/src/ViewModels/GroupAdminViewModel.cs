@@ -124,12 +124,12 @@ namespace DaltaNor.ViewModels
 
       // A reply whose errors array is not empty is taken as failure. For a reply containing
       // errors":["Bad id"], the text between the brackets, without its quotes, becomes the alert
-      // message. This assumes an error array followed by "],".
+      // message. A reply without an error array followed by "]," is shown as it is.
       if (result.Contains("errors\":[]") == false)
       {
         var i = result.IndexOf("errors\":[");
-        var x = result.IndexOf("],", i + 9);
-        var status = result.Substring(i + 10, x - i - 11);
+        var x = i < 0 ? -1 : result.IndexOf("],", i + 9);
+        var status = (i >= 0 && x - i - 11 >= 0) ? result.Substring(i + 10, x - i - 11) : result;
         UserDialogs.Instance.Alert($"{status}", "Group Admin");
         _state = !_state;
         status = null;
@@ -160,8 +160,8 @@ namespace DaltaNor.ViewModels
         if (result1.Contains("errors\":[]") == false)
         {
           var i = result1.IndexOf("errors\":[");
-          var x = result1.IndexOf("],", i + 9);
-          var status = result1.Substring(i + 10, x - i - 11);
+          var x = i < 0 ? -1 : result1.IndexOf("],", i + 9);
+          var status = (i >= 0 && x - i - 11 >= 0) ? result1.Substring(i + 10, x - i - 11) : result1;
           UserDialogs.Instance.Alert($"{status}", "Group Admin");
           result1 = "0";
           status = null;
