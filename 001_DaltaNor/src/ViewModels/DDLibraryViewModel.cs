@@ -768,13 +768,17 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => InstallVisible);
             RaisePropertyChanged(() => StatusVisible);
 
-            // After a failed download, execution still goes on to look for the zip file, so a
-            // leftover archive would still be extracted.
+            // After a failed download nothing is extracted, so a leftover archive stays unused.
             if (!flag)
             {
                 iNative.DisableIdleTimer(false);
                 //Install Failed
                 UserDialogs.Instance.Alert("Error downloading DD Library.  Try again");
+                Status = TextResource.DDLibraryPage_DownloadErrorID;
+                RaisePropertyChanged(() => Status);
+                ProgressVisible = false;
+                RaisePropertyChanged(() => ProgressVisible);
+                return;
             }
 
             // The downloaded archive is expected at ExternalStoragePath/DDLibrary.zip and is
