@@ -397,7 +397,7 @@ namespace DaltaNor.ViewModels
 			
 			// Names containing "mL" or "mobiLink" are treated as that modem model, and the flag is
 			// saved both in settings and in App.FF.
-			if (device.Name.Contains("mL") || device.Name.Contains("mobiLink"))
+			if (device.Name != null && (device.Name.Contains("mL") || device.Name.Contains("mobiLink")))
 			{
 				Settings.Current.Set<bool>("ismobiLink", true);
                 App.FF.bmobiLink = true;
