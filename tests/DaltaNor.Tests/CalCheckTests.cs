@@ -348,6 +348,16 @@ namespace DaltaNor.Tests
             Assert.Equal("[]", CloudServer.GetFileList("1001", "pw", "1001", 2));
             Assert.Equal(new[] { "CC", "CD", "LA" }, CalCheckListViewModel.Instance.Items.Select(r => r.Tag).OrderBy(t => t));
             Assert.Contains("Deletes successful", Shown);
+
+            // LA_10's name holds LA_1's, and its line stays when LA is deleted; two cloud records
+            // of one name, as a group member's beside one's own, are both listed.
+            Record("LA_10", "LA10", "0", "10", "3.0");
+            CloudRecord("CE_1", "CE");
+            CloudRecord("CE_1", "CF");
+            TestApp.Answer("yes\n");
+            Updated(app, "row " + RowOf("LA") + " tap Delete");
+            Assert.Equal(new[] { "CC", "CD", "CE", "CF", "LA10" }, CalCheckListViewModel.Instance.Items.Select(r => r.Tag).OrderBy(t => t));
+            Assert.Equal((false, true, false, true), (Row("CE").Local, Row("CE").Cloud, Row("CF").Local, Row("CF").Cloud));
         }
 
         [Fact]
