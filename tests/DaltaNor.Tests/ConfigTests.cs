@@ -393,6 +393,15 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap All", "row 2", "row 1");
             List(0, false);
             Assert.Empty(Directory.GetFiles(TestApp.Home + "/ZenroTra"));
+
+            // A record whose notes hold this record's file name stays when this one is deleted.
+            File.WriteAllText(Index, "{\"tag\":\"PT-102\",\"filename\":\"" + file + "\",\"notes\":\"\"}\n,{\"tag\":\"PT-103\",\"filename\":\""
+                + file + "b\",\"notes\":\"after " + Path.GetFileName(file) + "\"}\n");
+            HomePage.Instance.SetDetailPage(MenuPages.About);
+            rows = List(2);
+            TestApp.Answer("yes\n");
+            ConfigListViewModel.Instance.DeleteCommand.Execute(rows.First(r => r.Tag == "PT-102"));
+            Assert.Equal("PT-103", List(1, false)[0].Tag);
         }
 
         [Fact]
