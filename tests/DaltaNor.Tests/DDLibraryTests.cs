@@ -180,6 +180,14 @@ namespace DaltaNor.Tests
             var library = Vm<DDLibraryViewModel>();
             Assert.Equal("DD Revision: Basic", library.DDVersion);
 
+            // A failed download leaves an archive from before alone.
+            var web = Web(TestApp.Home, "dd_library/DDLibrary.zip");
+            File.Move(web, TestApp.Home + "/DDLibrary.zip");
+            TestApp.Do(app, "tap " + TextResource.DDLibraryPage_DownloadID);
+            Assert.True(Until(() => library.Status == TextResource.DDLibraryPage_DownloadErrorID));
+            Assert.Equal("DD Revision: Basic", library.DDVersion);
+            File.Move(TestApp.Home + "/DDLibrary.zip", web);
+
             TestApp.Do(app, "tap " + TextResource.DDLibraryPage_DownloadID);
 
             Assert.True(Until(() => library.Status == TextResource.DDLibraryPage_InstallCompleteID));
