@@ -1,7 +1,7 @@
 // Stand-in for the HART modems listed in modems.json (a mobiLink modem on classic Bluetooth,
 // a BLE modem, a USB modem) with the instruments on their loops. A modem answers each message
 // written to it with at most one whole message, on its own line after Write has returned, in the
-// framing of its kind (gaps/hart.md §2).
+// framing of its kind.
 using System;
 using System.Collections.Generic;
 using System.IO;
