@@ -1,4 +1,4 @@
-// Namespaces that files import (HomeMenuViewModel, ConfigDetailViewModel, ProgramUpdatePage.xaml.cs,
+// Namespaces that files import (HomeMenuViewModel, ConfigDetailViewModel, ProgramUpdateViewModel,
 // CalCheckDetailViewModel, EnumItemViewModel, EnumPopupViewModel) while using none of their types;
 // each needs one type to exist.
 namespace DaltaNor.Models { internal static class NamespaceMarker { } }
