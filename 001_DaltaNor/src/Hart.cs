@@ -178,11 +178,11 @@ namespace DaltaNor
                     {
                         var fromStream = fp.OpenRead();
                         newFile = msgBody;
-                        var toDir = FileSystem.Current.GetFile(newFile);
-                        if (!toDir.Directory.Exists)
-                            toDir.Directory.Create();
+                        var toFile = FileSystem.Current.GetFile(newFile);
+                        if (!toFile.Directory.Exists)
+                            toFile.Directory.Create();
 
-                        var toStream = toDir.OpenWrite();
+                        var toStream = toFile.OpenWrite();
 
                         fromStream.CopyTo(toStream);
                         fromStream.Dispose();
@@ -383,7 +383,7 @@ namespace DaltaNor
             PacketEvent packetEvent = new PacketEvent();
             UInt16 crcTemp;
             byte byteCount;
-            bool resealed = false;
+            bool replyReceived = false;
 
             for (int i = 0; i < 2; i++)
             {
@@ -410,7 +410,7 @@ namespace DaltaNor
                                 crcTemp = calc_crc(ptr, 13);
                             }
                         }
-                        discoveryBytesMobiLink[13] = (byte)(crcTemp & (byte)0xFF);
+                        discoveryBytesMobiLink[13] = (byte)(crcTemp & 0xFF);
                         discoveryBytesMobiLink[14] = (byte)(crcTemp >> 8);
                         SendBytesToBluetooth(discoveryBytesMobiLink);
                     }
@@ -436,8 +436,8 @@ namespace DaltaNor
                 }
             }
 
-            resealed = false;
-            while (!resealed)
+            replyReceived = false;
+            while (!replyReceived)
             {
                 crcMobiLink[0] = seq;
                 unsafe {
@@ -445,7 +445,7 @@ namespace DaltaNor
                         crcTemp = calc_crc(ptr, 4);
                     }
                 }
-                crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
+                crcMobiLink[4] = (byte)(crcTemp & 0xFF);
                 crcMobiLink[5] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(crcMobiLink);
                 EnqueueWaiter(packetEvent);
@@ -460,7 +460,7 @@ namespace DaltaNor
                 }
                 if (byteCount > 8)
                 {
-                    resealed = true;
+                    replyReceived = true;
                     /// This is to remove the extra Queued packet with CRC0 (0x7 - CRC0) 
                     DequeueWaiter();
                 }
@@ -468,7 +468,7 @@ namespace DaltaNor
                 if (seq > 63) seq = 0;
             }
 
-            if (resealed)
+            if (replyReceived)
             {
                 if (packetEvent.packetData[5] == 1)
                 {
@@ -545,7 +545,7 @@ namespace DaltaNor
             PacketEvent packetEvent = new PacketEvent();
             UInt16 crcTemp;
             byte byteCount;
-            bool resealed = false;
+            bool replyReceived = false;
 
             for (int i = 0; i < 2; i++)
             {
@@ -572,7 +572,7 @@ namespace DaltaNor
                                 crcTemp = calc_crc(ptr, 13);
                             }
                         }
-                        discoveryBytesMobiLink[13] = (byte)(crcTemp & (byte)0xFF);
+                        discoveryBytesMobiLink[13] = (byte)(crcTemp & 0xFF);
                         discoveryBytesMobiLink[14] = (byte)(crcTemp >> 8);
                         SendBytesToBluetooth(discoveryBytesMobiLink);
                     }
@@ -598,8 +598,8 @@ namespace DaltaNor
                 }
             }
 
-            resealed = false;
-            while (!resealed)
+            replyReceived = false;
+            while (!replyReceived)
             {
                 crcMobiLink[0] = seq;
                 unsafe {
@@ -607,7 +607,7 @@ namespace DaltaNor
                         crcTemp = calc_crc(ptr, 4);
                     }
                 }
-                crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
+                crcMobiLink[4] = (byte)(crcTemp & 0xFF);
                 crcMobiLink[5] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(crcMobiLink);
                 EnqueueWaiter(packetEvent);
@@ -622,7 +622,7 @@ namespace DaltaNor
                 }
                 if (byteCount > 8)
                 {
-                    resealed = true;
+                    replyReceived = true;
                     /// This is to remove the extra Queued packet with CRC0 (0x7 - CRC0) 
                     DequeueWaiter();
                 }
@@ -630,7 +630,7 @@ namespace DaltaNor
                 if (seq > 63) seq = 0;
             }
 
-            if (resealed)
+            if (replyReceived)
             {
                 if (packetEvent.packetData[5] == 1)
                 {
@@ -722,7 +722,7 @@ namespace DaltaNor
                         crcTemp = calc_crc(ptr, (uint)(newBytes.Length - 2));
                     }
                 }
-                newBytes[newBytes.Length - 2] = (byte)(crcTemp & (byte)0xFF);
+                newBytes[newBytes.Length - 2] = (byte)(crcTemp & 0xFF);
                 newBytes[newBytes.Length - 1] = (byte)(crcTemp >> 8);
                 SendBytesToBluetooth(newBytes);
                 EnqueueWaiter(packetEvent);
@@ -736,10 +736,10 @@ namespace DaltaNor
                     Task.Delay(1000).Wait(); 
                     return null;
                 }
-                bool resealed = false;
+                bool replyReceived = false;
                 seq++;
                 if (seq > 63) seq = 0;
-                while (!resealed)
+                while (!replyReceived)
                 {
                     crcMobiLink[0] = seq;
                     unsafe
@@ -749,7 +749,7 @@ namespace DaltaNor
                             crcTemp = calc_crc(ptr, 4);
                         }
                     }
-                    crcMobiLink[4] = (byte)(crcTemp & (byte)0xFF);
+                    crcMobiLink[4] = (byte)(crcTemp & 0xFF);
                     crcMobiLink[5] = (byte)(crcTemp >> 8);
                     SendBytesToBluetooth(crcMobiLink);
                     lock (_receiveLock) _packetQueue.Clear();
@@ -771,13 +771,13 @@ namespace DaltaNor
                     }
                     if (byteCount > 8)
                     {
-                        resealed = true;
+                        replyReceived = true;
                         DequeueWaiter();
                     }
                     seq++;
                     if (seq > 63) seq = 0;
                 }
-                if (resealed)
+                if (replyReceived)
                 {
                     int myLength = packetEvent.packetData[3] << 8 | packetEvent.packetData[2];
                     if (myLength != packetEvent.packetData.Length)
@@ -851,10 +851,10 @@ namespace DaltaNor
             {
                 foreach (var byt in bytes)
                     _packet.Add(byt);
-                int name = 0;
-                while (name < _packet.Count)
+                int count = 0;
+                while (count < _packet.Count)
                 {
-                    name++;
+                    count++;
                 }
                 if (_packet.Count > 300)
                 {
@@ -1197,7 +1197,7 @@ namespace DaltaNor
                     crcTemp = calc_crc(ptr, 4);
                 }
             }
-            disconnect[4] = (byte)(crcTemp & (byte)0xFF);
+            disconnect[4] = (byte)(crcTemp & 0xFF);
             disconnect[5] = (byte)(crcTemp >> 8);
             while (!ok)
             {
@@ -1225,7 +1225,7 @@ namespace DaltaNor
                     crcTemp = calc_crc(ptr, 4);
                 }
             }
-            connect[4] = (byte)(crcTemp & (byte)0xFF);
+            connect[4] = (byte)(crcTemp & 0xFF);
             connect[5] = (byte)(crcTemp >> 8);
             ok = false;
             while (!ok)
@@ -1254,7 +1254,7 @@ namespace DaltaNor
                     crcTemp = calc_crc(ptr, 4);
                 }
             }
-            sessionClose[4] = (byte)(crcTemp & (byte)0xFF);
+            sessionClose[4] = (byte)(crcTemp & 0xFF);
             sessionClose[5] = (byte)(crcTemp >> 8);
             ok = false;
             while (!ok)
@@ -1280,7 +1280,6 @@ namespace DaltaNor
         }
         private unsafe UInt16 calc_crc(byte* binStream, UInt32 nrBytes)
         {
-            UInt16 retValue;
             UInt16 wCrc = 0;
 
             while (nrBytes-- != 0)
@@ -1301,8 +1300,7 @@ namespace DaltaNor
                     }
                 }
             }
-            retValue = (ushort)~wCrc;
-            return retValue;
+            return (ushort)~wCrc;
         }
     }
 }
