@@ -498,22 +498,22 @@ namespace DaltaNor.Services
                         // The files go up in the order .txt, .pdf, .dc, and the first failure
                         // stops the rest. A failed upload here does not set configError, so the
                         // local files are still deleted when CopyLocal is 0.
-                        bool sendErr = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".txt", ConfigID, 1));
-                        if (!sendErr)
+                        bool sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".txt", ConfigID, 1));
+                        if (!sent)
                         {
                             UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileTxtID, TextResource.Configuration_ErrorTitleID, null);
                         }
                         else
                         {
-                            sendErr = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".pdf", ConfigID, 1));
-                            if (!sendErr)
+                            sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".pdf", ConfigID, 1));
+                            if (!sent)
                             {
                                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFilePdfID, TextResource.Configuration_ErrorTitleID, null);
                             }
                             else
                             {
-                                sendErr = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".dc", ConfigID, 1));
-                                if (!sendErr)
+                                sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".dc", ConfigID, 1));
+                                if (!sent)
                                 {
                                     UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileDcID, TextResource.Configuration_ErrorTitleID, null);
                                 }
@@ -644,8 +644,8 @@ namespace DaltaNor.Services
                 case 9:
                 {
                     Stream fStream = GetEmbeddedResourceStream("NotoSansCJKtc-Regular.ttf");
-                    PdfUnicodeTrueTypeFont pdfTTFontRu = new PdfUnicodeTrueTypeFont(fStream, 12, true);
-                    pdf = pdfTTFontRu;
+                    PdfUnicodeTrueTypeFont pdfTTFontZh = new PdfUnicodeTrueTypeFont(fStream, 12, true);
+                    pdf = pdfTTFontZh;
                     break;
                 }
                 default:
@@ -697,12 +697,12 @@ namespace DaltaNor.Services
                 case "zh":
                 {
                     Stream fStream = GetEmbeddedResourceStream("NotoSansCJKtc-Regular.ttf");
-                    PdfUnicodeTrueTypeFont pdfTTFontRu = new PdfUnicodeTrueTypeFont(fStream, 12, true);
-                    pdfLang = pdfTTFontRu;
-                    pdfLangBold = pdfTTFontRu;
-                    pdfLangOblique = pdfTTFontRu;
+                    PdfUnicodeTrueTypeFont pdfTTFontZh = new PdfUnicodeTrueTypeFont(fStream, 12, true);
+                    pdfLang = pdfTTFontZh;
+                    pdfLangBold = pdfTTFontZh;
+                    pdfLangOblique = pdfTTFontZh;
                     if (language == 0)
-                        pdf = pdfTTFontRu;
+                        pdf = pdfTTFontZh;
                     break;
                 }
                 default:
@@ -1224,8 +1224,8 @@ namespace DaltaNor.Services
                 case 9:
                 {
                     Stream fStream = GetEmbeddedResourceStream("NotoSansCJKtc-Regular.ttf");
-                    PdfUnicodeTrueTypeFont pdfTTFontRu = new PdfUnicodeTrueTypeFont(fStream, 12, true);
-                    pdf = pdfTTFontRu;
+                    PdfUnicodeTrueTypeFont pdfTTFontZh = new PdfUnicodeTrueTypeFont(fStream, 12, true);
+                    pdf = pdfTTFontZh;
                     break;
                 }
                 default:
@@ -1275,12 +1275,12 @@ namespace DaltaNor.Services
                 case "zh":
                 {
                     Stream fStream = GetEmbeddedResourceStream("NotoSansCJKtc-Regular.ttf");
-                    PdfUnicodeTrueTypeFont pdfTTFontRu = new PdfUnicodeTrueTypeFont(fStream, 12, true);
-                    pdfLang = pdfTTFontRu;
-                    pdfLangBold = pdfTTFontRu;
-                    pdfLangOblique = pdfTTFontRu;
+                    PdfUnicodeTrueTypeFont pdfTTFontZh = new PdfUnicodeTrueTypeFont(fStream, 12, true);
+                    pdfLang = pdfTTFontZh;
+                    pdfLangBold = pdfTTFontZh;
+                    pdfLangOblique = pdfTTFontZh;
                     if (language == 0)
-                        pdf = pdfTTFontRu;
+                        pdf = pdfTTFontZh;
                     break;
                 }
                 default:
@@ -1468,11 +1468,10 @@ namespace DaltaNor.Services
                     UserDialogs.Instance.Alert("No Calibration Records in file", "CalCheck");
                     return;
                 }
-                string stLineRd = strLine;
                 // Each record line carries a three-character prefix ahead of the reading;
                 // everything after it is the read value, a space, then the units, and the whole
                 // remainder is printed in the Read column.
-                strLine = stLineRd.Substring(3);
+                strLine = strLine.Substring(3);
                 pos = strLine.IndexOf(' ');
                 // A record with no space after the prefix gives pos of -1, and Substring then
                 // throws, so every record must carry units after a space.
@@ -1526,7 +1525,7 @@ namespace DaltaNor.Services
                 // is 4, so the expected values are 4, 8, 12, 16 and 20.
                 float fExpected = Convert.ToSingle(sLRV, ciUS) + (strt * incrementIT);
 
-                bool bgreat = false;
+                bool calcError = false;
                 float percent;
                 // A read value of exactly "nan" is reported as "Calc Err" and not parsed; any
                 // other text that is not a number makes Convert.ToSingle throw.
@@ -1535,7 +1534,7 @@ namespace DaltaNor.Services
                 else
                 {
                     percent = 100;
-                    bgreat = true;
+                    calcError = true;
                 }
 
                 strt++;
@@ -1554,7 +1553,7 @@ namespace DaltaNor.Services
                 AlignOptions.X = 170;
                 pdfPage.Graphics.DrawString(str, pdfStyle, AlignOptions);
 
-                if (bgreat)
+                if (calcError)
                     str = "Calc Err";
                 else
                     str = percent.ToString("0.00") + "%";
