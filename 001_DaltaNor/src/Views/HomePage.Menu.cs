@@ -100,15 +100,15 @@ else
             String W = string.Format(TextResources.TextResource.WaitingForTimeoutID, DaltaNor.Style.StringResources.Wireless);
             nDlg.ShowLoading(W);
 
-            Boolean exit = true;
+            Boolean waiting = true;
 
-            while (exit)
+            while (waiting)
             {
                 // If StartingTime was never set it is DateTime.MinValue, so the deadline has
                 // already passed and the loop ends on its first check.
                 DateTime Ct = StartingTime.AddSeconds(60);
                 if (DateTime.Now > Ct)
-                    exit = false;
+                    waiting = false;
             }
             nDlg.HideLoading();
         }
