@@ -119,7 +119,7 @@ namespace DaltaNor.ViewModels
         {
             // Subscribed each time the page becomes active; Return removes it, so back always
             // leads to the device explorer.
-            MessagingCenter.Subscribe<App>(this, "BackPressed", it);
+            MessagingCenter.Subscribe<App>(this, "BackPressed", OnBackPressed);
             // The page is built once; the revision is read again on each visit.
             RaisePropertyChanged(() => DDVersion);
         }
@@ -183,7 +183,7 @@ namespace DaltaNor.ViewModels
             return rtn;
         }
 
-        void it(App sender)
+        void OnBackPressed(App sender)
         {
             Return();
         }

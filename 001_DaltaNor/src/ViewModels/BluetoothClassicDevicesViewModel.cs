@@ -77,7 +77,7 @@ namespace DaltaNor.ViewModels
             {
                 if (value == null)
                 {
-                    string SerialNumber = string.Empty;
+                    string strModemAddress = string.Empty;
                     if (Settings.Current.Contains("DefaultModem"))
                     {
                         // The stored value has the form "name|address", as written by
@@ -87,16 +87,16 @@ namespace DaltaNor.ViewModels
                         if (connectedDevice != "")
                         {
                             string[] devices = connectedDevice.Split('|');
-                            SerialNumber = devices[1];
+                            strModemAddress = devices[1];
                         }
                         else
-                            SerialNumber = string.Empty;
+                            strModemAddress = string.Empty;
                         // Marks only the device whose address matches the stored default as
                         // connected and clears the rest; with an empty default every device ends
                         // up disconnected.
                         foreach (var device in _devices)
                         {
-                            if (device.Address.Equals(SerialNumber))
+                            if (device.Address.Equals(strModemAddress))
                                 device.Connected = true;
                             else
                                 device.Connected = false;
@@ -250,10 +250,9 @@ namespace DaltaNor.ViewModels
             {
                 App.Bluetooth.Service.Disconnect();
                 Disconnect();
-                string SerialNumber = string.Empty;
                 // Clears the saved default so the modem is no longer marked connected when the
                 // page is shown again.
-                Settings.Current.Set<string>("DefaultModem", SerialNumber);
+                Settings.Current.Set<string>("DefaultModem", string.Empty);
                 SelectedDevice = null;
                 RaisePropertyChanged(() => SelectedDevice);
                 UserDialogs.Instance.Alert(TextResource.DisconnectFromModemID, TextResource.WirelessID);

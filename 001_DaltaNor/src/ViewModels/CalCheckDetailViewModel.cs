@@ -256,7 +256,7 @@ namespace DaltaNor.ViewModels
 
 
             Int32 count = 0;
-            bool bInDevice = false;
+            bool bRemoveComma = false;
             
             while (!dataReader.EndOfStream)
             {
@@ -267,14 +267,14 @@ namespace DaltaNor.ViewModels
                 // character.
                 if (tempString.Contains(queryName) == false)
                 {
-                    if(bInDevice == true) { tempString = tempString.Substring(1); bInDevice = false; }
+                    if(bRemoveComma == true) { tempString = tempString.Substring(1); bRemoveComma = false; }
                     dataWriter.WriteLine(tempString);
                 }
                 else 
                 {                   
                     // Only a match on line 0 arms the trim, so matches further down never alter
                     // the lines that follow them.
-                    if(count == 0) bInDevice = true;
+                    if(count == 0) bRemoveComma = true;
                 }
 
                 count++;

@@ -398,16 +398,16 @@ namespace DaltaNor.ViewModels
         {
             string S, DateS, LicenseID, LicensePW;
             string result;
-            bool userError;
+            bool loginOk;
             
-            bool cloudDBPresent;
+            bool localDBPresent;
             int index = 0;
 
             INativeServices native;
 
-            // userError stays false unless the user reply parses as user data. At the end, false
+            // loginOk stays false unless the user reply parses as user data. At the end, false
             // with cloud enabled is reported as a failed login.
-            userError = false;
+            loginOk = false;
             _items.Clear();
             UserDialogs.Instance.ShowLoading("Generating list...");
             //
@@ -430,7 +430,7 @@ namespace DaltaNor.ViewModels
                 // any other text is shown as is. The file list is still requested afterwards.
                 if (!result.Contains("license_id"))
                 {
-                    userError = false;
+                    loginOk = false;
                     _userStatus = false;
                     if (result != "0") {
                         UserDialogs.Instance.Alert(result, TextResource.ConfigListPage_ConfigErrorID);
@@ -441,7 +441,7 @@ namespace DaltaNor.ViewModels
                 }
                 else
                 {
-                    userError = true;
+                    loginOk = true;
                     var p = JsonConvert.DeserializeObject<UserData>(result);
                     if (p.FullRights) _userStatus = true;
                     else _userStatus = false;
@@ -525,16 +525,16 @@ namespace DaltaNor.ViewModels
                     }
                 }
             }
-            cloudDBPresent = Acr.IO.FileSystem.Current.AppData.FileExists(databasePath + "ConfigurationDataFF.txt");
+            localDBPresent = Acr.IO.FileSystem.Current.AppData.FileExists(databasePath + "ConfigurationDataFF.txt");
             // With no local record file and no cloud rows, the method exits early, leaving the
             // list empty and shown as cleared.
-            if (!cloudDBPresent && index == 0)
+            if (!localDBPresent && index == 0)
             {
                 UserDialogs.Instance.HideLoading();
                 UserDialogs.Instance.Alert(TextResource.ConfigListPage_NoConfigsID, TextResource.ConfigListPage_ConfigErrorID);
                 return;
             }
-            if (cloudDBPresent)
+            if (localDBPresent)
             {
                 // The record file holds one JSON object per line, with a leading comma on each
                 // line after the first. Example: line 1 {"tag":"A",...} and line 2
@@ -620,7 +620,7 @@ namespace DaltaNor.ViewModels
             {
                 // Shown after the list so the user sees the result first. Login failure takes
                 // precedence over an inactive subscription.
-                if (!userError) UserDialogs.Instance.Alert("Cloud enabled, but login failed.  Check User data in Settings", TextResource.ConfigListPage_ConfigErrorID);
+                if (!loginOk) UserDialogs.Instance.Alert("Cloud enabled, but login failed.  Check User data in Settings", TextResource.ConfigListPage_ConfigErrorID);
                 else if (!_userStatus) UserDialogs.Instance.Alert("Cloud enabled, but Cloud subscription inactive", TextResource.ConfigListPage_ConfigErrorID);
             }
         }
@@ -819,9 +819,9 @@ namespace DaltaNor.ViewModels
                 retVal = await txtResult;
                 if (!retVal) return false;
                 // If directory doesn't exist, create it
-                IDirectory cloudFolder;
-                cloudFolder = FileSystem.Current.GetDirectory(databasePath);
-                if (!cloudFolder.Exists) cloudFolder.Create();
+                IDirectory dbFolder;
+                dbFolder = FileSystem.Current.GetDirectory(databasePath);
+                if (!dbFolder.Exists) dbFolder.Create();
                 // Update Database File
                 IFile dbFile = FileSystem.Current.GetFile(databasePath + "ConfigurationDataFF.txt");
                 StreamWriter destFile;

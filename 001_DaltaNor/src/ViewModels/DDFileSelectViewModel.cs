@@ -197,17 +197,17 @@ namespace DaltaNor.ViewModels
                 foreach (var dir in _currentDir.Directories.OrderBy(o => o.Name))
                     _items.Add(new DirFile(dir));
 
-                foreach (var dir in _currentDir.Files.OrderBy(o => o.Name))
+                foreach (var file in _currentDir.Files.OrderBy(o => o.Name))
                 {
                     if (fileType == DDFileTypes.cff)
                     {
-                        if (dir.Name.EndsWith(".cff"))
-                            _items.Add(new DirFile(dir));
+                        if (file.Name.EndsWith(".cff"))
+                            _items.Add(new DirFile(file));
                     }
                     else
                     {
-                        if (dir.Name.EndsWith(".ffo"))
-                            _items.Add(new DirFile(dir));
+                        if (file.Name.EndsWith(".ffo"))
+                            _items.Add(new DirFile(file));
                     }
                 }
                 // Directories count too, so FilesVisible is false whenever any subfolder exists,

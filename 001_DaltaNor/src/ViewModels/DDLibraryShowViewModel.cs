@@ -141,7 +141,7 @@ namespace DaltaNor.ViewModels
             int counter = App.FF._strDDLibraryEntry.Count;
             int index = 0;
             int manufIndex, manufIndexNext;
-            bool scanning;
+            bool bExit;
             bool OneToGo = true;
             string sessionString, sessionStringNext,
                 manuf, manufNext;
@@ -159,8 +159,8 @@ namespace DaltaNor.ViewModels
                     if (manuf != "Standard, 000000")
                         _items.Add(new DirFile(manuf, ""));
                     //skip the remaining strings for this manufacturer
-                    scanning = false;
-                    while (!scanning)
+                    bExit = false;
+                    while (!bExit)
                     {
                         // At the last entry the outer loop ends after the current manufacturer has
                         // been added.
@@ -171,13 +171,13 @@ namespace DaltaNor.ViewModels
                             manufNext = sessionStringNext.Substring(2, manufIndexNext - 2);
                             if (manuf != manufNext)
                             {
-                                scanning = true;
+                                bExit = true;
                             }
                             index++;
                         }
                         else
                         {
-                            scanning = true;
+                            bExit = true;
                             OneToGo = false;
                         }
                     }
@@ -225,18 +225,18 @@ namespace DaltaNor.ViewModels
                 BackVisible = true;
                 // Rows are re-sorted and re-added into the same collection so that bound views
                 // keep their reference to Items.
-                var solo = _items.OrderBy(o => o.Manufacturer).ToList();
+                var sorted = _items.OrderBy(o => o.Manufacturer).ToList();
                 _items.Clear();
-                foreach (var solo2 in solo)
-                    _items.Add(solo2);
+                foreach (var item in sorted)
+                    _items.Add(item);
             }
             else
             {
                 CurrentPathShort = _currentManuf;
-                var solo = _items.OrderBy(o => o.DeviceName1).ToList();
+                var sorted = _items.OrderBy(o => o.DeviceName1).ToList();
                 _items.Clear();
-                foreach (var solo2 in solo)
-                    _items.Add(solo2);
+                foreach (var item in sorted)
+                    _items.Add(item);
             }
 
             _selectedItem = null;

@@ -665,10 +665,10 @@ namespace DaltaNor.ViewModels
                             // created for it.
                             if (directoryName.Length > 0)
                             {
-                                IDirectory file = FileSystem.Current.GetDirectory(directoryName);
-                                if (!file.Exists)
+                                IDirectory dir = FileSystem.Current.GetDirectory(directoryName);
+                                if (!dir.Exists)
                                 {
-                                    file.Create();
+                                    dir.Create();
                                 }
                             }
                         }
@@ -703,11 +703,11 @@ namespace DaltaNor.ViewModels
                 // This is read before DDVersion is raised, because the DDVersion getter re-reads
                 // the revision file and sets _ddLibraryFound to true once the install has written
                 // it. False here means this was the first install.
-                bool firstTimeThrough = _ddLibraryFound;
+                bool libraryFoundBefore = _ddLibraryFound;
                 RaisePropertyChanged(() => DDVersion);
 
                 iNative.DisableIdleTimer(false);
-                if (!firstTimeThrough)
+                if (!libraryFoundBefore)
                 {//no library previously, take them to FFPage
                     UserDialogs.Instance.Alert(TextResource.DDLibraryPage_InstallCompleteMsgID);
                     Device.BeginInvokeOnMainThread(() =>  HomePage.Instance.SetDetailPage(HomePage.MenuPages.BluetoothDevices));                    
@@ -827,10 +827,10 @@ namespace DaltaNor.ViewModels
                             string directoryName = Path.GetDirectoryName(filePath);
                             if (directoryName.Length > 0)
                             {
-                                IDirectory tFile = FileSystem.Current.GetDirectory(directoryName);
-                                if (!tFile.Exists)
+                                IDirectory dir = FileSystem.Current.GetDirectory(directoryName);
+                                if (!dir.Exists)
                                 {
-                                    tFile.Create();
+                                    dir.Create();
                                 }
                             }
                         }
@@ -862,12 +862,12 @@ namespace DaltaNor.ViewModels
                 ProgressVisible = false;
                 RaisePropertyChanged(() => ProgressVisible);
                 
-                bool firstTimeThrough = _ddLibraryFound;
+                bool libraryFoundBefore = _ddLibraryFound;
                 RaisePropertyChanged(() => DDVersion);
                 
                 iNative.DisableIdleTimer(false);
 
-                if (!firstTimeThrough)
+                if (!libraryFoundBefore)
                 {//no library previously, take them to FFPage
                     UserDialogs.Instance.Alert(TextResource.DDLibraryPage_InstallCompleteMsgID);
                     Device.BeginInvokeOnMainThread(() => HomePage.Instance.SetDetailPage(HomePage.MenuPages.BluetoothDevices));

@@ -174,12 +174,12 @@ namespace DaltaNor.ViewModels
 
 			int i = 0;
 			bool bExit;
-			bool master = true;
+			bool bMore = true;
 			if(_currentManuf == "")
 			{
 				// Adds one folder for each run of equal master names; a master that shows up again
 				// after another master gets a second folder.
-				while( master  )
+				while( bMore  )
 				{
 					Hart.NetworkPair p = App.Hart._strGatewayNetwork[i];
 					_items.Add(new DirFile(p.strMaster, p.strMaster));
@@ -197,14 +197,14 @@ namespace DaltaNor.ViewModels
 						else
 						{
 							bExit = true;
-							master = false;
+							bMore = false;
 						}
 					}
 				}
 			}
 			else			
 			{
-				while( master )
+				while( bMore )
 				{
 					// In the device level, every entry whose master equals the chosen manufacturer
 					// becomes a device row, whatever its position in the list.
@@ -217,7 +217,7 @@ namespace DaltaNor.ViewModels
 						_items.Add(new DirFile("", device1));
 					}
 					if (i < (cList - 1)) ++i;
-					else master = false;
+					else bMore = false;
 				}				
 			}
 			if(_currentManuf == "")

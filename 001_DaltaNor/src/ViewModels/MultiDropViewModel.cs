@@ -138,7 +138,7 @@ namespace DaltaNor.ViewModels
 
             uint uRetCode = 0;
 
-            string sTag, sAddr;
+            string sTag, sUniqueID;
 
             bool bDevFound = false;
 
@@ -156,7 +156,7 @@ namespace DaltaNor.ViewModels
                     bDevFound = true;
                     // The unique ID is the 24-bit value in reply bytes 15 to 17, first byte most
                     // significant. The check Rx.Length > 17 above keeps these reads in range.
-                    sAddr = String.Format("{0}", (Rx[15] * 256 * 256 + Rx[16] * 256 + Rx[17]));
+                    sUniqueID = String.Format("{0}", (Rx[15] * 256 * 256 + Rx[16] * 256 + Rx[17]));
 
                     packet[0] = 255;  //preamble
                     packet[1] = 255;
@@ -219,7 +219,7 @@ namespace DaltaNor.ViewModels
                     }
 
                     // Column order is index, tag, poll address, unique ID.
-                    _items.Add(new DirFile((iInner).ToString(), sTag, i.ToString(), sAddr));
+                    _items.Add(new DirFile((iInner).ToString(), sTag, i.ToString(), sUniqueID));
                     }
 
                     // Counts every polled address, found or not, so Index values can skip numbers.

@@ -43,8 +43,8 @@ namespace DaltaNor.ViewModels
             // posted.
             if (CheckPreEdit(ret, false) != 0) return; // Bail if PreEdit Fails, without popping up an error
             var e = _mi.EnumItem((int)value);
-            var index = e.Value;
-            _deviceExploerServices.CurrentMenu.PostEdit(_mi.ExternalId, index);
+            var enumValue = e.Value;
+            _deviceExploerServices.CurrentMenu.PostEdit(_mi.ExternalId, enumValue);
         }
 
         public string Item

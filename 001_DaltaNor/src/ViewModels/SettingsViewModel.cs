@@ -324,8 +324,8 @@ namespace DaltaNor.ViewModels
                 App.Bluetooth.Service.Disconnect();
                 // IsBle is taken from the value just stored, so the Bluetooth service matches the
                 // saved modem type.
-                Byte add = Settings.Current.Get("ModemType", Byte.MinValue);
-                if (add == 0x01)
+                Byte storedModemType = Settings.Current.Get("ModemType", Byte.MinValue);
+                if (storedModemType == 0x01)
                     App.Bluetooth.Service.IsBle = true;
                 else
                     App.Bluetooth.Service.IsBle = false;

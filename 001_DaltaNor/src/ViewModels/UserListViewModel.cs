@@ -974,16 +974,16 @@ namespace DaltaNor.ViewModels
                     // first pending request gets index "03".
                     int j = itemNum;
 
-                    for (int strLicenceID = 0; strLicenceID < obj1.Count; strLicenceID++)
+                    for (int k = 0; k < obj1.Count; k++)
                     {
-                        if (obj1[strLicenceID].FullRights)
+                        if (obj1[k].FullRights)
                             fullRights = true;
                         else
                             fullRights = false;
 
                         // Pending rows show the *_inuse counts from the request record, while
                         // member rows show the member's own counts.
-                        _items.Add(new UserList(j.ToString("D2"), obj1[strLicenceID].LicenseId, obj1[strLicenceID].Email, obj1[strLicenceID].ConfigurationsInuse, obj1[strLicenceID].TrendsInuse, obj1[strLicenceID].CalchecksInuse, fullRights, hasRequest, true));
+                        _items.Add(new UserList(j.ToString("D2"), obj1[k].LicenseId, obj1[k].Email, obj1[k].ConfigurationsInuse, obj1[k].TrendsInuse, obj1[k].CalchecksInuse, fullRights, hasRequest, true));
                         j++;
                     }
                 }
