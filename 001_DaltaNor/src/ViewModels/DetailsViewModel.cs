@@ -30,7 +30,7 @@ namespace DaltaNor.ViewModels
       // created details view model.
       Instance = this;
 
-      #region Operation 1
+      #region Commands
 
       SaveCommand = new Command(SaveSettings);
       BackCommand = new Command(Return);

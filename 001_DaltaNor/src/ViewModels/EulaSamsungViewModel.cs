@@ -16,7 +16,7 @@ namespace DaltaNor.ViewModels
   /// </summary>
   public class EulaSamsungViewModel : BaseMenuPageViewModel
   {
-    #region Listing 5
+    #region Constructor
 
     public EulaSamsungViewModel()
     {

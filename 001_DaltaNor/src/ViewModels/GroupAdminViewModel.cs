@@ -34,7 +34,7 @@ namespace DaltaNor.ViewModels
     {
       Instance = this;
 
-      #region Operation 1
+      #region Commands
 
       StateCommand = new Command(StateChange);
       DeleteCommand = new Command(DeleteUser);
