@@ -149,7 +149,7 @@ namespace DaltaNor.ViewModels
 			// last point applies URV. Example: LRV 4, URV 20, 5 points gives a step of 4 and
 			// applies 4, 8, 12, 16, 20. The LRV, URV and point count are parsed with en-US rules
 			// so a decimal point works whatever the phone's culture.
-			_step = (float)(Convert.ToSingle(URV, ci) - _curValue) / (_maxPoints - 1);
+			_step = (Convert.ToSingle(URV, ci) - _curValue) / (_maxPoints - 1);
 
 
 			RaisePropertyChanged(() => BTState);

@@ -1145,7 +1145,7 @@ namespace DaltaNor.ViewModels
 
 		public void MethodData(IMethodData data)
 		{
-			switch ((MethodDlgCodes)data.Op)
+			switch (data.Op)
 			{
 				case MethodDlgCodes.MethodDialog:
 					MethodViewModel.methodData = data;

@@ -215,7 +215,7 @@ namespace DaltaNor.ViewModels
 			// EndDialog and MethodDialog rebuild the whole screen, MethodUpdate swaps the data
 			// without a rebuild, MessageBox only shows an alert, and MenuDialog is passed to the
 			// device explorer, leaving methodData unchanged.
-			switch ((MethodDlgCodes)data.Op)
+			switch (data.Op)
 			{
 				case MethodDlgCodes.EndDialog:
 					methodData = data;

@@ -257,9 +257,9 @@ namespace DaltaNor.ViewModels
             {
                 rxb[3] = 0;
 
-                rxb[2] = (byte)*pDataStart; pDataStart++;
-                rxb[1] = (byte)*pDataStart; pDataStart++;
-                rxb[0] = (byte)*pDataStart; pDataStart++;
+                rxb[2] = *pDataStart; pDataStart++;
+                rxb[1] = *pDataStart; pDataStart++;
+                rxb[0] = *pDataStart; pDataStart++;
 
                 // The group as one 24-bit value, first byte most significant, e.g. 0x01,0x02,0x03
                 // gives 66051.
