@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Acr.IO;
 using Acr.Settings;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using DaltaNor.Localize;
 using DaltaNor.TextResources;
 using DaltaNor.ViewModels;
@@ -468,7 +469,7 @@ namespace DaltaNor.Services
                 string ConfigID = string.Empty;
                 string ConfigHttp = string.Empty;
 
-                ConfigHttp = await Task.Run(() => native.AddCloudFileAsync(LicenseID, LicensePW, _tag, _model, _deviceID, NameOnly, _notes, _date, " ", " ", 1));
+                ConfigHttp = await Task.Run(() => native.AddCloudFileAsync(LicenseID, LicensePW, _tag, _model, _deviceID, NameOnly, _notes, _date, " ", " ", (byte)CloudFileType.configRecord));
 
                 // "0" and any reply without "license_id" both set configError. That keeps the
                 // local files, and the PDF is opened from its original path.
@@ -498,21 +499,21 @@ namespace DaltaNor.Services
                         // The files go up in the order .txt, .pdf, .dc, and the first failure
                         // stops the rest. A failed upload here does not set configError, so the
                         // local files are still deleted when CopyLocal is 0.
-                        bool sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".txt", ConfigID, 1));
+                        bool sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".txt", ConfigID, (byte)CloudFileType.configRecord));
                         if (!sent)
                         {
                             UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileTxtID, TextResource.Configuration_ErrorTitleID, null);
                         }
                         else
                         {
-                            sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".pdf", ConfigID, 1));
+                            sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".pdf", ConfigID, (byte)CloudFileType.configRecord));
                             if (!sent)
                             {
                                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFilePdfID, TextResource.Configuration_ErrorTitleID, null);
                             }
                             else
                             {
-                                sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".dc", ConfigID, 1));
+                                sent = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, _fileName + ".dc", ConfigID, (byte)CloudFileType.configRecord));
                                 if (!sent)
                                 {
                                     UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileDcID, TextResource.Configuration_ErrorTitleID, null);

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using GalaSoft.MvvmLight;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using DaltaNor.Views;
 using DaltaNor.Views.Pages;
 
@@ -432,7 +433,7 @@ namespace DaltaNor.ViewModels
 
                     // The own file list is fetched even when the subscription is inactive, so the
                     // user's own records are still listed.
-                    var task = await Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, LicenseID, (0x02)));
+                    var task = await Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, LicenseID, (byte)CloudFileType.calCheckRecord));
 
                     if (task.Contains("license_id"))
                     {
@@ -489,7 +490,7 @@ namespace DaltaNor.ViewModels
                                 if (friendID != LicenseID)
                                 {
                                     // fetch calcheck list for this member
-                                    var task4 = await Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, friendID, (0x02)));
+                                    var task4 = await Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, friendID, (byte)CloudFileType.calCheckRecord));
 
                                     tempStr = task4;
 
@@ -1033,7 +1034,7 @@ namespace DaltaNor.ViewModels
             {
                 if (bCloud)
                 {
-                    var task3 = await Task.Run(() => native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "txt", 0x02));
+                    var task3 = await Task.Run(() => native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "txt", (byte)CloudFileType.calCheckRecord));
 
                     if (!task3.Contains(cloudIndex))
                     {
@@ -1042,7 +1043,7 @@ namespace DaltaNor.ViewModels
                     }
                     else
                     {
-                        var task4 = await Task.Run(() => native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "pdf", 0x02));
+                        var task4 = await Task.Run(() => native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "pdf", (byte)CloudFileType.calCheckRecord));
 
                         if (!task4.Contains(cloudIndex))
                         {
@@ -1051,7 +1052,7 @@ namespace DaltaNor.ViewModels
                         }
                         else
                         {
-                            var task2 = await Task.Run(() => native.DeleteCloudRecordAsync(LicenseID, LicensePW, cloudIndex, 0x02));
+                            var task2 = await Task.Run(() => native.DeleteCloudRecordAsync(LicenseID, LicensePW, cloudIndex, (byte)CloudFileType.calCheckRecord));
                             if (!task2.Contains("CalCheck Deleted"))
                             {
                                 UserDialogs.Instance.Alert("Delete failed: " + task2, TextResource.ConfigListPage_ConfigErrorID);
@@ -1204,10 +1205,10 @@ namespace DaltaNor.ViewModels
                 targetFile = filePath + File;
 
                 // Write PDF file from cloud
-                var task = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, targetFile, CalCheckID, "pdf", 0x02));
+                var task = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, targetFile, CalCheckID, "pdf", (byte)CloudFileType.calCheckRecord));
                 if (task == true)
                 {
-                    var task2 = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, targetFile, CalCheckID, "txt", 0x02));
+                    var task2 = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, targetFile, CalCheckID, "txt", (byte)CloudFileType.calCheckRecord));
                     if (task2 == true)
                     {
                         // Verify that we have a database directory, else create it
@@ -1336,7 +1337,7 @@ namespace DaltaNor.ViewModels
 
             // The full stored FileName is sent as the record's name, while the files are read from
             // the document directory by the last path part.
-            var fileTask = await Task.Run(() => native.AddCloudFileAsync(LicenseID, LicensePW, item.Tag, item.DeviceModel, item.DeviceID, item.FileName, item.Notes, item.Date, item.AsFoundLeft.Substring(3), item.Signature, (0x02)));
+            var fileTask = await Task.Run(() => native.AddCloudFileAsync(LicenseID, LicensePW, item.Tag, item.DeviceModel, item.DeviceID, item.FileName, item.Notes, item.Date, item.AsFoundLeft.Substring(3), item.Signature, (byte)CloudFileType.calCheckRecord));
             if (!fileTask.Contains("license_id"))
             {
                 UserDialogs.Instance.Alert(fileTask, TextResource.ConfigListPage_ConfigErrorID);
@@ -1352,14 +1353,14 @@ namespace DaltaNor.ViewModels
                 return (false);
             }
 
-            var textTask = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".txt", CalID, (0x02)));
+            var textTask = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".txt", CalID, (byte)CloudFileType.calCheckRecord));
             if (textTask == false)
             {
                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileTxtID, TextResource.Configuration_ErrorTitleID);
                 return (false);
             }
 
-            var pdfTask = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".pdf", CalID, (0x02)));
+            var pdfTask = await Task.Run(() => native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".pdf", CalID, (byte)CloudFileType.calCheckRecord));
             if (pdfTask == false)
             {
                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFilePdfID, TextResource.Configuration_ErrorTitleID);

@@ -1,6 +1,7 @@
 using Acr.IO;
 using Acr.UserDialogs;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using DaltaNor.Services;
 using DaltaNor.TextResources;
 using DaltaNor.Views;
@@ -212,13 +213,13 @@ namespace DaltaNor.ViewModels
                 CalRecordFileName = internalPath + "/ZenroTra/DeviceCalcheck";
                 // The PDF is fetched first and the text record second; a failure of either stops
                 // the load before any local file is read.
-                bool Result = await Task.Run(async () => { return await native.GetCloudFileAsync(LicenseID, LicensePW, CalRecordFileName, CloudIndex, "pdf", 2); });
+                bool Result = await Task.Run(async () => { return await native.GetCloudFileAsync(LicenseID, LicensePW, CalRecordFileName, CloudIndex, "pdf", (byte)CloudFileType.calCheckRecord); });
                 if (!Result)
                 {
                     UserDialogs.Instance.Alert("Error reading .pdf file from cloud", TextResource.CalCheckListPage_CalCheckErrorID, null);
                     return false;
                 }
-                Result = await Task.Run(async () => { return await native.GetCloudFileAsync(LicenseID, LicensePW, CalRecordFileName, CloudIndex, "txt", 2); });
+                Result = await Task.Run(async () => { return await native.GetCloudFileAsync(LicenseID, LicensePW, CalRecordFileName, CloudIndex, "txt", (byte)CloudFileType.calCheckRecord); });
                 if (!Result)
                 {
                     UserDialogs.Instance.Alert("Error reading .txt file from cloud", TextResource.CalCheckListPage_CalCheckErrorID, null);

@@ -5,6 +5,7 @@ using Acr.IO;
 using Acr.Settings;
 using Acr.UserDialogs;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using DaltaNor.Models;
 using DaltaNor.Style;
 using DaltaNor.TextResources;
@@ -142,7 +143,7 @@ namespace DaltaNor.ViewModels
                 if (!FileName.Contains(path)) FileName = path + dir + FileName;
                 // The download runs off the UI thread. The file type is passed without a dot; the
                 // ".pdf" extension is appended below.
-                ok = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, FileName, ConfigID, "pdf", 1));
+                ok = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, FileName, ConfigID, "pdf", (byte)CloudFileType.configRecord));
             }
             var fileName = "";
             // A name that already holds the storage path is used as is. Otherwise the storage path
@@ -213,7 +214,7 @@ namespace DaltaNor.ViewModels
                 if (Settings.Current.Contains("LicenseID")) LicenseID = Settings.Current.Get<string>("LicenseID");
                 if (Settings.Current.Contains("Password")) LicensePW = Settings.Current.Get<string>("Password");
                 if (!FileName.Contains(path)) FileName = path + dir + FileName;
-                bool ok = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, FileName, ConfigID, "dc", 1));
+                bool ok = await Task.Run(() => native.GetCloudFileAsync(LicenseID, LicensePW, FileName, ConfigID, "dc", (byte)CloudFileType.configRecord));
             }
             string fileName = "";
             if (FileName.Contains(path)) fileName = FileName + ".dc";

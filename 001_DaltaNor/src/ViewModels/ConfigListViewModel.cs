@@ -12,6 +12,7 @@ using Acr.Settings;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using System;
 using Rg.Plugins.Popup.Extensions;
 using DaltaNor.Style;
@@ -451,8 +452,9 @@ namespace DaltaNor.ViewModels
                     string msg = "Subscription Error, only showing configs for this user";
                     UserDialogs.Instance.Alert(msg, TextResource.ConfigListPage_ConfigErrorID);
                 }
-                // The final argument 1 is passed the same way to every cloud call in this class.
-                retVal = Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, LicenseID, 1));
+                // The final argument, the configuration record type, is passed to every cloud call
+                // in this class.
+                retVal = Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, LicenseID, (byte)CloudFileType.configRecord));
                 result = await retVal;
                 if (result.Contains("license_id"))
                 {
@@ -498,7 +500,7 @@ namespace DaltaNor.ViewModels
                             // its own iteration.
                             if (friendID != LicenseID)
                             {
-                                retVal = Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, friendID, 1));
+                                retVal = Task.Run(() => native.GetCloudFileListAsync(LicenseID, LicensePW, friendID, (byte)CloudFileType.configRecord));
                                 result = await retVal;
                                 if (!result.Contains("license_id")) result = "0";
                             }
@@ -809,13 +811,13 @@ namespace DaltaNor.ViewModels
                 // Rejects a name that would resolve outside the document folder.
                 if (!IsInsideFolder(docPath, fullFileName)) return false;
                 // download .pdf, .txt & .dc
-                Task<bool> txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "pdf", 1));
+                Task<bool> txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "pdf", (byte)CloudFileType.configRecord));
                 bool retVal = await txtResult;
                 if (!retVal) return false;
-                txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "txt", 1));
+                txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "txt", (byte)CloudFileType.configRecord));
                 retVal = await txtResult;
                 if (!retVal) return false;
-                txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "dc", 1));
+                txtResult = Task.Run(()=>native.GetCloudFileAsync(LicenseID, LicensePW, fullFileName, ConfigID, "dc", (byte)CloudFileType.configRecord));
                 retVal = await txtResult;
                 if (!retVal) return false;
                 // If directory doesn't exist, create it
@@ -922,7 +924,7 @@ namespace DaltaNor.ViewModels
             string docPath = externalPath + StringResources.DocumentDeviceDirectory;
             string sourceFile = docPath + fileShortName;
             string ConfigID = string.Empty;
-            retVal = Task.Run(()=>native.AddCloudFileAsync(LicenseID, LicensePW, item.Tag, item.DeviceModel, item.DeviceID, item.FileName, item.Notes, item.Date, " ", " ", 1));
+            retVal = Task.Run(()=>native.AddCloudFileAsync(LicenseID, LicensePW, item.Tag, item.DeviceModel, item.DeviceID, item.FileName, item.Notes, item.Date, " ", " ", (byte)CloudFileType.configRecord));
             replyMessage = await retVal;
             if (!replyMessage.Contains("license_id"))
             {
@@ -940,21 +942,21 @@ namespace DaltaNor.ViewModels
             }
 
             // upload .txt, .pdf & .dc
-            Task<bool> txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".txt", ConfigID, 1));
+            Task<bool> txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".txt", ConfigID, (byte)CloudFileType.configRecord));
             bool retVal2 = await txtResult;
             if (!retVal2)
             {
                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFileTxtID, TextResource.Configuration_ErrorTitleID);
                 return false;
             }
-            txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".pdf", ConfigID, 1));
+            txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".pdf", ConfigID, (byte)CloudFileType.configRecord));
             retVal2 = await txtResult;
             if (!retVal2)
             {
                 UserDialogs.Instance.Alert(TextResource.Configuration_ErrorFilePdfID, TextResource.Configuration_ErrorTitleID);
                 return false;
             }
-            txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".dc", ConfigID, 1));
+            txtResult = Task.Run(()=>native.SendCloudFileAsync(LicenseID, LicensePW, sourceFile + ".dc", ConfigID, (byte)CloudFileType.configRecord));
             retVal2 = await txtResult;
             if (!retVal2)
             {
@@ -1169,14 +1171,14 @@ namespace DaltaNor.ViewModels
             if (Settings.Current.Contains("Password")) LicensePW = Settings.Current.Get<string>("Password");
             if (bCloud)
             {
-                string result = await Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "txt", 1));
+                string result = await Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "txt", (byte)CloudFileType.configRecord));
                 if (!result.Contains(cloudIndex))
                 {
                     UserDialogs.Instance.Alert(".txt file delete failed: " + result, TextResource.ConfigListPage_ConfigErrorID);
                     return false;
                 }
 
-                Task<string> retVal = Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "pdf", 1));
+                Task<string> retVal = Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "pdf", (byte)CloudFileType.configRecord));
                 result = await retVal;
                 if (!result.Contains(cloudIndex))
                 {
@@ -1184,14 +1186,14 @@ namespace DaltaNor.ViewModels
                     return false;
                 }
 
-                result = await Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "dc", 1));
+                result = await Task.Run(()=>native.DeleteCloudFileAsync(LicenseID, LicensePW, cloudIndex, "dc", (byte)CloudFileType.configRecord));
                 if (!result.Contains(cloudIndex))
                 {
                     UserDialogs.Instance.Alert(".dc file delete failed: " + result, TextResource.ConfigListPage_ConfigErrorID);
                     return false;
                 }
 
-                result = await Task.Run(()=>native.DeleteCloudRecordAsync(LicenseID, LicensePW, cloudIndex, 1));
+                result = await Task.Run(()=>native.DeleteCloudRecordAsync(LicenseID, LicensePW, cloudIndex, (byte)CloudFileType.configRecord));
                 if (!result.Contains("Config Deleted"))
                 {
                     UserDialogs.Instance.Alert("Delete failed: " + result, TextResource.ConfigListPage_ConfigErrorID);

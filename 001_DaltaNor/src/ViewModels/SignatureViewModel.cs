@@ -2,6 +2,7 @@ using Acr.IO;
 using Acr.Settings;
 using Acr.UserDialogs;
 using DaltaNor.DependencyObjects;
+using DaltaNor.Enums;
 using DaltaNor.Services;
 using DaltaNor.TextResources;
 using DaltaNor.Views;
@@ -522,7 +523,7 @@ namespace DaltaNor.ViewModels
 
                 addnew = await Task.Run<string>(async () =>
                 {
-                    return await native.AddCloudFileAsync(LicenseID, LicensePW, strTag, strModel, strDeviceID, cloudFileName, strNotes, strDate, asFound, SignatureName, 2);
+                    return await native.AddCloudFileAsync(LicenseID, LicensePW, strTag, strModel, strDeviceID, cloudFileName, strNotes, strDate, asFound, SignatureName, (byte)CloudFileType.calCheckRecord);
                 });
                 if (addnew == "0")
                     theErr("Error logging in to Cloud");
@@ -544,7 +545,7 @@ namespace DaltaNor.ViewModels
                     {
                         bBasketOut = await Task.Run<bool>(async () =>
                         {
-                            return await native.SendCloudFileAsync(LicenseID, LicensePW, strCalCheckFile + ".txt", CalCheckID, 2);
+                            return await native.SendCloudFileAsync(LicenseID, LicensePW, strCalCheckFile + ".txt", CalCheckID, (byte)CloudFileType.calCheckRecord);
                         }); 
                         bFirstBasket = bBasketOut;
                         if (!bFirstBasket)
@@ -555,7 +556,7 @@ namespace DaltaNor.ViewModels
                         {
                             bBasketOut = await Task.Run<bool>(async () =>
                             {
-                                return await native.SendCloudFileAsync(LicenseID, LicensePW, strCalCheckFile + ".pdf", CalCheckID, 2);
+                                return await native.SendCloudFileAsync(LicenseID, LicensePW, strCalCheckFile + ".pdf", CalCheckID, (byte)CloudFileType.calCheckRecord);
                             });
                             bFirstBasket = bBasketOut;
                             if (!bFirstBasket)
