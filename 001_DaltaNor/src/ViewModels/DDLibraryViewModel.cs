@@ -18,6 +18,7 @@ using Acr.UserDialogs;
 using Acr.Settings;
 using DaltaNor.Views;
 using Acr.DeviceInfo;
+using FFMenu;
 
 
 namespace DaltaNor.ViewModels
@@ -432,7 +433,7 @@ namespace DaltaNor.ViewModels
                         return;
 
                     DeviceExplorerViewModel.SetDefaultLanguage();
-                    DeviceExplorerViewModel.MenuControl = App.FF.Service.InitializeMenu(1);
+                    DeviceExplorerViewModel.MenuControl = App.FF.Service.InitializeMenu((uint)FFDLLClasses.MenuType.idTypeMenuPic);
                 }
                 else
                 {
@@ -441,7 +442,7 @@ namespace DaltaNor.ViewModels
                         if (!DeviceExplorerViewModel.SetLibraryPath())
                             return;
                         DeviceExplorerViewModel.SetDefaultLanguage();
-                        DeviceExplorerViewModel.MenuControl = App.FF.Service.InitializeMenu(1);
+                        DeviceExplorerViewModel.MenuControl = App.FF.Service.InitializeMenu((uint)FFDLLClasses.MenuType.idTypeMenuPic);
                     }
                 }
 

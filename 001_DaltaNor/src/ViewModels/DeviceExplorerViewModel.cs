@@ -20,6 +20,7 @@ using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using DaltaNor.Bluetooth;
 using System.Runtime.CompilerServices;
+using FFMenu;
 
 namespace DaltaNor.ViewModels
 {
@@ -635,7 +636,7 @@ namespace DaltaNor.ViewModels
 
 			// find and initailize the device:
 			UserDialogs.Instance.HideLoading();
-			MenuControl = App.FF.Service.InitializeMenu(0);
+			MenuControl = App.FF.Service.InitializeMenu((uint)FFDLLClasses.MenuType.idTypeMenuDevice);
 			MenuControlCopy = MenuControl;
 
 			if (MenuControl == null)
