@@ -34,8 +34,7 @@ namespace DaltaNor.ViewModels
             int ret = _deviceExploerServices.CurrentMenu.PreEdit(_mi.ExternalId);
             if (CheckPreEdit(ret, true) !=0)
                 return;
-            uint newValue = value;
-            ret = _deviceExploerServices.CurrentMenu.PostEdit(_mi.ExternalId, newValue);
+            ret = _deviceExploerServices.CurrentMenu.PostEdit(_mi.ExternalId, value);
             CheckPostEdit(ret, true);
             Refresh();
 

@@ -217,8 +217,7 @@ namespace DaltaNor.ViewModels
                 IFileServices fileServices = DependencyService.Get<IFileServices>();
                 var path = fileServices.ExternalStoragePath;
                 var calibratorData = FileSystem.Current.AppData.GetFile(path + strFilePath + "CalibratorData.txt");
-                var stram = calibratorData.OpenWrite();
-                StreamWriter sw = new StreamWriter(stram, new UTF8Encoding(false));
+                StreamWriter sw = new StreamWriter(calibratorData.OpenWrite(), new UTF8Encoding(false));
                 // OpenWrite is not assumed to append, so the writer seeks to the end before
                 // writing, which keeps existing lines intact; no BOM goes in front of the line.
                 sw.BaseStream.Seek(0, SeekOrigin.End);

@@ -397,8 +397,7 @@ namespace DaltaNor.ViewModels
                     if (Settings.Current.Contains("Password"))
                         LicensePW = Settings.Current.Get<string>("Password");
 
-                    var UserAccount = await Task.Run(() => native.GetUserAsync(LicenseID, LicensePW));
-                    var task1 = UserAccount;
+                    var task1 = await Task.Run(() => native.GetUserAsync(LicenseID, LicensePW));
                     // A reply without "license_id" is treated as a failed login; "0" stands for a
                     // failure with no message, anything else is shown as the error text.
                     if (!task1.Contains("license_id"))

@@ -213,8 +213,7 @@ namespace DaltaNor.ViewModels
 					if( master1 == _currentManuf )
 					{
 						string device = p.strDevice;
-						string device1 = device;
-						_items.Add(new DirFile("", device1));
+						_items.Add(new DirFile("", device));
 					}
 					if (i < (cList - 1)) ++i;
 					else bMore = false;

@@ -151,8 +151,7 @@ namespace DaltaNor.ViewModels
                         // part after the separator.
                         if (Settings.Current.Contains("SNModem") && _modemType == 0x01)
                         {
-                            string dd = Settings.Current.Get<string>("SNModem");
-                            _mac = dd;
+                            _mac = Settings.Current.Get<string>("SNModem");
                         }
                         else
                             _mac = z[1];
