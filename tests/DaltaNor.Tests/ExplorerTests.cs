@@ -424,16 +424,31 @@ namespace DaltaNor.Tests
         public void DateCodePacksMonthDayAndYear()
         {
             Start(scan: false, modem: false);
-            var device = new Device { Address = 20, Blocks = new List<Block> { new Block { Vars = new List<Var> { new Var { Id = 7, Type = "date", Label = "When", Stored = "3/15/2024 FRI 10:30:00" } } } } };
+            var device = new Device { Address = 20, Blocks = new List<Block> { new Block { Vars = new List<Var> { new Var { Id = 7, Type = "date", Label = "When", Stored = "3/15/2024 FRI 10:30:00" }, new Var { Id = 8, Type = "float", Label = "Gain", Stored = "1" } } } } };
             var date = device.Blocks[0].Vars[0];
-            var page = new MenuDialogViewModel { CurrentMenu = new ScreenMenu(new MenuControl((FFEngine)DependencyService.Get<IFFcppEngine>(), device, false), 1, "m", new IMenuItem[] { date }) };
+            var gain = device.Blocks[0].Vars[1];
+            var page = new MenuDialogViewModel { CurrentMenu = new ScreenMenu(new MenuControl((FFEngine)DependencyService.Get<IFFcppEngine>(), device, false), 1, "m", new IMenuItem[] { date, gain }) };
+            void Focus(Entry entry, bool focused) => ((IVisualElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
             void Type(string text)
             {
                 var entry = (Entry)((StackLayout)new DateTimeItemCell { BindingContext = new DateTimeItemViewModel(date, page) }.View).Children[1];
-                ((IVisualElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+                Focus(entry, true);
                 entry.Text = text;
-                ((IVisualElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                Focus(entry, false);
             }
+
+            // A field left unchanged closes its edit, so the next focus asks the device again.
+            var fields = new (ViewCell Cell, Var Item)[] { (new DateTimeItemCell { BindingContext = new DateTimeItemViewModel(date, page) }, date), (new EditTextItemCell { BindingContext = new EditTextItemViewModel(gain, page) }, gain) };
+            foreach (var (cell, item) in fields)
+            {
+                var entry = (Entry)((StackLayout)cell.View).Children[1];
+                Focus(entry, true);
+                Focus(entry, false);
+                item.Ro = true;
+                Focus(entry, true);
+                item.Ro = false;
+            }
+            Assert.Equal(3, Shown.Split("Pre Edit Failed").Length);
 
             Type("2/29/2024 thu 8:05");
             Wait(() => date.Pending == "2/29/2024 THU 08:05:00");
@@ -446,6 +461,9 @@ namespace DaltaNor.Tests
             Wait(() => Shown.Contains("Invalid Delimiter"));
             Type("2/28/2024 XYZ 08:05");
             Assert.Contains("Invalid day of the week", Shown);
+            // A part that is no number in its range is refused with an alert.
+            Type("2/99999/2024 WED 08:05");
+            Assert.Equal(3, Shown.Split("Improper format").Length);
             Assert.Equal("12/31/1999 FRI 23:59:58", date.Pending);
         }
 

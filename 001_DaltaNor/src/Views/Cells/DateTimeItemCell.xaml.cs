@@ -44,7 +44,7 @@ namespace DaltaNor.Views.Cells
 				_originalValue = entry.Text ?? string.Empty;
 		}
 
-		private void OnUnfocused (object sender, FocusEventArgs e)
+		private async void OnUnfocused (object sender, FocusEventArgs e)
 		{
 			if (_originalValue == null)
 				return;
@@ -62,9 +62,23 @@ namespace DaltaNor.Views.Cells
 			}
 			else
 			{
-				// Unchanged text sends nothing to the device.
-				if (_originalValue == entry.Text) return;
-				EditDateTimePostEdit (vm, entry);
+				// Unchanged text sends nothing to the device, and the edit is closed for the next focus.
+				if (_originalValue == entry.Text)
+				{
+					_originalValue = null;
+					return;
+				}
+				// The check below waits for the device's answer. A date part that is no number in its
+				// range, or text that lacks a separator, is refused with an alert, as the device would.
+				try
+				{
+					await EditDateTimePostEdit (vm, entry);
+				}
+				catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentOutOfRangeException)
+				{
+					UserDialogs.Instance.Alert ("Improper format", "Error");
+					entry.Text = vm.EditText;
+				}
 				// A nonzero post-edit check puts back the text saved at focus time.
 				if (vm.CheckPostEdit(0,true) != 0)
 					entry.Text =_originalValue;
@@ -77,10 +91,10 @@ namespace DaltaNor.Views.Cells
 		}
 		/// <summary>
 		/// DateTime text is "M/D/Y DDD time", Time and Timevalue text is "M/D/Y time", and Diff
-		/// text is a number, one skipped word, then the time. Malformed DateTime or Time text shows
-		/// an alert and restores vm.EditText.
+		/// text is a number, one skipped word, then the time. Malformed text shows an alert and
+		/// restores vm.EditText; a part that cannot be read throws, and the caller reports it.
 		/// </summary>
-		private async  void  EditDateTimePostEdit (DateTimeItemViewModel vm, Entry entry)
+		private async Task EditDateTimePostEdit (DateTimeItemViewModel vm, Entry entry)
 		{
 			if (vm.MenuItem.FormatType == FFcppEngine.FieldType.DateTime) // Start Date / Time
 			{

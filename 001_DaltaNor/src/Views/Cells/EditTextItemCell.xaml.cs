@@ -66,7 +66,12 @@ namespace DaltaNor.Views.Cells
             }
             else
             {
-                if (_originalValue == entry.Text) return;
+                if (_originalValue == entry.Text)
+                {
+                    // Unchanged text sends nothing, and the edit is closed for the next focus.
+                    _originalValue = null;
+                    return;
+                }
                 if (vm.CheckPostEdit(EditTextPostEdit(vm, entry),true) != 0)
                     entry.Text = _originalValue;
                 _originalValue = null;
