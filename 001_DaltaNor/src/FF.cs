@@ -541,10 +541,9 @@ namespace DaltaNor
         /// </summary>
         public void ReceiveBytesFromBluetooth(byte[] bytes)
         {
-            // Cleared outside the lock, so a concurrent receive can lose bytes.
-            _packet.Clear();
             lock (_receiveLock)
             {
+                _packet.Clear();
                 foreach (byte b in bytes)
                     _packet.Add(b);
                 if (bmobiLink)

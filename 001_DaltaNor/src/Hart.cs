@@ -845,8 +845,7 @@ namespace DaltaNor
 
         public void ReceiveBytesFromBluetooth(byte[] bytes)
         {
-            _packet.Clear();
-
+            // The bytes of a reply that is not yet whole stay for the next chunk.
             lock (_receiveLock)
             {
                 foreach (var byt in bytes)
@@ -1029,12 +1028,18 @@ namespace DaltaNor
                         if (App.Bluetooth.Service.HartMaster == 1)   /// Primary Wants Slave response
                         {
                             if ((_packet[1] & 0x80) != 0x0)
+                            {
+                                _packet.Clear();    // a frame for the other master is dropped
                                 return;
+                            }
                         }
                         else    // Secondary should want Primary Response, but isn't getting it - USB OLE
                         {
                             if ((_packet[1] & 0x80) != 0x80)
+                            {
+                                _packet.Clear();
                                 return;
+                            }
                         }
                         if ((_packet[1] & 0x40) == 0x40)
                             MessagingCenter.Send(App.Bluetooth.Service, "BTBurst", true);

@@ -94,6 +94,14 @@ namespace DaltaNor.Tests
 
             home.SetDetailPage(MenuPages.BluetoothDevices);
             Assert.Contains(row, TestApp.Screen(app));
+            // Opened a second time, the BLE page redraws its rows once for a battery report (a remove and an add).
+            if (home.Detail.BindingContext is BluetoothDevicesViewModel ble)
+            {
+                int changes = 0;
+                ble.Devices.CollectionChanged += (s, e) => changes++;
+                MessagingCenter.Send(App.Bluetooth.Service, "BatteryReceived", "50");
+                Assert.Equal(2, changes);
+            }
             TestApp.Do(app, "tap Disconnect");
             Assert.False(App.Bluetooth.ValidConnection);
             Assert.Equal("", Settings.Current.Get<string>("DefaultModem"));
@@ -165,13 +173,23 @@ namespace DaltaNor.Tests
             var home = HomePage.Instance;
             home.SetDetailPage(MenuPages.MultiDrop);
             var page = (MultiDropViewModel)home.Detail.BindingContext;
+            // each finished poll raises BackVisible
+            int polls = 0;
+            page.PropertyChanged += (s, e) => polls += e.PropertyName == nameof(page.BackVisible) ? 1 : 0;
             Func<string[]> rows = () => page.Items.Select(i => $"{i.Index} {i.Tag.TrimEnd('\0', ' ')} {i.Addr} {i.DeviceID}").ToArray();
-            Until(() => page.Items.Count == 2);
+            // a tap while the poll of the activation runs starts no second one
+            TestApp.Do(app, "tap Poll");
+            Until(() => polls == 1);
             Assert.Equal(new[] { "1 PT-101 1 1193046", "2 TT-202 2 43981" }, rows());
 
             TestApp.Do(app, "type PollStart 2", "tap Poll");
-            Until(() => page.Items.Count == 1);
+            Until(() => polls == 2);
             Assert.Equal(new[] { "0 TT-202 2 43981" }, rows());
+            // a range that is no byte is refused and not saved
+            var output = CaptureOutput();
+            TestApp.Do(app, "type PollStop 300", "tap Poll");
+            Assert.Contains("must be numbers from 0 to 255", output());
+            Assert.Equal("2", Settings.Current.Get<string>("PollStop"));
             TestApp.Do(app, "row 0");
             Assert.Equal(MenuPages.DeviceExplorer, home.SelectedPage);
             Assert.Equal("2", Settings.Current.Get<string>("PollAddress"));
@@ -251,6 +269,13 @@ namespace DaltaNor.Tests
             uint result = 0;
             Assert.Null(App.Hart.HartSendBytesOutWithReply(tag, 0, ref result));
             Assert.Equal(1u, result);
+            // a reply that arrives in two chunks is put together
+            byte[] reply = { 0x06, 0x00, 0x0D, 0x02, 0x00, 0x40, 0x49 };
+            var request = Task.Run(() => App.Hart.HartSendBytesOutWithReply(tag, 0, ref result));
+            Thread.Sleep(300);
+            App.Hart.ReceiveBytesFromBluetooth(reply.Take(3).ToArray());
+            App.Hart.ReceiveBytesFromBluetooth(reply.Skip(3).ToArray());
+            Assert.Equal(reply, request.Result);
 
             ConnectModem();
             Settings.Current.Set("ismobiLink", true);

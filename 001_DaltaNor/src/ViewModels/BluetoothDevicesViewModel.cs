@@ -232,14 +232,15 @@ namespace DaltaNor.ViewModels
         }
 
 		/// <summary>
-		/// BatteryReceived and SNReceived are not unsubscribed here, so they keep firing after the
-		/// page goes inactive.
+		/// Every subscription of Active goes; Active subscribes again and asks for the serial number.
 		/// </summary>
 		public override void Inactive()
 		{
 			MessagingCenter.Unsubscribe<IBluetoothService>(this, "BTDiscoveryComplete");
 			MessagingCenter.Unsubscribe<IBluetoothService, IBTDevice>(this, "BTDeviceFound");
 			MessagingCenter.Unsubscribe<App>(this, "BackPressed");
+			MessagingCenter.Unsubscribe<IBluetoothService, string>(this, "BatteryReceived");
+			MessagingCenter.Unsubscribe<IBluetoothService, string>(this, "SNReceived");
 		}
 
         public void SNUpdates()

@@ -290,6 +290,9 @@ namespace DaltaNor.ViewModels
                         {
                             device.Online = true;
                             device.Connected = true;
+                            // As after a first connect, the connecting dialog goes before the live
+                            // link starts, so a failed step leaves no dialog on screen.
+                            UserDialogs.Instance.HideLoading();
                             StartLiveLink();
                         }
                         return true;

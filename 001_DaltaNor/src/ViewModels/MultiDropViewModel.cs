@@ -22,6 +22,7 @@ namespace DaltaNor.ViewModels
 
         private IProgressDialog progressDialog;
         private bool _stop;
+        private Task _poll = Task.CompletedTask;
 
         public MultiDropViewModel()
         {
@@ -106,7 +107,7 @@ namespace DaltaNor.ViewModels
 
             Device.BeginInvokeOnMainThread(() => progressDialog.Show());
             _stop = false;
-            Task.Run(() => Update());
+            _poll = Task.Run(() => Update());
 
             // subscribe to back button method
             MessagingCenter.Subscribe<App>(this, "BackPressed", sender => Back());
@@ -298,19 +299,24 @@ namespace DaltaNor.ViewModels
 
         private void Poll()
         {
-            // The range is saved before it is parsed, so an invalid entry is kept and fails again
-            // the next time the page becomes active.
+            // A tap while a poll runs is ignored, so one worker at a time fills the list.
+            if (!_poll.IsCompleted)
+                return;
+            // The range is parsed before it is saved, so an entry that is no number from 0 to 255
+            // is refused and never kept for the next activation.
+            if (!byte.TryParse(PollStart, out _iStart) || !byte.TryParse(PollStop, out _iStop))
+            {
+                UserDialogs.Instance.Alert("Poll start and stop must be numbers from 0 to 255", "Multidrop Error");
+                return;
+            }
             Settings.Current.Set<string>("PollStart", PollStart);
             Settings.Current.Set<string>("PollStop", PollStop);
-
-            _iStart = Convert.ToByte(PollStart);
-            _iStop = Convert.ToByte(PollStop);
 
             progressDialog = UserDialogs.Instance.Loading("Performing Multidrop Poll", PollCancel, "Tap to Cancel", true, null);
 
             Device.BeginInvokeOnMainThread(() => progressDialog.Show());
             _stop = false;
-            Task.Run(() => Update());
+            _poll = Task.Run(() => Update());
         }
 
         /// <summary>
