@@ -189,8 +189,8 @@ namespace DaltaNor.Stubs.FFEngine
         }
 
         /// <summary>
-        /// The device's configuration: report rows per block (a heading row, then label, value and
-        /// units) and, for each writable variable, the record a download writes back.
+        /// The device's configuration: report rows per block (block, label, value and units) and,
+        /// for each writable variable, the record a download writes back.
         /// </summary>
         int Save()
         {
@@ -199,7 +199,6 @@ namespace DaltaNor.Stubs.FFEngine
             foreach (var b in _device.Blocks)
             {
                 _engine.Status(StatusTypes.BlockName, b.Label);
-                _engine.Status(StatusTypes.ConfigData, "B>" + b.Label + ",L>,V>,U>");
                 foreach (var v in b.Vars)
                     _engine.Status(StatusTypes.ConfigData, "B>" + b.Label + ",L>" + v.Label + ",V>" + v.Text + ",U>" + v.Unit);
                 foreach (var v in b.Vars.Where(v => !v.Ro))

@@ -95,7 +95,7 @@ namespace DaltaNor.Tests
             }
         }
 
-        static string PdfText(string path)
+        internal static string PdfText(string path)
         {
             using (var pdf = PdfDocument.Open(path))
                 return pdf.NumberOfPages + ": " + string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text));
@@ -288,6 +288,20 @@ namespace DaltaNor.Tests
             Assert.Contains("Tag: PT1", text);
             Assert.Contains("3 50.00 bar 49.00 bar 1.00%", text);
             Assert.Contains("Signed by: Jo Smith 2024-03-05", text);
+
+            // an older record has no calibrator line: the view keeps each point, the PDF its type and signature
+            Record("PT3_20240307_080000", "PT3", "0", "10", "1.0", "9.0");
+            path = Folder + "/PT3_20240307_080000";
+            File.WriteAllLines(path + ".txt", File.ReadAllLines(path + ".txt").Where(l => !l.StartsWith("Calibrator")));
+            File.Delete(path + ".pdf");
+            CalCheckListViewModel.Instance.bUpdateList = true;
+            HomeMenuViewModel.Instance.CalCheckCommand.Execute(null);
+            TestApp.Answer("yes\n");
+            TestApp.Do(app, "row " + RowOf("PT3"), "tap View", "tap PDF");
+            Assert.Equal(2, CalCheckViewViewModel.Instance.ItemsPV.Count);
+            text = PdfText(path + ".pdf");
+            Assert.Contains("Calibrator: Calibration Type: As Found", text);
+            Assert.Contains("Signed by: Jo Smith 2024-03-05", text);
         }
 
         [Theory]
@@ -376,11 +390,16 @@ namespace DaltaNor.Tests
             Assert.Equal("Tegam,940,78,2027-02-02", File.ReadAllText(Folder + "/CalibratorData.txt").Trim('\uFEFF', '\n'));
             Assert.Contains("Delete successful", Shown);
 
+            // an edit left with Back and saved on the question replaces the calibrator's line
+            TestApp.Answer("yes\n");
+            TestApp.Do(app, "row 0", "tap Edit", "type SerialNum 79", "tap Back");
+            Assert.Equal("Tegam,940,79,2027-02-02", File.ReadAllText(Folder + "/CalibratorData.txt").Trim('\uFEFF', '\n'));
+
             TestApp.Do(app, "row 0", "tap Use");
             Assert.Equal(MenuPages.CalCheckDefine, HomePage.Instance.SelectedPage);
-            Assert.Contains("Tegam 940, SN: 78, Cal Due: 2027-02-02", TestApp.Screen(app));
+            Assert.Contains("Tegam 940, SN: 79, Cal Due: 2027-02-02", TestApp.Screen(app));
             Run(app, "0", "40", "0.000", "40.000");
-            Assert.Equal("Calibrator: Tegam 940, SN: 78, Cal Due: 2027-02-02", File.ReadAllLines(Base + "temp.txt")[14]);
+            Assert.Equal("Calibrator: Tegam 940, SN: 79, Cal Due: 2027-02-02", File.ReadAllLines(Base + "temp.txt")[14]);
         }
 
         [Fact]

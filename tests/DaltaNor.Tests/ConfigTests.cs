@@ -179,13 +179,15 @@ namespace DaltaNor.Tests
             var txt = File.ReadAllLines(file + ".txt");
             Assert.Equal(new[] { "Configuration", "File: " + file, "Tag: PT-102", "Model: PX200 Pressure", "Device ID: " + DeviceId, "DD: " + DD }, txt.Take(6));
             Assert.Matches(@"^Time: (0[1-9]|1[0-2]):\d\d:\d\d [AP]M$", txt[7]);
-            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "Resource Block,,,", "Resource Block,Tag Description,Drum pressure," }, txt.Skip(8).Take(5));
+            Assert.Equal(new[] { "Technician: Jo", "Notes: first", "Block,Variable,Value,Units", "Resource Block,Tag Description,Drum pressure," }, txt.Skip(8).Take(4));
             Assert.Contains("Transducer Block,Damping,0.5,s", txt);
             var dc = File.ReadAllLines(file + ".dc");
             Assert.Equal(new[] { DD, DeviceId, "PT-102", "1001~Resource Block~Tag Description~Drum pressure" }, dc.Take(4));
             Assert.Contains("2002~Transducer Block~Damping~0.5", dc);
             Assert.DoesNotContain(dc, line => line.StartsWith("1005~"));
             Assert.StartsWith("%PDF", File.ReadAllText(file + ".pdf"));
+            // each block's heading comes before its first row, which is drawn too
+            Assert.Contains("Block: Resource Block Tag Description Drum pressure", CalCheckTests.PdfText(file + ".pdf"));
             Assert.False(File.Exists(file + "pdfinput.txt"));
             var record = JObject.Parse(File.ReadAllText(Index));
             Assert.Equal(("PT-102", "PX200 Pressure", file), ((string)record["tag"], (string)record["model"], (string)record["filename"]));
@@ -426,6 +428,15 @@ namespace DaltaNor.Tests
             var rows = List(1, false);
             Assert.Equal(("PT-102", "PX200 Pressure", DeviceId, "first"), (rows[0].Tag, rows[0].DeviceModel, rows[0].DeviceID, rows[0].Notes));
             Assert.True(File.Exists(file + ".dc"));
+
+            // an info file with fewer lines, whose last ends at its colon, leaves the fields empty
+            File.WriteAllText(Path.Combine(download, "short.pdf"), "%PDF");
+            File.WriteAllText(Path.Combine(download, "short.dc"), "dc");
+            File.WriteAllText(Path.Combine(download, "short.txt"), "Configuration\nFile: short\nTag:\n");
+            TestApp.Do(app, "tap Browse");
+            var row = TestApp.Screen(app).Split('\n').First(l => l.StartsWith("row ") && l.Contains("short.pdf"));
+            TestApp.Do(app, row.Substring(0, row.IndexOf(':')), "tap Add File");
+            Assert.Contains(List(2, false), r => r.Tag == "" && r.Notes == "" && r.DeviceID == "");
         }
     }
 }

@@ -152,6 +152,17 @@ namespace DaltaNor.Tests
             Assert.True(Until(() => Vm<DDLibraryViewModel>().Status == TextResource.DDLibraryPage_ErrorContactID));
             Assert.Contains(TextResource.DDLibraryPage_StreamErrorID, output.ToString());
             Assert.False(File.Exists(Lib + "/DD Library Rev.dvm"));
+
+            // an extraction that cannot write a file ends the install the same way
+            app = Open(MenuPages.DDLibrary, prepare: home =>
+            {
+                Put(Web(home, "dd_library/getddlibraryversion.php"), "2");
+                Zip(Web(home, "api/v2/ff/dd_library/download"), ("Library/", null), ("Library/a.ffo", Padding));
+                Directory.CreateDirectory(home + "/ZenroTra/FF/Library/a.ffo");
+            });
+            TestApp.Do(app, "tap Install");
+            Assert.True(Until(() => Vm<DDLibraryViewModel>().Status == TextResource.DDLibraryPage_ErrorContactID));
+            Assert.False(Vm<DDLibraryViewModel>().ProgressVisible);
         }
 
         [Fact]

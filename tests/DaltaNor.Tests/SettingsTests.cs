@@ -172,7 +172,8 @@ namespace DaltaNor.Tests
             Assert.Equal(MenuPages.Settings, HomePage.Instance.SelectedPage);
 
             App.strLicState = "FullNonExpiring";
-            TestApp.Do(app, "tap Disabled", "row 1", "tap Bluetooth", "row 1", "tap Save Settings");
+            TestApp.Do(app, "tap Disabled", "row 1", "tap Bluetooth", "row 1", "tap DD Library Language:", "row 2", "tap Save Settings");
+            Assert.Equal(2, Settings.Current.Get<byte>("DDLanguage"));
             Assert.Equal(1, Settings.Current.Get<byte>("Cloud"));
             Assert.Equal(1, Settings.Current.Get<byte>("ModemType"));
             Assert.False(Settings.Current.Contains("DefaultModem"));
@@ -185,6 +186,12 @@ namespace DaltaNor.Tests
             TestApp.Do(app, "tap Reset Command 42");
             Assert.Contains("None", TestApp.Screen(app));
             Assert.False(reset.CanExecute(null));
+
+            // the next start shows the stored language
+            app = TestApp.Restart();
+            App.strLicState = "FullNonExpiring";
+            TestApp.Do(app, "menu", "tap Settings");
+            Assert.Contains("[German]", TestApp.Screen(app));
         }
 
         [Fact]

@@ -836,9 +836,11 @@ namespace DaltaNor.Services
 
             string strBlock = string.Empty;
             string strOldBlock = string.Empty;
+            string strPending = null;
             while (true)
             {
-                strLine = myInputStream.ReadLine();
+                strLine = strPending ?? myInputStream.ReadLine();
+                strPending = null;
                 // "xxxxx" is the end marker of the PDF input file. Reaching the end of the file
                 // without it gives a null line, and the IndexOf below then throws.
                 if (strLine == "xxxxx")
@@ -860,7 +862,7 @@ namespace DaltaNor.Services
                 valpos = blkpos - 5;
                 strBlock = strLine.Substring(2,valpos);
                 // Rows are grouped by block. A change of block name prints a bold "Block:" heading
-                // row only; the variable on that same line is not drawn.
+                // row, and the same line is then taken again for its variable.
                 if (strBlock == strOldBlock)
                 {
                     varpos = strLine.IndexOf(",V>");
@@ -959,6 +961,7 @@ namespace DaltaNor.Services
                     pdfStyle.Font = pdfLangBold;
                     pdfPage.Graphics.DrawString("Block: " + strBlock, pdfStyle, AlignOptions);
                     pdfStyle.Font = pdf;
+                    strPending = strLine;
                 }
                 RowNumber++;
                 // A page holds rows up to number 52. The count starts at 13 to allow for the
@@ -1383,8 +1386,8 @@ namespace DaltaNor.Services
             pdfPage.Graphics.DrawString(strLine, pdfStyle, AlignOptions);
 
             // Older files may have no calibrator line. When the line read here has no
-            // "Calibrator", a blank "Calibrator: " is printed, but the line just read is not kept
-            // for the date and signature reads that follow.
+            // "Calibrator", a blank "Calibrator: " is printed, and the line just read is kept as
+            // the next one.
             strLine = myInputStream.ReadLine();                             /* Calibrator    */
             int calpos = strLine.IndexOf("Calibrator");
             if (calpos != -1)
@@ -1395,14 +1398,14 @@ namespace DaltaNor.Services
             }
             else
             {
-                strLine = "Calibrator: ";                                   /*  Missing calibrator name text   */
                 LineHeight += 13;
                 AlignOptions.Y = LineHeight;
 
-                pdfPage.Graphics.DrawString(strLine, pdfStyle, AlignOptions);
+                pdfPage.Graphics.DrawString("Calibrator: ", pdfStyle, AlignOptions);   /*  Missing calibrator name text   */
             }
 
-            strLine = myInputStream.ReadLine();                             /* Date     */
+            if (calpos != -1)
+                strLine = myInputStream.ReadLine();                         /* Date     */
 
             LineHeight += 13;
             AlignOptions.Y = LineHeight;

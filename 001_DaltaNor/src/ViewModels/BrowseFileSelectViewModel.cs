@@ -302,37 +302,38 @@ namespace DaltaNor.ViewModels
                         text = base_file;
 
                         text = readText.ReadLine();
-                        pos = text.IndexOf(':');
+                        pos = text?.IndexOf(':') ?? -1;
                         // pos+2 skips the colon and one following space, e.g. "ID: 42" gives "42".
-                        if (pos >= 0)
+                        // A missing line, or one that ends at its colon, leaves the field empty.
+                        if (pos >= 0 && text.Length > pos+2)
                             deviceID = text.Substring(pos+2);
 
                         text = readText.ReadLine();
                         // When this line holds the "Manufacturer:" label, the value is parsed from
                         // the next line instead.
-                        if (text.Contains("Manufacturer:"))
+                        if (text?.Contains("Manufacturer:") == true)
                             text = readText.ReadLine();
-                        pos = text.IndexOf(':');
-                        if (pos >= 0)
+                        pos = text?.IndexOf(':') ?? -1;
+                        if (pos >= 0 && text.Length > pos+2)
                             manufacturer = text.Substring(pos+2);
 
                         text = readText.ReadLine();
-                        pos = text.IndexOf(':');
-                        if (pos >= 0)
+                        pos = text?.IndexOf(':') ?? -1;
+                        if (pos >= 0 && text.Length > pos+2)
                             model = text.Substring(pos+2);
 
                         // One line is skipped before the date line.
                         text = readText.ReadLine();
                         text = readText.ReadLine();
-                        pos = text.IndexOf(':');
-                        if (pos >= 0)
+                        pos = text?.IndexOf(':') ?? -1;
+                        if (pos >= 0 && text.Length > pos+2)
                             date = text.Substring(pos+2);
 
                         // Two lines are skipped before the notes line.
                         text = readText.ReadLine();
                         text = readText.ReadLine();
                         text = readText.ReadLine();
-                        pos = text.IndexOf(':');
+                        pos = text?.IndexOf(':') ?? -1;
                         if (pos >= 0)
                         {
                             // Notes may be blank after the colon. The length check leaves notes

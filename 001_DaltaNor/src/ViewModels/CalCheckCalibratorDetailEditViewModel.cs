@@ -206,12 +206,14 @@ namespace DaltaNor.ViewModels
         }
 
         /// <summary>
-        /// Yes appends the current values as a new line. It does not replace the line matching the
-        /// Init values.
+        /// Yes saves the current values as Save does: an existing calibrator's line is replaced, a
+        /// new one is appended.
         /// </summary>
         private void CalSaveChoice(bool exit)
         {
-            if (exit)
+            if (exit && !bNewCalibrator)
+                SaveIt();
+            else if (exit)
             {
                 string strFilePath = "/ZenroTra/";
                 IFileServices fileServices = DependencyService.Get<IFileServices>();

@@ -286,7 +286,9 @@ namespace DaltaNor.ViewModels
             // This line reads nothing from the file; the header ends after the point count.
             Line = AsFoundAsLeft;                 // POSITION 
             Line = file.ReadLine();             // Blank Line
-            Line = file.ReadLine();             // Cal Points Label Line
+            // Older records have no calibrator line, and their next line is read here already.
+            if (Line == null || Line.Contains("Calibrator"))
+                Line = file.ReadLine();         // Cal Points Label Line
             Line = file.ReadLine();             // Cal Points Separator Line
 
             // The record stores numbers with a period as the decimal separator, so parsing and

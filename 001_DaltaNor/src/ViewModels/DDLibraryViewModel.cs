@@ -694,8 +694,14 @@ namespace DaltaNor.ViewModels
                 }
                 catch (Exception e)
                 {
+                    // A failed extraction ends the install as a failed download does.
+                    iNative.DisableIdleTimer(false);
+                    Status = TextResource.DDLibraryPage_ErrorContactID;
+                    RaisePropertyChanged(() => Status);
+                    ProgressVisible = false;
+                    RaisePropertyChanged(() => ProgressVisible);
                     UserDialogs.Instance.Alert(TextResource.DDLibraryPage_StreamErrorID + e.ToString());
-                    throw;
+                    return;
                 }
                 Status = TextResource.DDLibraryPage_InstallCompleteID;
                 RaisePropertyChanged(() => Status);
@@ -853,8 +859,14 @@ namespace DaltaNor.ViewModels
                 }
                 catch (Exception e)
                 {
+                    // A failed extraction ends the install as a failed download does.
+                    iNative.DisableIdleTimer(false);
+                    Status = TextResource.DDLibraryPage_ErrorContactID;
+                    RaisePropertyChanged(() => Status);
+                    ProgressVisible = false;
+                    RaisePropertyChanged(() => ProgressVisible);
                     UserDialogs.Instance.Alert(TextResource.DDLibraryPage_StreamErrorID + e.ToString());
-                    throw;
+                    return;
                 }
                 zipStream.Dispose();
                 file.DeleteIfExists();

@@ -168,6 +168,7 @@ namespace DaltaNor.ViewModels
                 _modem = TextResource.SettingsPage_NoneID;
                 _mac = string.Empty;
             }
+            _language = Settings.Current.Get<byte>("DDLanguage", 0);
             if (Settings.Current.Contains("SlotTime"))
                 SlotTime = Settings.Current.Get<string>("SlotTime");
             if (Settings.Current.Contains("MaxResponseDelay"))
@@ -206,6 +207,7 @@ namespace DaltaNor.ViewModels
             RaisePropertyChanged(() => PollingRange);
             RaisePropertyChanged(() => SelectedModemType);
             RaisePropertyChanged(() => SelectedCloud);
+            RaisePropertyChanged(() => SelectedLanguage);
             RaisePropertyChanged(() => UserTextColor);
             ((Command)ResetCommand).ChangeCanExecute();
             //Subscribe back button
@@ -236,6 +238,7 @@ namespace DaltaNor.ViewModels
                 if (Settings.Current.Contains("DefaultModem"))
                     Settings.Current.Remove("DefaultModem");
             }
+            Settings.Current.Set("DDLanguage", _language);
             Settings.Current.Set("SlotTime", SlotTime);
             Settings.Current.Set("MaxResponseDelay", MaxResponseDelay);
             Settings.Current.Set("MinInterPDUDelay", MinInterPDUDelay);
@@ -283,9 +286,10 @@ namespace DaltaNor.ViewModels
                 App.Bluetooth.Service.IsBle = true;
                 if (!App.Bluetooth.Service.IsBleSupported)
                 {
-                    // If BLE is unsupported, the picker goes back to the stored type and the save
-                    // stops before ModemType is written.
+                    // If BLE is unsupported, the picker and the service go back to the stored
+                    // type and the save stops before ModemType is written.
                     _modemType = sMod;
+                    App.Bluetooth.Service.IsBle = false;
                     RaisePropertyChanged(() => SelectedModemType);
                     UserDialogs.Instance.Alert(TextResource.SettingsPage_BleNotSupportedID, TextResource.SettingsPage_SettingsErrorID);
                     return;
