@@ -676,6 +676,8 @@ namespace DaltaNor
             {
                 if (_packetQueue.Count != 0)
                     _packetQueue.Dequeue();
+                // The part of a reply that its waiter gave up on is no start for the next one.
+                _packet.Clear();
             }
         }
 

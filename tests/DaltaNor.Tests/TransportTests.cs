@@ -276,6 +276,15 @@ namespace DaltaNor.Tests
             App.Hart.ReceiveBytesFromBluetooth(reply.Take(3).ToArray());
             App.Hart.ReceiveBytesFromBluetooth(reply.Skip(3).ToArray());
             Assert.Equal(reply, request.Result);
+            // the part of a reply whose request timed out is no start for the next reply
+            request = Task.Run(() => App.Hart.HartSendBytesOutWithReply(tag, 0, ref result));
+            Thread.Sleep(300);
+            App.Hart.ReceiveBytesFromBluetooth(reply.Take(3).ToArray());
+            Assert.Null(request.Result);
+            request = Task.Run(() => App.Hart.HartSendBytesOutWithReply(tag, 0, ref result));
+            Thread.Sleep(300);
+            App.Hart.ReceiveBytesFromBluetooth(reply);
+            Assert.Equal(reply, request.Result);
 
             ConnectModem();
             Settings.Current.Set("ismobiLink", true);
